@@ -1,0 +1,54 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Collections.Generic;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using Newtonsoft.Json;
+using Util;
+using BLL;
+using DAL;
+using Model;
+
+namespace UI.Admin.Case
+{
+    public partial class ByAdministrativePenaltyNoticePage : BaseAdmin
+    {
+        /// <summary>
+        /// Loads the notice record, offers the cause of action's violation and legal basis as
+        /// auto-fill text, and resolves contacts.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            causefromlist = CauseFromDAL.FindAll();
+            config = ConfigDAL.FindOneByID(1);
+
+            var ID = JobRequest.GetRequestInt("id");
+            if (ID != 0)
+            {
+                info = CaseBLL.FindOneByID(ID);
+                entity = CaseByxzcfsxgzsDAL.FindOneByCaseID(ID);
+                causeaction = CauseActionDAL.FindOneByID(info.CauseActionID);
+                auto_str1 = causeaction.Violated;
+                auto_str2 = causeaction.LegalBasis;
+                Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name).ImgList;
+            }
+            // A new notice (ID zero) takes contacts from the current admin's department. A saved
+            // notice uses the case's department.
+            var DepartID = ID == 0 ? BusinessHelper.MyAdmin.DepartID : info.DepartID;
+            var DepartIDs = DepartDAL.FindOneByID(DepartID).DepartIDs;
+            contact = ConfigBLL.GetContact(DepartIDs);
+        }
+        public CaseInfo info = new CaseInfo();
+        public CaseByxzcfsxgzsInfo entity = new CaseByxzcfsxgzsInfo();
+        public ConfigInfo config = new ConfigInfo();
+        public List<CauseFromInfo> causefromlist = new List<CauseFromInfo>();
+        public List<string> List = new List<string>();
+        public CauseActionInfo causeaction = new CauseActionInfo();
+        public dynamic contact = new System.Dynamic.ExpandoObject();
+        
+        public string auto_str1 = "";
+        public string auto_str2 = "";
+        public List<string> Imgs = new List<string>();
+    }
+}

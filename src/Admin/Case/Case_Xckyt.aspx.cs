@@ -1,0 +1,39 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Collections.Generic;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using Newtonsoft.Json;
+using Util;
+using BLL;
+using DAL;
+using Model;
+
+namespace UI.Admin.Case
+{
+    public partial class Case_Xckyt : BaseAdmin
+    {
+        /// <summary>
+        /// Loads the record and its images. With no ID, nothing is queried and the page shows empty
+        /// defaults.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            config = ConfigDAL.FindOneByID(1);
+
+            var ID = JobRequest.GetRequestInt("id");
+            if (ID != 0)
+            {
+                info = CaseBLL.FindOneByID(ID);
+                entity = CaseXckytDAL.FindOneByCaseID(ID);
+                // The annex key is this class's name, so keep the class name stable.
+                Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name).ImgList;
+            }
+        }
+        public CaseInfo info = new CaseInfo();
+        public CaseXckytInfo entity = new CaseXckytInfo();
+        public ConfigInfo config = new ConfigInfo();
+        public List<string> Imgs = new List<string>();
+    }
+}

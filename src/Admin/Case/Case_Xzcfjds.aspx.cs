@@ -1,0 +1,60 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Collections.Generic;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using Newtonsoft.Json;
+using Util;
+using BLL;
+using DAL;
+using Model;
+
+namespace UI.Admin.Case
+{
+    public partial class Case_Xzcfjds : BaseAdmin
+    {
+        /// <summary>
+        /// Builds the penalty decision. Any blank field of the saved decision is filled from the
+        /// earlier notice, the cause of action or its legal basis.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            config = ConfigDAL.FindOneByID(1);
+
+            var ID = JobRequest.GetRequestInt("id");
+            if (ID != 0)
+            {
+                info = CaseBLL.FindOneByID(ID);
+                entity = CaseXzcfjdsDAL.FindOneByCaseID(ID);
+                CaseInvestigationReport = InvestigationReportDAL.FindOneByCaseID(ID);
+                PenaltyNotice = CaseXzcfsxgzsDAL.FindOneByCaseID(ID);
+                causeaction = CauseActionDAL.FindOneByID(info.CauseActionID);
+                // Evidences is split before the defaults below, so a decision with no saved
+                // evidence gets a single empty entry. Each line break becomes a separator; for
+                // example "a\nb&c" yields three items.
+                Evidences = entity.Evidence.Replace("\n", "&").Split('&').ToList();
+                entity.BasicCase = entity.BasicCase == "" ? PenaltyNotice.BasicCase : entity.BasicCase;
+                // Full stops in the notice's evidence text become semicolons so the items read as
+                // one list. The delivery-receipt sentence is then added as the last item.
+                entity.Evidence = entity.Evidence == "" ? PenaltyNotice.Evidence.Replace("。", "；") + "行政处罚事先告知书及送达回证壹份。" : entity.Evidence;
+                entity.Violate = entity.Violate == "" ? causeaction.Violated : entity.Violate;
+                entity.LegalBasis = entity.LegalBasis == "" ? causeaction.LegalBasis : entity.LegalBasis;
+                // The base is derived from the cause of action's legal basis, not from the
+                // decision's own LegalBasis field.
+                entity.Base = entity.Base == "" ? RangeBLL.GetBase(causeaction.LegalBasis) : entity.Base;
+                entity.Deal = entity.Deal == "" ? PenaltyNotice.Deal : entity.Deal;
+            }
+        }
+        public CaseInfo info = new CaseInfo();
+        public CaseXzcfjdsInfo entity = new CaseXzcfjdsInfo();
+        public CaseLaspbInfo laspb = new CaseLaspbInfo();
+        public CaseXzcfsxgzsInfo PenaltyNotice = new CaseXzcfsxgzsInfo();
+        public CaseAjdczjbgInfo CaseInvestigationReport = new CaseAjdczjbgInfo();
+        public ConfigInfo config = new ConfigInfo();
+        public CauseActionInfo causeaction = new CauseActionInfo();
+        public List<string> Evidences = new List<string>();
+        public List<string> Imgs = new List<string>();
+    }
+}

@@ -1,0 +1,25 @@
+using BLL;
+using DAL;
+using Model;
+using System;
+using Util;
+
+namespace UI.Admin.Easy
+{
+    public class PayEwm : BaseAdmin
+    {
+		public EasyInfo info = new EasyInfo();
+		public string PayEwmContext = "";
+		protected void Page_Load(object sender, EventArgs e)
+		{
+			int id = JobRequest.GetRequestInt("id");
+			info = EasyDAL.FindOneByID(id);
+			// If PayEwm is empty, the content stays blank. A stored value becomes the image
+			// source.
+			if (info.PayEwm != "")
+			{
+				PayEwmContext = string.Format("<img src=\"{0}\"/>", info.PayEwm);
+			}
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Model;
+using DAL;
+using BLL;
+using Util;
+
+namespace UI
+{
+    namespace Admin.Admin
+    {
+        public class AdminUpdate : BaseAdmin
+        {
+            protected void Page_Load(object sender, EventArgs e)
+            {
+                info = AdminDAL.FindOneByID(BusinessHelper.MyAdmin.ID);
+            }
+
+            public AdminInfo info = new AdminInfo();
+        }
+    }
+}
