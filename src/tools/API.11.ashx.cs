@@ -13,8 +13,7 @@ namespace UI.Tools
     /// </summary>
     public partial class API : IHttpHandler, IRequiresSessionState
     {
-        [Serializable]
-        private sealed class ParkHandlers
+        private sealed partial class ParkHandlers
         {
             internal string BuildConfigResponse(int AdminID)
             {

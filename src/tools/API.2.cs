@@ -20,8 +20,7 @@ namespace UI.Tools
     public partial class API : IHttpHandler, IRequiresSessionState
 
     {
-        [Serializable]
-        private sealed class ParkHandlers
+        private sealed partial class ParkHandlers
         {
             /// <summary>
             /// 获取公检单sidebar的内容

@@ -10,8 +10,7 @@ namespace UI.Tools
 {
     public partial class API : IHttpHandler, IRequiresSessionState
     {
-        [Serializable]
-        private sealed class ParkHandlers
+        private sealed partial class ParkHandlers
         {
             internal string SubmitPenaltyApprovalAudit(int AdminID)
             {
@@ -567,7 +566,7 @@ namespace UI.Tools
             {
                 Model.PagerInfo Pager = Util.JobRequest.GetRequestPager();
                 int RecordCount = 0;
-                System.Collections.Generic.List<Model.GuideInfo> List = DAL.GuideDAL.FindPage(Pager, ref RecordCount);
+                System.Collections.Generic.List<Model.GuideInfo> List = DAL.GuideDAL.FindPage(Pager, out RecordCount);
                 dynamic d = new ExpandoObject();
                 d.List = List;
                 d.Count = RecordCount;

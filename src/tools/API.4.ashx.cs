@@ -100,7 +100,7 @@ namespace UI.Tools
                 PagerInfo pager = JobRequest.GetRequestPager();
                 pager.Desc = "desc";
                 int totalCount = 0;
-                var list= EasyDAL.FindPage(0, AdminID, Type, State, pager,ref totalCount);
+                var list= EasyDAL.FindPage(0, AdminID, Type, State, pager,out totalCount);
                 var departs = DepartDAL.FindListByIDs(string.Join(",",list.Select(x => x.DepartID)));
                 foreach (var info in list)
                 {

@@ -17,7 +17,6 @@ namespace UI.Tools
     public partial class API : IHttpHandler, IRequiresSessionState
     {
         #region 停车管理
-        [Serializable]
         private sealed partial class ParkHandlers
         {
             internal string SaveCauseAction(int AdminID)

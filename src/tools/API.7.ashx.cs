@@ -18,32 +18,7 @@ namespace UI.Tools
     /// </summary>
     public partial class API : IHttpHandler, IRequiresSessionState
     {
-        private static readonly Regex JsonPNamePattern = new Regex(@"^[A-Za-z_$][A-Za-z0-9_$]*(\.[A-Za-z_$][A-Za-z0-9_$]*)*$", RegexOptions.CultureInvariant);
-
-        public void ProcessRequest(HttpContext context)
-        {
-            context.Response.ContentType = "application/json";
-            context.Response.Cache.SetCacheability(HttpCacheability.NoCache);
-
-            dynamic JsonP;
-            string ActionName = Util.JobRequest.GetQueryString("Action"),
-                   JsonPName = Util.JobRequest.GetQueryString("JsonPName");
-
-            Expression.CallMethod(this, ActionName, out JsonP);
-
-            string JsonStr = Newtonsoft.Json.JsonConvert.SerializeObject(JsonP);
-
-            if (string.IsNullOrEmpty(JsonPName) || !JsonPNamePattern.IsMatch(JsonPName))
-                context.Response.Write(JsonStr);
-            else
-            {
-                context.Response.ContentType = "application/javascript";
-                context.Response.Write(JsonPName + "(" + JsonStr + ")");
-            }
-        }
-
-        [Serializable]
-        private sealed class ParkHandlers
+        private sealed partial class ParkHandlers
         {
             internal string BuildParkNotice(int AdminID)
             {

@@ -9,7 +9,7 @@ namespace UI.Tools
 {
     public partial class API
     {
-        private sealed class ParkHandlers
+        private sealed partial class ParkHandlers
         {
 
             #region 重点复制案件询问回复专用笔录
@@ -22,7 +22,7 @@ namespace UI.Tools
                 dynamic data = new ExpandoObject();
                 data.List = list;
                 data.Count = count;
-                return GetSuccess(typeof(API), "获取成功", data);
+                return GetSuccess("获取成功", data);
             }
 
             internal string GetZdfzCase(int UserID)
@@ -31,7 +31,7 @@ namespace UI.Tools
                 CaseZdfzajjttljlInfo info = CaseZdfzajjttljlDAL.FindOneByID(ID);
                 dynamic data = new ExpandoObject();
                 data.Info = info;
-                return GetSuccess(typeof(API), "获取成功", data);
+                return GetSuccess("获取成功", data);
             }
 
             internal string SaveZdfzCase(int UserID)
@@ -91,7 +91,7 @@ namespace UI.Tools
                 {
                     dynamic data = new ExpandoObject();
                     data.Info = info;
-                    return GetSuccess(typeof(API), "保存成功", data);
+                    return GetSuccess("保存成功", data);
                 }
                 else
                 {
@@ -109,7 +109,7 @@ namespace UI.Tools
                 if (rst == true)
                 {
                     dynamic data = new ExpandoObject();
-                    return GetSuccess(typeof(API), "删除成功", data);
+                    return GetSuccess("删除成功", data);
                 }
                 else
                 {
@@ -129,7 +129,7 @@ namespace UI.Tools
                 dynamic data = new ExpandoObject();
                 data.List = list;
                 data.Count = count;
-                return GetSuccess(typeof(API), "获取成功", data);
+                return GetSuccess("获取成功", data);
             }
 
             internal string GetJcfkjdsCase(int UserID)
@@ -138,7 +138,7 @@ namespace UI.Tools
                 CaseJcfkjdsInfo info = CaseJcfkjdsDAL.FindOneByID(ID);
                 dynamic data = new ExpandoObject();
                 data.Info = info;
-                return GetSuccess(typeof(API), "获取成功", data);
+                return GetSuccess("获取成功", data);
             }
 
             internal string SaveJcfkjdsCase(int UserID)
@@ -180,7 +180,7 @@ namespace UI.Tools
                 {
                     dynamic data = new ExpandoObject();
                     data.Info = info;
-                    return GetSuccess(typeof(API), "保存成功", data);
+                    return GetSuccess("保存成功", data);
                 }
                 else
                 {

@@ -251,34 +251,6 @@ namespace UI.Tools
             }
 
             /// <summary>
-            /// 将逗号分隔的ID串解析为整数列表
-            /// </summary>
-            private static bool TryParseIDList(string IDs, out string idList)
-            {
-                idList = IDs;
-                // A null or empty input passes through unchanged and reports success, so callers
-                // go on to DeleteByIDs with that value rather than failing here.
-                if (string.IsNullOrEmpty(IDs))
-                {
-                    return true;
-                }
-                List<int> ids = new List<int>();
-                foreach (string part in IDs.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-                {
-                    int id;
-                    if (!int.TryParse(part.Trim(), out id))
-                    {
-                        return false;
-                    }
-                    ids.Add(id);
-                }
-                // A list made only of commas parses to no IDs and comes back as an empty string,
-                // still reporting success.
-                idList = string.Join(",", ids);
-                return true;
-            }
-
-            /// <summary>
             /// 停车缴费
             /// </summary>
             internal string PayParkFine(int AdminID)

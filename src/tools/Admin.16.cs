@@ -15,8 +15,10 @@ namespace UI.Tools
 {
     public partial class Admin : IHttpHandler, IRequiresSessionState
     {
+        private sealed partial class AdminActions
+        {
         #region 工作情况复查记录
-        string SaveRecheck(int AdminID)
+        internal string SaveRecheck(int AdminID)
         {
             int id = JobRequest.GetRequestInt("ID");
             int CaseID = JobRequest.GetRequestInt("CaseID");
@@ -58,7 +60,7 @@ namespace UI.Tools
 
 
         #region 法制审核意见
-        string SaveReviewOpinion(int AdminID)
+        internal string SaveReviewOpinion(int AdminID)
         {
             int id = JobRequest.GetRequestInt("ID");
             int CaseID = JobRequest.GetRequestInt("CaseID");
@@ -95,7 +97,7 @@ namespace UI.Tools
         }
         #endregion
 
-        string ExportCaseList(int AdminID)
+        internal string ExportCaseList(int AdminID)
         {
             int PersonType = JobRequest.GetRequestInt("PersonType");
             int State = JobRequest.GetRequestInt("State");
@@ -147,7 +149,7 @@ namespace UI.Tools
             return GetSuccess("导出成功", "");
         }
 
-        string ExportCaseStatistics(int AdminID)
+        internal string ExportCaseStatistics(int AdminID)
         {
             int PersonType = JobRequest.GetRequestInt("PersonType");
             int State = JobRequest.GetRequestInt("State");
@@ -235,7 +237,7 @@ namespace UI.Tools
 
             return GetSuccess("导出成功", "");
         }
-        string CancelLaspbAudit(int AdminID)
+        internal string CancelLaspbAudit(int AdminID)
         {
             int id = JobRequest.GetRequestInt("ID");
             int CaseID = JobRequest.GetRequestInt("CaseID");
@@ -265,7 +267,7 @@ namespace UI.Tools
                 return GetFaild("取消失败");
             }
         }
-        string CancelAjysspbAudit(int AdminID)
+        internal string CancelAjysspbAudit(int AdminID)
         {
             int id = JobRequest.GetRequestInt("ID");
             int CaseID = JobRequest.GetRequestInt("CaseID");
@@ -295,7 +297,7 @@ namespace UI.Tools
                 return GetFaild("取消失败");
             }
         }
-        string CancelXzcfgzspbAudit(int AdminID)
+        internal string CancelXzcfgzspbAudit(int AdminID)
         {
             int id = JobRequest.GetRequestInt("ID");
             int CaseID = JobRequest.GetRequestInt("CaseID");
@@ -325,7 +327,7 @@ namespace UI.Tools
                 return GetFaild("取消失败");
             }
         }
-        string CancelXzcfjdspbAudit(int AdminID)
+        internal string CancelXzcfjdspbAudit(int AdminID)
         {
             int id = JobRequest.GetRequestInt("ID");
             int CaseID = JobRequest.GetRequestInt("CaseID");
@@ -355,5 +357,6 @@ namespace UI.Tools
                 return GetFaild("取消失败");
             }
         }     
+        }
     }
 }

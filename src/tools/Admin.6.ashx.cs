@@ -99,7 +99,7 @@ namespace UI.Tools
                 decimal totalAmount = 0;
 
                 //添加审批案件信息
-                List<Model.CaseInfo> Lauditlist = CaseDAL.FindAuditPage(AdminID, 0, ZBRRealName, XBRRealName, 12, pager, ref recordCount);
+                List<Model.CaseInfo> Lauditlist = CaseDAL.FindAuditPage(AdminID, 0, ZBRRealName, XBRRealName, 12, pager, out recordCount);
                 //添加待缴费信息
                 List<Model.CaseInfo> Lpaylist = DAL.CaseDAL.FindPage(AdminID, 0, DepartID, CauseActionID, 0, 0, 0, 0, ZBRRealName, XBRRealName, "", "", "", 0, State, AFBeginDate, AFEndDate, LABeginDate, LAEndDate, "", "", pager, ref recordCount, ref totalAmount);
 

@@ -6,8 +6,6 @@ using Model;
 using BLL;
 using DAL;
 using Newtonsoft.Json;
-using Aspose.Words;
-using Aspose.Cells;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 

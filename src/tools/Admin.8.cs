@@ -6,8 +6,6 @@ using Model;
 using BLL;
 using DAL;
 using Newtonsoft.Json;
-using Aspose.Words;
-using Aspose.Cells;
 
 namespace UI.Tools
 {

@@ -11,7 +11,6 @@ using System.Web;
 using Util;
 using System.Data;
 using Newtonsoft.Json.Converters;
-using static UI.Tools.Event_Salve;
 
 namespace UI.Tools
 {

@@ -15,7 +15,7 @@ namespace UI.Tools
     public partial class Admin : IHttpHandler, IRequiresSessionState
     {
         [Serializable]
-        private sealed class AdminActions
+        private sealed partial class AdminActions
         {
             /// <summary>
             /// 主页-搜索
