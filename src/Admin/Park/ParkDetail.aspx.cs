@@ -26,7 +26,7 @@ namespace UI.Admin.Park
 				// Contact details come from the record's department, looked up through its
 				// DepartIDs value.
 				string DepartIDs = DepartDAL.FindOneByID(departid).DepartIDs;
-				Contact = Common.GetContact(DepartIDs);
+				Contact = ConfigBLL.GetContact(DepartIDs);
 				// The text templates are kept in the single config row with ID 1.
 				Config = ConfigDAL.FindOneByID(1);
 				ParkGaoZhi = Config.ParkGaoZhi;

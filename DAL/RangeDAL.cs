@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using Model;
+
+namespace DAL
+{
+    /// <summary>
+    /// 案由范围 [m_range]
+    /// </summary>
+    public class RangeDAL : BaseDAL<RangeInfo>
+    {
+        public static List<RangeInfo> FindPage(PagerInfo pager, out int total)
+        {
+            return Page("1=1", "Sort, ID", pager, out total);
+        }
+
+        /// <summary>修改名称（Sort 不变：保存时送来的是新行的排序值），返回 ID，失败为 0</summary>
+        public static new int Edit(RangeInfo info)
+        {
+            int n = Execute("UPDATE [m_range] SET Name=@p0 WHERE ID=@p1", info.Name, info.ID);
+            return n > 0 ? info.ID : 0;
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 结案审批表
+    /// </summary>
+    public class CaseAjjaspbInfo : BaseInfo
+    {
+        public int ID { get; set; }
+
+        public int CaseID { get; set; }
+
+        public string Back { get; set; }
+
+        public string Abstract { get; set; }
+
+        public string PunishContext { get; set; }
+
+        public string OpenSituation { get; set; }
+
+        public string Reconsider { get; set; }
+
+        public string Implement { get; set; }
+
+        public string ExeResult { get; set; }
+
+        public string Correct { get; set; }
+
+        public string IsPublicity { get; set; }
+
+        public string PublicityAddress { get; set; }
+
+        public string PublicityReason { get; set; }
+
+        public string CBRYJ { get; set; }
+
+        public DateTime CBRYJ_Date { get; set; }
+
+        public string CBJGSHYJ_IsAgree { get; set; }
+
+        public string CBJGSHYJ_Reason { get; set; }
+
+        public DateTime CBJGSHYJ_Date { get; set; }
+
+        public string FGLDSHYJ_IsAgree { get; set; }
+
+        public DateTime FGLDSHYJ_Date { get; set; }
+
+        public string DWLDSHYJ_IsAgree { get; set; }
+
+        public DateTime DWLDSHYJ_Date { get; set; }
+
+        public string FZJGSHYJ_IsAgree { get; set; }
+
+        public DateTime FZJGSHYJ_Date { get; set; }
+
+        public string XZJGSHYJ_IsAgree { get; set; }
+
+        public DateTime XZJGSHYJ_Date { get; set; }
+
+        public int AuditNum { get; set; }
+    }
+}

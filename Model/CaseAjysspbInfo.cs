@@ -1,0 +1,50 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 查办案件审批表
+    /// </summary>
+    public class CaseAjysspbInfo : BaseInfo
+    {
+        public int ID { get; set; }
+
+        public int CaseID { get; set; }
+
+        public string Back { get; set; }
+
+        public string Type { get; set; }
+
+        public string Mechanism { get; set; }
+
+        public string Brief { get; set; }
+
+        public string Base { get; set; }
+
+        public string CBRYJ { get; set; }
+
+        public DateTime CBRYJ_Date { get; set; }
+
+        public string CBJGSHYJ_IsAgree { get; set; }
+
+        public string CBJGSHYJ_Reason { get; set; }
+
+        public DateTime CBJGSHYJ_Date { get; set; }
+
+        public string FZJGSHYJ_IsAgree { get; set; }
+
+        public string FZJGSHYJ_Reason { get; set; }
+
+        public DateTime FZJGSHYJ_Date { get; set; }
+
+        public string XZJGSHYJ_IsAgree { get; set; }
+
+        public DateTime XZJGSHYJ_Date { get; set; }
+
+        public DateTime DWLDSHYJ_Date { get; set; }
+
+        public string DWLDSHYJ_IsAgree { get; set; }
+
+        public int AuditNum { get; set; }
+    }
+}

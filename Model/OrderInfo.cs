@@ -1,0 +1,10 @@
+namespace Model
+{
+    /// <summary>
+    /// 订单
+    /// </summary>
+    public class OrderInfo : BaseInfo
+    {
+        public int ID { get; set; }
+    }
+}

@@ -1,0 +1,138 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Net.Http;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace UI.Tests
+{
+    /// <summary>tools/Upload.ashx: each handle group, through the site.</summary>
+    [Collection("site")]
+    public class UploadTests
+    {
+        private readonly Site site;
+
+        public UploadTests(Site site)
+        {
+            this.site = site;
+        }
+
+        private static byte[] Jpeg(int width, int height)
+        {
+            using (Bitmap bmp = new Bitmap(width, height))
+            using (MemoryStream ms = new MemoryStream())
+            {
+                using (Graphics g = Graphics.FromImage(bmp))
+                {
+                    g.Clear(Color.SteelBlue);
+                }
+                bmp.Save(ms, ImageFormat.Jpeg);
+                return ms.ToArray();
+            }
+        }
+
+        private HttpResponseMessage Post(string query, byte[] file, string name)
+        {
+            MultipartFormDataContent form = new MultipartFormDataContent();
+            if (file != null)
+            {
+                form.Add(new ByteArrayContent(file), "file", name);
+            }
+            return site.Client.PostAsync("/tools/Upload.ashx?" + query, form).Result;
+        }
+
+        private string Local(string url)
+        {
+            string path = new Uri(new Uri(site.BaseUrl), url).AbsolutePath;
+            return Path.Combine(site.Root, path.TrimStart('/'));
+        }
+
+        [Fact]
+        public void ImagesAreSavedWithTheirThreeThumbnails()
+        {
+            JObject reply = Site.Parse(Post("handle=upload_file_o", Jpeg(1200, 800), "a.jpg"));
+            string path = (string)reply["data"]["Path"];
+            Assert.StartsWith("/upload/" + DateTime.Now.ToString("yyyy-MM-dd") + "/", path);
+            foreach (string suffix in new[] { "", "_200", "_500", "_1000" })
+            {
+                Assert.True(File.Exists(Local(path.Replace(".jpg", suffix + ".jpg"))), suffix);
+            }
+            using (Image small = Image.FromFile(Local(path.Replace(".jpg", "_200.jpg"))))
+            {
+                Assert.Equal(200, small.Width);
+            }
+        }
+
+        [Fact]
+        public void AVideoGoesThroughTheImageHandleUnharmed()
+        {
+            byte[] video = new byte[] { 0, 0, 0, 24, 102, 116, 121, 112, 109, 112, 52, 50 };
+            JObject reply = Site.Parse(Post("handle=upload_file_t", video, "clip.mp4"));
+            Assert.True((bool)reply["State"]);
+            Assert.Equal(video, File.ReadAllBytes(Local((string)reply["data"]["Path"])));
+        }
+
+        [Fact]
+        public void TheSignatureIsTurnedAndThumbnailed()
+        {
+            JObject reply = Site.Parse(Post("handle=upload_file_signname", Jpeg(300, 100), "sign.png"));
+            string path = (string)reply["data"]["Path"];
+            Assert.StartsWith("http", path);
+            using (Image saved = Image.FromFile(Local(path)))
+            {
+                Assert.Equal(100, saved.Width);
+                Assert.Equal(300, saved.Height);
+            }
+            Assert.True(File.Exists(Local(path.Replace(".png", "_200.png"))));
+        }
+
+        [Fact]
+        public void IdCardAndLicenceGoThroughTheOcrStandIn()
+        {
+            JObject card = Site.Parse(Post("handle=upload_file_x", Jpeg(100, 60), "card.jpg"));
+            Assert.Contains("/upload/idcard/", (string)card["data"]["Path"]);
+            Assert.True(File.Exists(Local((string)card["data"]["Path"])));
+            Assert.Equal("", (string)card["data"]["IDCard"]);
+            JObject licence = Site.Parse(Post("handle=upload_file_b", Jpeg(100, 60), "licence.jpg"));
+            Assert.Contains("/upload/blicense/", (string)licence["data"]["Path"]);
+            Assert.Equal("", (string)licence["data"]["CreditCode"]);
+        }
+
+        [Fact]
+        public void FilesAreFiledUnderTheirHandlesFolder()
+        {
+            foreach (string[] c in new[] { new[] { "upload_file_z", "/upload/zfzpic/" }, new[] { "upload_file_audio", "/upload/audio/" }, new[] { "upload_file_video", "/upload/video/" } })
+            {
+                JObject reply = Site.Parse(Post("handle=" + c[0], Jpeg(50, 50), "f.jpg"));
+                Assert.Contains(c[1], (string)reply["data"]["Path"]);
+                Assert.True(File.Exists(Local((string)reply["data"]["Path"])), c[0]);
+            }
+            JObject editor = Site.Parse(Post("handle=upload_file_by_tinymce", Jpeg(50, 50), "e.jpg"));
+            Assert.True(File.Exists(Local((string)editor["data"])));
+            string apk = Post("handle=upload_file_apk", new byte[] { 80, 75, 3, 4 }, "app.apk").Content.ReadAsStringAsync().Result;
+            Assert.EndsWith("*app.apk", apk);
+            Assert.True(File.Exists(Local(apk.Substring(0, apk.IndexOf('*')))));
+        }
+
+        [Fact]
+        public void APostWithNoFileSavesNothing()
+        {
+            JObject reply = Site.Parse(Post("handle=upload_file_o", null, null));
+            Assert.True((bool)reply["State"]);
+            Assert.Null(reply["data"]["Path"]);
+        }
+
+        [Fact]
+        public void CodeFilesAreWrittenInsideTheSiteOnly()
+        {
+            JObject reply = Site.Parse(Post("handle=upload_file_code&path=static/deploy/", new byte[] { 65, 66 }, "x.txt"));
+            Assert.True((bool)reply["State"]);
+            Assert.Equal("AB", File.ReadAllText(Path.Combine(site.Root, "static", "deploy", "x.txt")));
+            HttpResponseMessage outside = Post("handle=upload_file_code&path=../outside/", new byte[] { 65 }, "y.txt");
+            Assert.Equal(400, (int)outside.StatusCode);
+            Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(site.Root), "outside", "y.txt")));
+        }
+    }
+}
