@@ -178,7 +178,7 @@ namespace UI.Tools
                     {
                         if (Back != "")
                         {
-                            CaseXzcfgzspbDAL.Audit(ID, AuditNum.Two, "Prev");
+                            CaseAjjaspbDAL.Audit(ID, AuditNum.Two, "Prev");
                         }
                     }
                     SheetMenuInfo oSheetMenuInfo;

@@ -86,7 +86,6 @@ namespace UI.Tools
                 SheetMenuInfo sheetMenu = SheetMenuDAL.FindOneByMethod("Case_Fzshyjs");
 
                 CaseDAL.UpdateStage(CaseID, sheetMenu.Stage);
-                CaseZlgzqkfcjlDAL.UpdateBack(CaseID, Back);
                 AnnexBLL.Save(CaseID, "Case_Fzshyjs");
                 return GetSuccess("保存成功", id);
             }

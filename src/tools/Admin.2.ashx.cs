@@ -36,7 +36,7 @@ namespace UI.Tools
                 //新增路劲用户名是否已存在
                 if (old.ID != ID && old.ID > 0 && !string.IsNullOrEmpty(UserName))
                 {
-                    return GetFaild("用户名【" + RealName + "】已存在");
+                    return GetFaild("用户名【" + UserName + "】已存在");
                 }
 
                 string HeadImg = old.HeadImg.Replace(Common.Domain, "");

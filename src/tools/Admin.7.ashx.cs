@@ -139,7 +139,7 @@ namespace UI.Tools
                     }
                     if (RoleModel.AuditNum >= AuditNum.Five && FZJGSHYJ_IsAgree != "")
                     {
-                        if (FZJGSHYJ_IsAgree.Contains("同意"))
+                        if (!FZJGSHYJ_IsAgree.Contains("不"))
                             CaseXzcfgzspbDAL.Audit(ID, AuditNum.Five, "Next");
 
                         if (FZJGSHYJ_IsAgree.Contains("不"))
@@ -148,7 +148,7 @@ namespace UI.Tools
                     }
                     if (RoleModel.AuditNum >= AuditNum.Five && XZJGSHYJ_IsAgree != "")
                     {
-                        if (XZJGSHYJ_IsAgree.Contains("同意"))
+                        if (!XZJGSHYJ_IsAgree.Contains("不"))
                         {
                             CaseDAL.UpdateNoteNum(CaseID, 2);
                             CaseXzcfgzspbDAL.Audit(ID, AuditNum.Six, "Next");

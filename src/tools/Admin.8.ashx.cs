@@ -238,10 +238,10 @@ namespace UI.Tools
                 {
                     CaseBLL.UpdateWaitSettle(CaseID);//修改案件为待结案
 
-                    SheetMenuInfo infoMenu = SheetMenuDAL.FindOneByMethod("Case_CaseXzcfjds");
+                    SheetMenuInfo infoMenu = SheetMenuDAL.FindOneByMethod("Case_Xzcfjds");
                     CaseDAL.UpdateStage(CaseID, infoMenu.Stage);
                     CaseBLL.UpdateOffice(CaseID, AdminID);
-                    AnnexBLL.Save(CaseID, "Case_CaseXzcfjds");
+                    AnnexBLL.Save(CaseID, "Case_Xzcfjds");
                     return GetSuccess("保存成功", ID);
                 }
                 else
@@ -477,9 +477,9 @@ namespace UI.Tools
                 {
                     CaseBLL.UpdateWaitSettle(CaseID);//修改案件为待结案
 
-                    SheetMenuInfo infoMenu = SheetMenuDAL.FindOneByMethod("Case_CaseXqccjds");
+                    SheetMenuInfo infoMenu = SheetMenuDAL.FindOneByMethod("Case_Xqccjds");
                     CaseDAL.UpdateStage(CaseID, infoMenu.Stage);
-                    AnnexBLL.Save(CaseID, "Case_CaseXqccjds");
+                    AnnexBLL.Save(CaseID, "Case_Xqccjds");
                     return GetSuccess("保存成功", ID);
                 }
                 else

@@ -384,7 +384,7 @@ namespace UI.Tools
                     //指挥中心批注（主要处理信访案件）
                     if (role.ID == 8 && Back != "")
                     {
-                        DAL.CaseXzcfgzspbDAL.Audit(ID, Util.AuditNum.Two, "Prev");
+                        DAL.CaseAjysspbDAL.Audit(ID, Util.AuditNum.Two, "Prev");
                     }
                     Model.SheetMenuInfo menu = DAL.SheetMenuDAL.FindOneByMethod("Case_Ajysspb");
                     DAL.CaseDAL.UpdateStage(CaseID, menu.Stage);
@@ -593,7 +593,7 @@ namespace UI.Tools
                     //指挥中心批注（主要处理信访案件）
                     if (role.ID == 8 && Back != "")
                     {
-                        DAL.CaseXzcfgzspbDAL.Audit(ID, Util.AuditNum.Two, "Prev");
+                        DAL.CaseLaspbDAL.Audit(ID, Util.AuditNum.Two, "Prev");
                     }
 
                     Model.CaseLatzsInfo letze = DAL.CaseLatzsDAL.FindOneByCaseID(CaseID);

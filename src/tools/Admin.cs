@@ -173,7 +173,7 @@ namespace UI.Tools
                 int maxNum = 0;
                 if (ID == 0)
                 {
-                    string delNum = CaseDAL.FindDeleteNum(config.NumType, caseinfo.DepartID, ref date);
+                    string delNum = CaseDAL.FindDeleteNum(config.NumType, aInfo.DepartID, ref date);
                     if (delNum == "")
                     {
                         if (config.NumType == 1)

@@ -255,6 +255,10 @@ namespace UI.Tools
                         Num = (Numint + 1).ToString().PadLeft(config.ZeroCount, '0');
                     }
                 }
+                else if (ID == 0)
+                {
+                    Num = Numint.ToString().PadLeft(config.ZeroCount, '0');
+                }
                 int affectedRow = 0;
                 GuideInfo info = new GuideInfo()
                 {

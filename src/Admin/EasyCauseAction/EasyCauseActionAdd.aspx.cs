@@ -13,6 +13,7 @@ namespace UI.Admin.EasyCauseAction
 		public List<CauseTypeInfo> causetypelist = new List<CauseTypeInfo>();
 		protected void Page_Load(object sender, EventArgs e)
 		{
+			causetypelist = CauseTypeDAL.FindAll();
 			int id = JobRequest.GetRequestInt("id");
 			if (id != 0) {
 				info = EasyCauseActionDAL.FindOneByID(id);
