@@ -21,12 +21,10 @@ namespace BLL
             {
                 return result;
             }
+            // 承办人在这张文书上只留一行：先取得（或新增）他的这一行，再改为待查看
+            HasReadDAL.HasRead(CaseID, ownerID, Method);
             HasReadInfo read = HasReadDAL.FindListByCaseID(ownerID, CaseID).FirstOrDefault(x => x.Method == Method);
-            if (read != null)
-            {
-                return CommonDAL.UpdateColumnByID(read.ID, "IsHandle", 0, "[m_has_read]");
-            }
-            return HasReadDAL.Save(new HasReadInfo() { CaseID = CaseID, AdminID = ownerID, Method = Method ?? "", IsHandle = 0 }) > 0;
+            return read != null && CommonDAL.UpdateColumnByID(read.ID, "IsHandle", 0, "[m_has_read]");
         }
     }
 }
