@@ -41,6 +41,8 @@ namespace UI.Tests
 
             int http = FreePort(), fastcgi = FreePort();
             BaseUrl = "http://127.0.0.1:" + http;
+            string config = Path.Combine(Root, "Web.config");
+            File.WriteAllText(config, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(config), "(key=\"UploadHost\" value=\")[^\"]*", "${1}" + BaseUrl));
             File.WriteAllText(Path.Combine(Root, "nginx.conf"), File.ReadAllText(Path.Combine(repo, "nginx.conf"))
                 .Replace("/tmp/site-nginx", Path.Combine(Root, "nginx")).Replace("127.0.0.1:8080", "127.0.0.1:" + http)
                 .Replace("127.0.0.1:9000", "127.0.0.1:" + fastcgi).Replace("root src;", "root " + Root + ";"));
