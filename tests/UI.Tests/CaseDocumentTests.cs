@@ -157,6 +157,9 @@ namespace UI.Tests
                 Assert.Equal("/upload/p.jpg", Rows(method, caseId)[1]["Photo"]);
             }
             Assert.Equal(2, CaseXczpjsmDAL.FindListByCaseID(caseId).Count);
+            // the legal review opinion keeps its Back to itself
+            Ok(Token(1), "Save_CaseFzshyjs", "CaseID", caseId, "Back", "退回");
+            Assert.Equal(new[] { "重拍", "重拍" }, Rows("Case_Zlgzqkfcjl", caseId).Select(x => (string)x["Back"]));
         }
 
         /// <summary>Approval forms: act, the NoteNum its final approval sets (0: none), whether it replies 1/2 rather than its ID.</summary>
