@@ -53,10 +53,13 @@ namespace UI.Tests
             {
                 try
                 {
-                    Client.GetAsync("/tools/Upload.ashx").Result.Content.ReadAsStringAsync().Wait();
-                    break;
+                    if (Client.GetAsync("/tools/Upload.ashx").Result.IsSuccessStatusCode)
+                    {
+                        break;
+                    }
+                    throw new HttpRequestException("not up yet");
                 }
-                catch (Exception) when (i < 120)
+                catch (Exception) when (i < 240)
                 {
                     Thread.Sleep(500);
                 }
