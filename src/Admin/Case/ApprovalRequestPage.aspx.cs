@@ -26,7 +26,7 @@ namespace UI.Admin.Case
             if (ID != 0)
             {
                 //标记已读
-                HasReadDAL.HasRead(ID, BLL.BusinessHelper.MyAdmin.ID, System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name);
+                HasReadDAL.HasRead(ID, BLL.BusinessHelper.MyAdmin.ID, "Case_Xxdjbczjspb");
                 info = CaseBLL.FindOneByID(ID);
                 var causeaction = CauseActionDAL.FindOneByID(info.CauseActionID);
                 entity = CaseXxdjbczjspbDAL.FindOneByCaseID(ID);
@@ -34,7 +34,7 @@ namespace UI.Admin.Case
                 entity.SaveReason = "《中华人民共和国行政处罚法》第五十六条。";
                 // LegalBasis takes the cause of action's Violated text, not its LegalBasis.
                 entity.LegalBasis = causeaction.Violated;
-                Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name).ImgList;
+                Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, "Case_Xxdjbczjspb").ImgList;
             }
         }
         public CaseInfo info = new CaseInfo();

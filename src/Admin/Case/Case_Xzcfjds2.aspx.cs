@@ -29,7 +29,7 @@ namespace UI.Admin.Case {
                 // splits it; empty evidence gives a single empty entry.
                 Evidences = entity.Evidence.Replace( "\n","&" ).Split( '&' ).ToList();
                 // Images are looked up by case id plus this class name.
-                Imgs = DAL.AnnexDAL.FindOneByCaseIDAndMethod( id,System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name ).ImgList;
+                Imgs = DAL.AnnexDAL.FindOneByCaseIDAndMethod( id,"Case_Xzcfjds" ).ImgList;
             }
             // The contact details follow the case's department, or the current admin's department
             // when no id is given.

@@ -41,7 +41,7 @@ namespace UI.Admin.Case
                 entity.Base = entity.Base == "" ? xzcfgzspb.Base : entity.Base;
                 entity.Inform = entity.Inform == "" ? Common.FilterChar("当事人未在规定时间内提出陈述申辩要求。") : entity.Inform;
                 entity.CBRYJ = entity.CBRYJ == "" ? xzcfgzspb.CBRYJ : entity.CBRYJ;
-                Imgs = DAL.AnnexDAL.FindOneByCaseIDAndMethod(id, MethodBase.GetCurrentMethod().DeclaringType.Name).ImgList;
+                Imgs = DAL.AnnexDAL.FindOneByCaseIDAndMethod(id, "Case_Xzcfjdspb").ImgList;
             }
 		}
     }

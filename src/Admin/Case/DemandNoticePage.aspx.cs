@@ -32,7 +32,7 @@ namespace UI.Admin.Case {
                 auto_str1 += string.Format( "       联系电话：" + config.Phone + "\n" );
                 auto_str1 += string.Format( "       地 址：" + config.Address );
 
-                Imgs = DAL.AnnexDAL.FindOneByCaseIDAndMethod( id,System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name ).ImgList;
+                Imgs = DAL.AnnexDAL.FindOneByCaseIDAndMethod( id,"Case_Xzjdlxcgs" ).ImgList;
             }
         }
 

@@ -29,7 +29,7 @@ namespace UI.Admin.Case
                 entity = CaseDzsjzjtqblDAL.FindOneByCaseID(ID);
                 // The annex key is this class's name, so renaming the class breaks the link to
                 // stored images.
-                Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name).ImgList;
+                Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, "Case_Dzsjzjtqbl").ImgList;
             }
         }
         public CaseInfo info = new CaseInfo();

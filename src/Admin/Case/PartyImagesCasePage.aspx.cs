@@ -39,7 +39,7 @@ namespace UI.Admin.Case
                 xzjg_lawimg = UserDAL.FindOneByLawNum(info.XZJGLawNum).LawImg;
                 // The annex lookup key is this class's own name, so renaming the class changes
                 // which stored images are found.
-                Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name).ImgList;
+                Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, "Case_Zfzfyj").ImgList;
             }
         }
         public CaseInfo info = new CaseInfo();

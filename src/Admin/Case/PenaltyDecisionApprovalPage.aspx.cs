@@ -27,7 +27,7 @@ namespace UI.Admin.Case {
                 // This replaces the current admin's DepartName with the department of the admin
                 // who owns the case.
                 BLL.BusinessHelper.MyAdmin.DepartName = DepartDAL.FindOneByID( user.DepartID ).Name;
-                HasReadDAL.HasRead( id,BLL.BusinessHelper.MyAdmin.ID,System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name );
+                HasReadDAL.HasRead( id,BLL.BusinessHelper.MyAdmin.ID,"Case_Xzcfjdspb" );
                 causeaction = CauseActionDAL.FindOneByID( info.CauseActionID );
                 // The fact text is built from the filing date, party, cause, the prior notice's
                 // basic case, and the violated rule, legal basis and penalty range of the cause
@@ -39,7 +39,7 @@ namespace UI.Admin.Case {
                 // Lower is printed with two decimals, e.g. 500 gives "500.00"; Upper is inserted
                 // as the amount in words.
                 entity.CBRYJ = entity.CBRYJ == "" ? Util.Common.FilterChar( "拟对" + info.RealName + "作出：" + adjczjbg.Deal + "罚款" + adjczjbg.Lower.ToString( "0.00" ) + "元（大写：" + adjczjbg.Upper + "）的处罚（处理）决定，建议下达决定文书。" ) : entity.CBRYJ;
-                Imgs = AnnexDAL.FindOneByCaseIDAndMethod( id,System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name ).ImgList;
+                Imgs = AnnexDAL.FindOneByCaseIDAndMethod( id,"Case_Xzcfjdspb" ).ImgList;
 
             }
         }

@@ -31,7 +31,7 @@ namespace UI.Admin.Case {
                 auto_str2 = entity.Evidence == "" ? ( InvestigationReport.Evidence == "" ? "证据一：现场勘验笔录和照片、现场勘验图，证明：违法地点和违法事实；\n证据二：询问笔录，证明：案件违法事实；" : InvestigationReport.Evidence ) : entity.Evidence;
                 // Images are keyed by case id and this class name, so renaming the class detaches
                 // its stored images.
-                Imgs = DAL.AnnexDAL.FindOneByCaseIDAndMethod( id,System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name ).ImgList;
+                Imgs = DAL.AnnexDAL.FindOneByCaseIDAndMethod( id,"Case_Xzcfsxgzs" ).ImgList;
 
             }
             // With no id the contact details come from the current admin's department, otherwise

@@ -29,7 +29,7 @@ namespace UI.Admin.Case
                 list = CaseZlgzqkfcjlDAL.FindListByCaseID(ID);
                 // The annex key is this class's name, so renaming the class changes which stored
                 // images are found.
-                Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name).ImgList;
+                Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, "Case_Zlgzqkfcjl").ImgList;
             }
         }
         public CaseInfo info = new CaseInfo();

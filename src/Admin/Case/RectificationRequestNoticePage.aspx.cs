@@ -30,7 +30,7 @@ namespace UI.Admin.Case
                 causeaction = CauseActionDAL.FindOneByID(info.CauseActionID);
                 auto_str1 = causeaction.Violated;
                 auto_str2 = causeaction.LegalBasis;
-                Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name).ImgList;
+                Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, "Case_Zlxqgztzs").ImgList;
             }
             // A new notice takes contacts from the current admin's department. A saved notice uses
             // the case's department.

@@ -24,7 +24,7 @@ namespace UI.Admin.Case {
 
 
                 // Images are keyed by case id and this class name.
-                Imgs = DAL.AnnexDAL.FindOneByCaseIDAndMethod( id,System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name ).ImgList;
+                Imgs = DAL.AnnexDAL.FindOneByCaseIDAndMethod( id,"Case_Zyfqjntzs" ).ImgList;
             }
 
             // The department falls back to the signed-in admin when no case id is present.

@@ -27,7 +27,7 @@ namespace UI.Admin.Case
             {
                 info = CaseBLL.FindOneByID(ID);
                 entity = CaseXqtgcltzsDAL.FindOneByCaseID(ID);
-                Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name).ImgList;
+                Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, "Case_Xqtgcltzs").ImgList;
             }
             // A blank Sheet gives three empty slots for the markup to index. A saved Sheet is
             // split on '&' and may hold any number of parts.
