@@ -28,7 +28,6 @@ namespace UI.Admin.Case {
                 // Newlines become '&' before the split, so an '&' inside an evidence line also
                 // splits it; empty evidence gives a single empty entry.
                 Evidences = entity.Evidence.Replace( "\n","&" ).Split( '&' ).ToList();
-                // Images are looked up by case id plus this class name.
                 Imgs = DAL.AnnexDAL.FindOneByCaseIDAndMethod( id,"Case_Xzcfjds" ).ImgList;
             }
             // The contact details follow the case's department, or the current admin's department

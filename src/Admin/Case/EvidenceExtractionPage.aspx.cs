@@ -27,8 +27,6 @@ namespace UI.Admin.Case
             {
                 info = CaseBLL.FindOneByID(ID);
                 entity = CaseDzsjzjtqblDAL.FindOneByCaseID(ID);
-                // The annex key is this class's name, so renaming the class breaks the link to
-                // stored images.
                 Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, "Case_Dzsjzjtqbl").ImgList;
             }
         }

@@ -37,8 +37,6 @@ namespace UI.Admin.Case
                 dwld_lawimg = UserDAL.FindOneByLawNum(info.DWLDLawNum).LawImg;
                 fzjg_lawimg = UserDAL.FindOneByLawNum(info.FZJGLawNum).LawImg;
                 xzjg_lawimg = UserDAL.FindOneByLawNum(info.XZJGLawNum).LawImg;
-                // The annex lookup key is this class's own name, so renaming the class changes
-                // which stored images are found.
                 Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, "Case_Zfzfyj").ImgList;
             }
         }

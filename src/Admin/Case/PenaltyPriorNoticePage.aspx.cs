@@ -29,8 +29,6 @@ namespace UI.Admin.Case {
                 // The saved notice evidence wins, then the investigation report evidence, and only
                 // when both are empty does the fixed two-item wording apply.
                 auto_str2 = entity.Evidence == "" ? ( InvestigationReport.Evidence == "" ? "证据一：现场勘验笔录和照片、现场勘验图，证明：违法地点和违法事实；\n证据二：询问笔录，证明：案件违法事实；" : InvestigationReport.Evidence ) : entity.Evidence;
-                // Images are keyed by case id and this class name, so renaming the class detaches
-                // its stored images.
                 Imgs = DAL.AnnexDAL.FindOneByCaseIDAndMethod( id,"Case_Xzcfsxgzs" ).ImgList;
 
             }

@@ -27,8 +27,6 @@ namespace UI.Admin.Case
             {
                 info = CaseBLL.FindOneByID(ID);
                 list = CaseZlgzqkfcjlDAL.FindListByCaseID(ID);
-                // The annex key is this class's name, so renaming the class changes which stored
-                // images are found.
                 Imgs = AnnexDAL.FindOneByCaseIDAndMethod(ID, "Case_Zlgzqkfcjl").ImgList;
             }
         }

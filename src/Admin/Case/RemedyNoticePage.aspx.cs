@@ -23,7 +23,6 @@ namespace UI.Admin.Case {
                 PenaltyDecision = CaseXzcfjdsDAL.FindOneByCaseID( id );
 
 
-                // Images are keyed by case id and this class name.
                 Imgs = DAL.AnnexDAL.FindOneByCaseIDAndMethod( id,"Case_Zyfqjntzs" ).ImgList;
             }
 
