@@ -6,7 +6,7 @@ namespace DAL
     /// <summary>
     /// 审批表（有 AuditNum 列）共用的审批流转；三级审批表（App 有承办机构、法制机构、行政机关三步）直接继承它
     /// </summary>
-    public class AuditDAL<T> : BaseDAL<T> where T : new()
+    public class AuditDAL<T> : CaseDocDAL<T> where T : new()
     {
         /// <summary>审批已结束，没有哪一级待审（不等于任何角色的 AuditNum；API.2.cs 的结案审批表按它提醒结案）</summary>
         public const int Closed = 100;

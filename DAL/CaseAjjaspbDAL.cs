@@ -4,9 +4,5 @@ namespace DAL
 {
     public class CaseAjjaspbDAL : TwoStepAuditDAL<CaseAjjaspbInfo>
     {
-        public static CaseAjjaspbInfo FindOneByCaseID(int caseID)
-        {
-            return QueryOne("SELECT * FROM [" + Table + "] WHERE CaseID=@p0 ORDER BY ID DESC LIMIT 1", caseID);
-        }
     }
 }

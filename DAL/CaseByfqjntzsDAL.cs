@@ -2,11 +2,7 @@ using Model;
 
 namespace DAL
 {
-    public class CaseByfqjntzsDAL : BaseDAL<CaseByfqjntzsInfo>
+    public class CaseByfqjntzsDAL : CaseDocDAL<CaseByfqjntzsInfo>
     {
-        public static CaseByfqjntzsInfo FindOneByCaseID(int caseID)
-        {
-            return QueryOne("SELECT * FROM [" + Table + "] WHERE CaseID=@p0 ORDER BY ID DESC LIMIT 1", caseID);
-        }
     }
 }

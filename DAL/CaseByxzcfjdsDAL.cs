@@ -2,11 +2,7 @@ using Model;
 
 namespace DAL
 {
-    public class CaseByxzcfjdsDAL : BaseDAL<CaseByxzcfjdsInfo>
+    public class CaseByxzcfjdsDAL : CaseDocDAL<CaseByxzcfjdsInfo>
     {
-        public static CaseByxzcfjdsInfo FindOneByCaseID(int caseID)
-        {
-            return QueryOne("SELECT * FROM [" + Table + "] WHERE CaseID=@p0 ORDER BY ID DESC LIMIT 1", caseID);
-        }
     }
 }

@@ -2,11 +2,7 @@ using Model;
 
 namespace DAL
 {
-    public class CaseDzsjzjtqblDAL : BaseDAL<CaseDzsjzjtqblInfo>
+    public class CaseDzsjzjtqblDAL : CaseDocDAL<CaseDzsjzjtqblInfo>
     {
-        public static CaseDzsjzjtqblInfo FindOneByCaseID(int caseID)
-        {
-            return QueryOne("SELECT * FROM [" + Table + "] WHERE CaseID=@p0 ORDER BY ID DESC LIMIT 1", caseID);
-        }
     }
 }

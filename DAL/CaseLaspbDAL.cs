@@ -16,10 +16,5 @@ namespace DAL
             }
             return Query("SELECT * FROM [" + Table + "] WHERE CaseID IN (" + CommonDAL.InParams(ids.Count) + ") ORDER BY ID", ids.Cast<object>().ToArray());
         }
-
-        public static CaseLaspbInfo FindOneByCaseID(int caseID)
-        {
-            return QueryOne("SELECT * FROM [" + Table + "] WHERE CaseID=@p0 ORDER BY ID DESC LIMIT 1", caseID);
-        }
     }
 }

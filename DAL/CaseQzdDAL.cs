@@ -2,11 +2,7 @@ using Model;
 
 namespace DAL
 {
-    public class CaseQzdDAL : BaseDAL<CaseQzdInfo>
+    public class CaseQzdDAL : CaseDocDAL<CaseQzdInfo>
     {
-        public static CaseQzdInfo FindOneByCaseID(int caseID)
-        {
-            return QueryOne("SELECT * FROM [" + Table + "] WHERE CaseID=@p0 ORDER BY ID DESC LIMIT 1", caseID);
-        }
     }
 }

@@ -2,11 +2,7 @@ using Model;
 
 namespace DAL
 {
-    public class CaseXcjckyblDAL : BaseDAL<CaseXcjckyblInfo>
+    public class CaseXcjckyblDAL : CaseDocDAL<CaseXcjckyblInfo>
     {
-        public static CaseXcjckyblInfo FindOneByCaseID(int caseID)
-        {
-            return QueryOne("SELECT * FROM [" + Table + "] WHERE CaseID=@p0 ORDER BY ID DESC LIMIT 1", caseID);
-        }
     }
 }

@@ -1,13 +1,8 @@
-using System.Collections.Generic;
 using Model;
 
 namespace DAL
 {
-    public class CaseZjzpdjbDAL : BaseDAL<CaseZjzpdjbInfo>
+    public class CaseZjzpdjbDAL : CaseDocDAL<CaseZjzpdjbInfo>
     {
-        public static List<CaseZjzpdjbInfo> FindListByCaseID(int caseID)
-        {
-            return Query("SELECT * FROM [" + Table + "] WHERE CaseID=@p0 ORDER BY ID", caseID);
-        }
     }
 }

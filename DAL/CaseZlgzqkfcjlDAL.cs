@@ -1,15 +1,9 @@
-using System.Collections.Generic;
 using Model;
 
 namespace DAL
 {
-    public class CaseZlgzqkfcjlDAL : BaseDAL<CaseZlgzqkfcjlInfo>
+    public class CaseZlgzqkfcjlDAL : CaseDocDAL<CaseZlgzqkfcjlInfo>
     {
-        public static List<CaseZlgzqkfcjlInfo> FindListByCaseID(int caseID)
-        {
-            return Query("SELECT * FROM [" + Table + "] WHERE CaseID=@p0 ORDER BY ID", caseID);
-        }
-
         /// <summary>把该案件所有行的 Back 改为 back</summary>
         public static int UpdateBack(int caseID, string back)
         {

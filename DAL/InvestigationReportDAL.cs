@@ -4,7 +4,7 @@ using Model;
 
 namespace DAL
 {
-    public class InvestigationReportDAL : BaseDAL<CaseAjdczjbgInfo>
+    public class InvestigationReportDAL : CaseDocDAL<CaseAjdczjbgInfo>
     {
         /// <summary>逗号分隔的案件 ID 对应的行（可为空串）</summary>
         public static List<CaseAjdczjbgInfo> FindListByCaseIDs(string caseIDs)
@@ -15,11 +15,6 @@ namespace DAL
                 return new List<CaseAjdczjbgInfo>();
             }
             return Query("SELECT * FROM [" + Table + "] WHERE CaseID IN (" + CommonDAL.InParams(ids.Count) + ") ORDER BY ID", ids.Cast<object>().ToArray());
-        }
-
-        public static CaseAjdczjbgInfo FindOneByCaseID(int caseID)
-        {
-            return QueryOne("SELECT * FROM [" + Table + "] WHERE CaseID=@p0 ORDER BY ID DESC LIMIT 1", caseID);
         }
     }
 }
