@@ -45,6 +45,17 @@ var Site = (function () {
             });
     }
 
+    // A signed form posted by the browser itself, for acts that answer with a file (Export_*).
+    function download(act, data) {
+        var ts = Math.floor(Date.now() / 1000).toString(), form = document.createElement('form');
+        form.method = 'post'; form.action = '/tools/Admin.ashx';
+        data = Object.assign({ Act: act, Timestamp: ts, Sign: md5(act + ts + window.SIGN_KEY), Token: localStorage.getItem('token') || '' }, data);
+        Object.keys(data).forEach(function (k) {
+            var i = document.createElement('input'); i.type = 'hidden'; i.name = k; i.value = data[k]; form.appendChild(i);
+        });
+        document.body.appendChild(form); form.submit(); form.remove();
+    }
+
     function fields(form) {
         var data = {};
         Array.prototype.forEach.call(form.elements, function (el) {
@@ -74,6 +85,15 @@ var Site = (function () {
                     };
                     td.appendChild(del);
                 }
+                (table.getAttribute('data-links') || '').split('|').filter(String).forEach(function (l) {
+                    var a = document.createElement('a'); a.href = l.split('=').slice(1).join('=') + row.ID; a.textContent = l.split('=')[0] + ' ';
+                    td.appendChild(a);
+                });
+                (table.getAttribute('data-acts') || '').split('|').filter(String).forEach(function (l) {
+                    var b = document.createElement('button'); b.type = 'button'; b.textContent = l.split('=')[0];
+                    b.onclick = function () { call(l.split('=')[1], { ID: row.ID, IDs: row.ID }).then(function (j) { alert(j.msg); fill(table, page); }); };
+                    td.appendChild(b);
+                });
             });
             var count = json.data && json.data.Count, pager = table.nextElementSibling;
             if (pager && pager.className === 'pager') {
@@ -112,6 +132,9 @@ var Site = (function () {
                 call(b.getAttribute('data-call'), JSON.parse(b.getAttribute('data-args') || '{}')).then(function (j) { alert(j.msg); });
             });
         });
+        Array.prototype.forEach.call(document.querySelectorAll('button[data-export]'), function (b) {
+            b.addEventListener('click', function () { download(b.getAttribute('data-export'), fields(document.querySelector(b.getAttribute('data-filter') || 'none') || document.createElement('form'))); });
+        });
         Array.prototype.forEach.call(document.querySelectorAll('input[type=file][data-handle]'), function (input) {
             input.addEventListener('change', function () {
                 var body = new FormData();
@@ -120,12 +143,13 @@ var Site = (function () {
                     .then(function (r) { return r.json(); })
                     .then(function (json) {
                         var target = input.form.elements[input.getAttribute('data-target')];
-                        if (target && json.State) target.value = json.data.Path || json.data.path || json.data;
+                        var path = json.data && (json.data.Path || json.data.path || json.data);
+                        if (target && json.State) target.value = (target.hasAttribute('data-append') && target.value ? target.value + ',' : '') + path;
                         else alert(json.msg);
                     });
             });
         });
     });
 
-    return { md5: md5, call: call, fill: fill };
+    return { md5: md5, call: call, fill: fill, download: download };
 })();
