@@ -1,6 +1,8 @@
 /* The back office's one page script: signs every call to tools/Admin.ashx (Sign = md5(Act + Timestamp + key)),
    keeps the token from Login, posts forms (form[data-act]), fills list tables (table[data-find]), deletes through
-   Delete_* and uploads files through tools/Upload.ashx (input[type=file][data-handle]). */
+   Delete_* and uploads files through tools/Upload.ashx (input[type=file][data-handle]). A list row also gets links
+   (table[data-links="label=url-prefix|..."]) and act buttons (table[data-acts="label=Act|..."], sent ID and IDs = the
+   row's ID); button[data-export] posts a signed form so the browser receives the file. */
 var Site = (function () {
     function md5(str) {
         function add(x, y) { var l = (x & 0xffff) + (y & 0xffff); return (((x >> 16) + (y >> 16) + (l >> 16)) << 16) | (l & 0xffff); }
