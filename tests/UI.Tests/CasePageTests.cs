@@ -147,7 +147,7 @@ namespace UI.Tests
                 { "/Admin/CauseAction/CauseActionAdd.aspx", new[] { "name=\"Num\" value=\"" + (CauseActionDAL.FindMaxNum() + 1) + "\"" } },
                 { "/Admin/CauseAction/CauseActionAdd.aspx?id=" + ca, new[] { "value=\"案由" + tag + "\"", "selected>基准" + tag, "selected>类型" + tag } },
                 { "/Admin/EasyCauseAction/EasyCauseActionList.aspx", new[] { "Find_EasyCauseAction" } },
-                { "/Admin/EasyCauseAction/EasyCauseActionAdd.aspx?id=" + eca, new[] { "简易案由" + tag, "selected>基准" + tag } },
+                { "/Admin/EasyCauseAction/EasyCauseActionAdd.aspx?id=" + eca, new[] { "简易案由" + tag, "selected>基准" + tag, ">类型" + tag } },
                 { "/Admin/Guide/GuideList.aspx", new[] { "Find_Guide" } },
                 { "/Admin/Guide/GuideAdd.aspx?id=" + guide, new[] { "指导" + tag } },
                 { "/Admin/Park/ParkList.aspx", new[] { "执法一中队", "<option>张伟</option>", "<b>" + ParkDAL.FindCount(1) + "</b>" } },
