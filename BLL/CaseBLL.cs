@@ -35,12 +35,11 @@ namespace BLL
         }
 
         /// <summary>
-        /// 删除案件，返回完整的 JSON 回复：只做删除标记（DeleteType=1，行保留），它的编号可由 CaseDAL.FindDeleteNum 重新使用
+        /// 删除管理员能看到的案件，返回完整的 JSON 回复：只做删除标记（DeleteType=1，行保留），它的编号可由 CaseDAL.FindDeleteNum 重新使用
         /// </summary>
         public static string Delete(int AdminID, int ID)
         {
-            CaseInfo info = CaseDAL.FindOneByID(ID);
-            if (info.ID == 0 || info.DeleteType != 0)
+            if (!CaseDAL.IsVisible(ID, AdminID))
             {
                 return Common.GetFaild("案件不存在");
             }

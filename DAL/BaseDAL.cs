@@ -86,7 +86,7 @@ namespace DAL
             total = Scalar("SELECT COUNT(*) FROM [" + Table + "] WHERE " + where, ps);
             int size = pager.PageSize > 0 ? pager.PageSize : 10;
             int index = pager.PageIndex > 0 ? pager.PageIndex : 1;
-            return Query("SELECT * FROM [" + Table + "] WHERE " + where + " ORDER BY " + order + " LIMIT " + size + " OFFSET " + (index - 1) * size, ps);
+            return Query("SELECT * FROM [" + Table + "] WHERE " + where + " ORDER BY " + order + " LIMIT @p" + ps.Length + " OFFSET @p" + (ps.Length + 1), ps.Concat(new object[] { size, (index - 1) * size }).ToArray());
         }
     }
 }

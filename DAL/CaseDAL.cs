@@ -37,7 +37,7 @@ namespace DAL
         }
 
         /// <summary>管理员可见的部门：所在部门的 DepartIDs 为 "0" 时全部可见，否则为其中的部门和本部门；adminID 为 0 时不限</summary>
-        private static string Visible(int adminID)
+        private static string Visible(List<object> ps, int adminID)
         {
             if (adminID == 0)
             {
@@ -55,7 +55,7 @@ namespace DAL
             }
             List<int> ids = Ints(departIDs);
             ids.Add(Convert.ToInt32(dt.Rows[0]["DepartID"]));
-            return " AND DepartID IN (" + string.Join(",", ids.Distinct()) + ")";
+            return " AND DepartID IN (" + string.Join(",", ids.Distinct().Select(id => P(ps, id))) + ")";
         }
 
         private static List<int> Ints(string csv)
@@ -102,7 +102,7 @@ namespace DAL
         /// <summary>FindPage、FindExport 的条件，0 或 "" 表示不筛选</summary>
         private static string Where(List<object> ps, int adminID, int type, int year, int departID, int causeActionID, int causeFromID, int causeTypeID, decimal minMoney, decimal maxMoney, string zbr, string xbr, string num, string grade, string ids, int personType, int state, string afBegin, string afEnd, string laBegin, string laEnd, string jaBegin, string jaEnd)
         {
-            string where = "DeleteType=0" + Visible(adminID);
+            string where = "DeleteType=0" + Visible(ps, adminID);
             if (type != 0)
             {
                 where += " AND Type=" + P(ps, type);
@@ -155,7 +155,7 @@ namespace DAL
             if (!string.IsNullOrEmpty(ids))
             {
                 List<int> list = Ints(ids);
-                where += list.Count == 0 ? " AND 1=0" : " AND ID IN (" + string.Join(",", list) + ")";
+                where += list.Count == 0 ? " AND 1=0" : " AND ID IN (" + string.Join(",", list.Select(id => P(ps, id))) + ")";
             }
             if (personType != 0)
             {
@@ -196,7 +196,7 @@ namespace DAL
         public static List<CaseInfo> FindSearchPage(int AdminID, int State, PagerInfo pager, out int total)
         {
             List<object> ps = new List<object>();
-            string where = "DeleteType=0" + Visible(AdminID);
+            string where = "DeleteType=0" + Visible(ps, AdminID);
             if (State != 0)
             {
                 where += " AND State=" + P(ps, State);
@@ -225,7 +225,7 @@ namespace DAL
             {
                 ors.Add("(State=2 AND EXISTS (SELECT 1 FROM [m_case_ajjaspb] f WHERE f.CaseID=[m_case].ID AND f.AuditNum=100))");
             }
-            return "DeleteType=0" + Visible(adminID) + (ors.Count == 0 ? " AND 1=0" : " AND (" + string.Join(" OR ", ors) + ")");
+            return "DeleteType=0" + Visible(ps, adminID) + (ors.Count == 0 ? " AND 1=0" : " AND (" + string.Join(" OR ", ors) + ")");
         }
 
         /// <summary>待审批案件；type 为案件类型（0 不限），最后一个整数参数（调用方都传 12）不使用</summary>
@@ -270,8 +270,8 @@ namespace DAL
         /// <summary>即将到期：办理中、已立案、未作出处罚决定，且距处罚期限不足 RemindDays 天（含已超期）的可见案件</summary>
         public static List<CaseInfo> FindListOfRemind(int AdminID)
         {
-            return Query("SELECT * FROM [m_case] WHERE DeleteType=0" + Visible(AdminID) + " AND State=1 AND LADate>@p0 AND PunishDate<=@p0 AND LADate<@p1 ORDER BY LADate",
-                BaseInfo.DefaultDate, DateTime.Today.AddDays(RemindDays - PunishDays + 1));
+            List<object> ps = new List<object> { BaseInfo.DefaultDate, DateTime.Today.AddDays(RemindDays - PunishDays + 1) };
+            return Query("SELECT * FROM [m_case] WHERE DeleteType=0" + Visible(ps, AdminID) + " AND State=1 AND LADate>@p0 AND PunishDate<=@p0 AND LADate<@p1 ORDER BY LADate", ps.ToArray());
         }
 
         /// <summary>处罚期限倒计时：立案后 PunishDays（加 days）天内作出决定；不适用时为 ""</summary>
@@ -319,9 +319,9 @@ namespace DAL
         /// <summary>管理员可见（departID 不为 0 时限该部门）的最大案件 ID</summary>
         public static int FindMaxID(int DepartID, int AdminID)
         {
-            return DepartID == 0
-                ? Scalar("SELECT MAX(ID) FROM [m_case] WHERE DeleteType=0" + Visible(AdminID))
-                : Scalar("SELECT MAX(ID) FROM [m_case] WHERE DeleteType=0" + Visible(AdminID) + " AND DepartID=@p0", DepartID);
+            List<object> ps = new List<object>();
+            string where = "DeleteType=0" + Visible(ps, AdminID) + (DepartID == 0 ? "" : " AND DepartID=" + P(ps, DepartID));
+            return Scalar("SELECT MAX(ID) FROM [m_case] WHERE " + where, ps.ToArray());
         }
 
         /// <summary>
@@ -361,7 +361,8 @@ namespace DAL
             int numType = DbHelper.Columns("m_config").Contains("NumType") ? Scalar("SELECT NumType FROM [m_config] WHERE ID=1") : 0;
             if (numType == 1 || numType == 2)
             {
-                where += " AND substr(OrderDate,1,4)='" + DateTime.Now.Year + "'";
+                where += " AND substr(OrderDate,1,4)=@p" + ps.Length;
+                ps = ps.Concat(new object[] { DateTime.Now.Year.ToString() }).ToArray();
             }
             return Scalar("SELECT IFNULL(MAX(CAST(Num AS INTEGER)),0) FROM [m_case] WHERE 1=1" + where, ps);
         }
@@ -439,7 +440,14 @@ namespace DAL
             string date = JADate > BaseInfo.DefaultDate
                 ? P(ps, JADate)
                 : "CASE WHEN JADate>" + P(ps, BaseInfo.DefaultDate) + " THEN JADate ELSE " + P(ps, DateTime.Now) + " END";
-            return Execute("UPDATE [m_case] SET State=3, JADate=" + date + " WHERE ID=@p0 AND DeleteType=0" + Visible(AdminID), ps.ToArray()) > 0;
+            return Execute("UPDATE [m_case] SET State=3, JADate=" + date + " WHERE ID=@p0 AND DeleteType=0" + Visible(ps, AdminID), ps.ToArray()) > 0;
+        }
+
+        /// <summary>管理员能否看到这个未删除的案件（同列表的部门范围）</summary>
+        public static bool IsVisible(int ID, int AdminID)
+        {
+            List<object> ps = new List<object> { ID };
+            return Scalar("SELECT COUNT(*) FROM [m_case] WHERE ID=@p0 AND DeleteType=0" + Visible(ps, AdminID), ps.ToArray()) > 0;
         }
 
         /// <summary>待结案：State=2，记结案日期</summary>

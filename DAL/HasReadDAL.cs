@@ -45,7 +45,7 @@ namespace DAL
             {
                 return new List<HasReadInfo>();
             }
-            return Query("SELECT * FROM [m_has_read] WHERE AdminID=@p0 AND IsHandle=1 AND CaseID IN (" + string.Join(",", ids) + ") ORDER BY ID", adminID);
+            return Query("SELECT * FROM [m_has_read] WHERE AdminID=@p0 AND IsHandle=1 AND CaseID IN (" + CommonDAL.InParams(ids.Count, 1) + ") ORDER BY ID", new object[] { adminID }.Concat(ids.Cast<object>()).ToArray());
         }
     }
 }

@@ -23,7 +23,9 @@ namespace Util
                     {
                         return "";
                     }
-                    return BitConverter.ToUInt16(image.GetPropertyItem(0x0112).Value, 0).ToString();
+                    // 值按文件自身的字节序给出（"MM" 为大端），方向值只有 1-8
+                    int value = BitConverter.ToUInt16(image.GetPropertyItem(0x0112).Value, 0);
+                    return (value > 0xFF ? value >> 8 : value).ToString();
                 }
             }
             catch (Exception)

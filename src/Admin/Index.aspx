@@ -9,7 +9,9 @@
             document.getElementById('RemindCount').textContent = j.data.RemindCount;
         });
     </script>
-    <% var menus = MenuDAL.FindAll().Where(m => m.IsShow == 1).ToList(); %>
+    <% var me = BLL.BusinessHelper.MyAdmin; string own = AdminDAL.FindOneByID(me.ID).Power;
+       var power = (own != "" ? own : RoleDAL.FindOneByID(me.RoleID).Power).Split(',');
+       var menus = MenuDAL.FindAll().Where(m => m.IsShow == 1 && (me.ID == 1 || power.Contains("menu-" + m.ID))).ToList(); %>
     <% foreach (var group in menus.Where(m => m.ParentID == 0)) { %>
     <h3><%= group.Name %></h3>
     <ul class="menu">

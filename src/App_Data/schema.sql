@@ -1198,6 +1198,12 @@ CREATE TABLE m_user (
 INSERT INTO m_config (ID, WebName, Logo, ComName, Contact, Phone, Address, BankName, BankAccount, BankNum, Government, Courthouse, NumType, ZeroCount, EasyZeGai1, EasyZeGai2, EasyChuFa1, EasyChuFa2, EasyChuFa3, EasyPrint, ParkWhich, ParkAddress, ParkPhone, ParkGaoZhi, ParkChuFa1, ParkChuFa2, ParkChuFa3, ParkPrint, UpFolds, UpFiles) VALUES
 (1, '行政执法案件管理系统', '', '示例市综合行政执法局', '王明', '0000-12345678', '示例市示例区人民路1号', '示例银行示例市分行', '示例市财政局非税收入专户', '6200000000000000001', '示例市人民政府', '示例市示例区人民法院', 1, 4, '经查，你（单位）于{{AFDate}}在{{AFAddress}}{{EasyCauseActionName}}，违反了{{Violated}}的规定。依据{{LegalBasis}}的规定，', '如不服本通知，可以在收到本通知书之日起六十日内向{{Government}}申请行政复议，或者在六个月内依法向{{Courthouse}}提起行政诉讼。', '于{{AFDate}}在{{AFAddress}}{{EasyCauseActionName}}，违反了{{Violated}}的规定。当事人陈述申辩：{{Defense}}。依据{{Measure}}，违法情节属{{Grade}}。', '依据{{LegalBasis}}的规定，决定给予如下行政处罚：', '如不服本处罚决定，可以在收到本决定书之日起六十日内向{{Government}}申请行政复议，或者在六个月内依法向{{Courthouse}}提起行政诉讼。', '', '《示例市机动车停车管理条例》', '示例市示例区人民路1号', '0000-12345679', '你（单位）的机动车未按规定停放，请立即驶离，并于七日内持本告知单到执法部门接受处理；逾期不接受处理的，将依法作出处罚决定。', '经查，你（单位）的机动车于{{CreateDate}}在{{Address}}未按规定停放，', '违反了《示例市机动车停车管理条例》的规定，依据该条例决定给予罚款的行政处罚。', '如不服本处罚决定，可以在收到本决定书之日起六十日内依法申请行政复议，或者在六个月内依法提起行政诉讼。', '', '', '');
 
+-- 地区（App 的城市列表 Find_CityData）
+INSERT INTO m_area (ID, Name) VALUES
+(1, '示例市'),
+(2, '示例区'),
+(3, '示例县');
+
 -- 后台菜单：每个直接打开的后台页面一项
 INSERT INTO m_menu (ID, ParentID, Name, Path, Btns, Icon, BgColor, IsShow, Sort) VALUES
 (1, 0, '案件管理', '', '', '', '', 1, 1),
@@ -1255,7 +1261,7 @@ INSERT INTO m_role (ID, Name, AuditNum, Power, ModelPower, Sort) VALUES
 (7, '中队长', 1, 'menu-1,menu-2,menu-3,menu-4,menu-5,menu-6,menu-7,menu-8,menu-9,menu-10,menu-11,menu-12,menu-13,menu-14,menu-15,menu-16,menu-17,menu-18,menu-19,menu-20,menu-21,menu-22,menu-23,menu-24,menu-25,menu-26,menu-27,menu-28,menu-29,menu-30,menu-31,menu-32,menu-33,menu-34,menu-35,menu-36,menu-37,menu-38,menu-39,menu-40,menu-41,menu-42,menu-43', '1,2,3,4', 7),
 (8, '指挥中心', 0, 'menu-1,menu-2,menu-3,menu-4,menu-5,menu-6,menu-7,menu-8,menu-9,menu-10,menu-11,menu-12,menu-13,menu-14,menu-15,menu-16,menu-17,menu-18,menu-19,menu-20,menu-21,menu-22,menu-23,menu-24,menu-25,menu-26,menu-27,menu-28,menu-29,menu-30,menu-31,menu-32,menu-33,menu-34,menu-35,menu-36,menu-37,menu-38,menu-39,menu-40,menu-41,menu-42,menu-43', '1,2,3,4', 8);
 
--- 部门：1、2 在列表中隐藏；DepartIDs 为可见部门（0 为全部）
+-- 部门：DepartIDs 为可见部门（0 为全部）
 INSERT INTO m_depart (ID, Num, Name, DocNum, DepartIDs, CaseFirstNum, EasyFirstNum, ParkFirstNum, IsShow, Sort) VALUES
 (1, '01', '系统管理', '示综执', '0', '1', '1', '1', 1, 1),
 (2, '02', '示例市综合行政执法局', '示综执', '0', '1', '1', '1', 1, 2),

@@ -1,5 +1,5 @@
 /* The back office's one page script: signs every call to tools/Admin.ashx (Sign = md5(Act + Timestamp + key)),
-   keeps the token from Login, posts forms (form[data-act]), fills list tables (table[data-find]), deletes through
+   keeps the token from Login, posts forms (form[data-act]; form[data-show] to Update_IsShow), fills list tables (table[data-find]), deletes through
    Delete_* and uploads files through tools/Upload.ashx (input[type=file][data-handle]). A list row also gets links
    (table[data-links="label=url-prefix|..."]) and act buttons (table[data-acts="label=Act|..."], sent ID and IDs = the
    row's ID); button[data-export] posts a signed form so the browser receives the file. */
@@ -33,13 +33,18 @@ var Site = (function () {
         }).join('');
     }
 
-    function call(act, data) {
+    // The reply as text: Update_IsShow answers with a bare True/False, not JSON.
+    function send(act, data) {
         var ts = Math.floor(Date.now() / 1000).toString(), body = new URLSearchParams();
         body.append('Act', act); body.append('Timestamp', ts);
         body.append('Sign', md5(act + ts + window.SIGN_KEY)); body.append('Token', localStorage.getItem('token') || '');
         Object.keys(data || {}).forEach(function (k) { body.append(k, data[k]); });
         return fetch('/tools/Admin.ashx', { method: 'POST', body: body, credentials: 'same-origin' })
-            .then(function (r) { return r.text(); })
+            .then(function (r) { return r.text(); });
+    }
+
+    function call(act, data) {
+        return send(act, data)
             .then(function (t) {
                 var json = JSON.parse(t);
                 if (json.code === 401) location.href = '/Admin/Login.aspx';
@@ -123,6 +128,12 @@ var Site = (function () {
                     alert(json.msg);
                     if (json.State && form.getAttribute('data-back')) location.href = form.getAttribute('data-back');
                 });
+            });
+        });
+        Array.prototype.forEach.call(document.querySelectorAll('form[data-show]'), function (form) {
+            form.addEventListener('submit', function (e) {
+                e.preventDefault();
+                send('Update_IsShow', fields(form)).then(function (t) { alert(t === 'True' ? '修改成功' : '修改失败'); fill(document.querySelector('table[data-find]'), 1); });
             });
         });
         Array.prototype.forEach.call(document.querySelectorAll('table[data-find]'), function (t) { fill(t, 1); });

@@ -128,15 +128,12 @@ namespace UI.Tests
                 {
                     Assert.Equal(before[f] + (f == "NumType" || f == "ZeroCount" ? "" : "改"), after[f].ToString());
                 }
-                Ok(Call("Save_UpFiles", "UpFolds", "static,Admin", "UpFiles", "static/site.js,Admin/Site.Master"), "保存成功");
-                Stored("m_config", 1, "UpFolds", "static,Admin", "UpFiles", "static/site.js,Admin/Site.Master", "WebName", before["WebName"] + "改");
             }
             finally
             {
                 Ok(Call("Update_Config", ConfigForm(before, (f, v) => v)), "保存成功");
-                Ok(Call("Save_UpFiles", "UpFolds", before["UpFolds"].ToString(), "UpFiles", before["UpFiles"].ToString()), "保存成功");
             }
-            Stored("m_config", 1, "WebName", before["WebName"].ToString(), "UpFolds", before["UpFolds"].ToString());
+            Stored("m_config", 1, "WebName", before["WebName"].ToString());
         }
 
         [Fact]

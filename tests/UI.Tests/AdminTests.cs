@@ -306,6 +306,25 @@ namespace UI.Tests
         // ---- roles (m_role) ----
 
         [Fact]
+        public void TheHomePageListsOnlyTheMenusTheAccountHolds()
+        {
+            int role = Save("Save_Role", "Name", U("角色"), "AuditNum", "1", "Power", "menu-1,menu-3", "ModelPower", "", "Sort", "1");
+            string name = U("菜单");
+            int id = Save("Save_Admin", "UserName", name, "RealName", "菜单员", "UserPwd", "654321", "DepartID", "3", "RoleID", role.ToString());
+            HttpClient browser = NewClient(new CookieContainer());
+            Ok(Site.Parse(Post(browser, "Login", "", null, "UserName", name, "UserPwd", "654321", "Source", "0")), "登陆成功");
+            string home = Page(browser, "/Admin/Index.aspx");
+            Assert.Contains("href=\"/Admin/Case/CaseList.aspx\"", home);
+            Assert.DoesNotContain("/Admin/Case/CaseAdd.aspx", home);
+            Assert.DoesNotContain("<h3>系统管理</h3>", home);
+            // the account's own Power, once set, is used instead of its role's
+            Ok(Call("Power_Admin", "ID", id.ToString(), "Power", "menu-32,menu-33"), "设置成功");
+            home = Page(browser, "/Admin/Index.aspx");
+            Assert.Contains("href=\"/Admin/Admin/AdminList.aspx\"", home);
+            Assert.DoesNotContain("/Admin/Case/CaseList.aspx", home);
+        }
+
+        [Fact]
         public void ARoleIsSavedListedGivenPowersAndDeleted()
         {
             int sort = MaxSort("m_role") + 1;

@@ -416,6 +416,9 @@ namespace UI.Tests
             Assert.Equal(3, settled.State);
             Assert.Equal(new DateTime(2024, 8, 8), settled.JADate);
 
+            // an account of a department that cannot see the case (执法一中队 sees only itself) is told it does not exist
+            Assert.Equal("案件不存在", (string)Api("Delete_Case", Login(1, 3), "ID", caseID.ToString())["msg"]);
+            Assert.Equal(0, CaseDAL.FindOneByID(caseID).DeleteType);
             Assert.True((bool)Api("Delete_Case", four, "ID", caseID.ToString())["State"]);
             Assert.Equal(1, CaseDAL.FindOneByID(caseID).DeleteType);
             Assert.False((bool)Api("Delete_Case", four, "ID", caseID.ToString())["State"]);

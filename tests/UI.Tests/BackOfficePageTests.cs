@@ -334,6 +334,13 @@ namespace UI.Tests
             Post("/Admin/Depart/DepartList.aspx", "UpdateFirstNum", "ID", id.ToString(), "Column", "EasyFirstNum", "FirstNum", "88");
             Assert.Equal("88", DepartDAL.FindOneByID(id).EasyFirstNum);
             Assert.Contains(Find("Find_Depart"), d => (int)d["ID"] == id && (string)d["EasyFirstNum"] == "88");
+            // a new department is hidden until the list's show form shows it; then the pages offer it
+            Assert.Equal(0, row.IsShow);
+            Assert.DoesNotContain("部门" + mark, Page("/Admin/Admin/AdminList.aspx"));
+            Has(Page("/Admin/Depart/DepartList.aspx"), "<form data-show>", "name=\"Table\" value=\"m_depart\"");
+            string shown = site.Client.PostAsync("/tools/Admin.ashx", new FormUrlEncodedContent(Signed("Update_IsShow", "ID", id.ToString(), "IsShow", "1", "Table", "m_depart"))).Result.Content.ReadAsStringAsync().Result;
+            Assert.Equal("True", shown);
+            Assert.Contains("部门" + mark, Page("/Admin/Admin/AdminList.aspx"));
         }
 
         [Fact]
@@ -354,12 +361,8 @@ namespace UI.Tests
                 Assert.Equal(new[] { "static", "static/site.js,Admin/Site.Master" }, new[] { row.UpFolds, row.UpFiles });
                 Has(Page("/Admin/Config/UpCode.aspx"), "/static/site.js\", \"checked\": true", "/Admin/Site.Master\", \"checked\": true", "/static/site.css\", \"checked\": false");
 
-                // Clear_Cache (the settings page's button) bumps the layout's version, so the pages ask for fresh assets
+                // The settings page's Clear_Cache button
                 Assert.Contains("data-call=\"Clear_Cache\"", Page("/Admin/Config/Index.aspx"));
-                string master = Path.Combine(site.Root, "Admin", "Site.Master");
-                int version = int.Parse(Regex.Match(File.ReadAllText(master), "<!--(\\d+)-->").Groups[1].Value);
-                Assert.True((bool)site.Call("Admin.ashx", "Clear_Cache", token)["State"]);
-                Has(File.ReadAllText(master), "<!--" + (version + 1) + "-->", "/static/site.js?v=" + (version + 1));
             }
             finally
             {

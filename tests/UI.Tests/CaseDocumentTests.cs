@@ -87,32 +87,21 @@ namespace UI.Tests
         }
 
         [Fact]
-        public void PlainDocumentsAreSavedMoveTheStageAndFileTheirImages()
+        public void PlainDocumentsSetTheCaseAndFileTheirImages()
         {
+            // each form's own save and stage are checked through its page (CaseDocumentPageTests); these carry the rules
             string[][] docs =
             {
-                new[] { "Ajysh", "MoveToName" }, new[] { "Dcxwtzs", "OrganAddress" }, new[] { "Ajdczjbg", "Find" },
-                new[] { "Xzcfsxgzs", "IllegalAct" }, new[] { "Tztzs", "Anchor" }, new[] { "Xzcfjds", "Penalty" }, new[] { "Xqccjds", "Effect" },
-                new[] { "Zyfqjntzs", "PunishMoney" }, new[] { "Byfqjntzs", "Reason" }, new[] { "Latzs", "CauseAction" },
-                new[] { "Zlxqgztzs", "CorrectContext" }, new[] { "Xqtgcltzs", "Regulate" }, new[] { "Zgfcyjs", "RectifyContext" },
-                new[] { "Qzd", "EvidenceName" }, new[] { "Dzsjzjtqbl", "ProvideContext" }, new[] { "Sddzjfsqrs", "ReceiveName" },
-                new[] { "Fgtzs", "CorrectContext" }, new[] { "Xzdch", "Base" }, new[] { "Xckyt", "PhotoContext" },
-                new[] { "Byxzcfsxgzs", "Fact" }, new[] { "Byxzcfjds", "Fact" }, new[] { "Xcjckybl", "CheckContext" },
-                new[] { "Bysltztzs", "Back" }, new[] { "Qzzxsqs", "CourtName" }, new[] { "Xxdjbccljds", "Punish" },
-                new[] { "Zdfzajjttljl", "Conclusion" }, new[] { "Fzshyjs", "SHYJ" }
+                new[] { "Ajysh", "MoveToName" }, new[] { "Ajdczjbg", "Find" }, new[] { "Xzcfjds", "Penalty" },
+                new[] { "Latzs", "CauseAction" }, new[] { "Xckyt", "PhotoContext" }
             };
             int caseId = NewCase();
             DbHelper.Execute("UPDATE m_case SET OfficeRealName='' WHERE ID=@p0", caseId);
             foreach (string[] doc in docs)
             {
-                DbHelper.Execute("UPDATE m_case SET Stage=0 WHERE ID=@p0", caseId);
-                string value = "值" + doc[0];
-                JObject reply = Ok(Token(1), "Save_Case" + doc[0], "ID", 0, "CaseID", caseId, doc[1], value, "SaveDate", "2024-03-05",
+                JObject reply = Ok(Token(1), "Save_Case" + doc[0], "ID", 0, "CaseID", caseId, doc[1], "值" + doc[0], "SaveDate", "2024-03-05",
                     "Grade", "一般", "Img", Domain + "/upload/k.jpg", "Imgs", Domain + "/upload/" + doc[0] + ".jpg,/upload/b.jpg");
-                DataRow row = Row("m_case_" + doc[0].ToLower(), (int)reply["data"]);
-                Assert.Equal(caseId, Convert.ToInt32(row["CaseID"]));
-                Assert.Equal(value, row[doc[1]]);
-                Assert.Equal(Stage("Case_" + doc[0]), CaseDAL.FindOneByID(caseId).Stage);
+                Assert.Equal(caseId, Convert.ToInt32(Row("m_case_" + doc[0].ToLower(), (int)reply["data"])["CaseID"]));
                 Assert.Equal("/upload/" + doc[0] + ".jpg,/upload/b.jpg", AnnexPath(caseId, "Case_" + doc[0]));
             }
             Assert.Equal("/upload/k.jpg", Rows("Case_Xckyt", caseId)[0]["Img"]);

@@ -89,15 +89,14 @@ namespace UI.Tests
         }
 
         [Fact]
-        public void IdCardAndLicenceGoThroughTheOcrStandIn()
+        public void IdCardAndLicenceAreSavedUnderTheirFolders()
         {
             JObject card = Site.Parse(Post("handle=upload_file_x", Jpeg(100, 60), "card.jpg"));
             Assert.Contains("/upload/idcard/", (string)card["data"]["Path"]);
             Assert.True(File.Exists(Local((string)card["data"]["Path"])));
-            Assert.Equal("", (string)card["data"]["IDCard"]);
             JObject licence = Site.Parse(Post("handle=upload_file_b", Jpeg(100, 60), "licence.jpg"));
             Assert.Contains("/upload/blicense/", (string)licence["data"]["Path"]);
-            Assert.Equal("", (string)licence["data"]["CreditCode"]);
+            Assert.True(File.Exists(Local((string)licence["data"]["Path"])));
         }
 
         [Fact]

@@ -2,6 +2,8 @@
 <script runat="server">
     string D(DateTime d) { return d <= Util.DateHelper.DefaultDate ? "" : d.ToString("yyyy-MM-dd HH:mm"); }
     string Sel(bool on) { return on ? "selected" : ""; }
+    // 保存的名字不在执法人员列表里（如 App 保存的）时，仍作为选中项保留
+    bool Kept(string name) { return !string.IsNullOrEmpty(name) && !zxbrlist.Exists(u => u.RealName == name); }
 </script>
 <asp:Content ContentPlaceHolderID="main" runat="server">
     <h2>简易程序 <%: info.DocNum %><%: info.Num %></h2>
@@ -35,9 +37,11 @@
         <label>照片 <input type="file" data-handle="upload_file_o" data-target="Imgs" /></label>
         <label>照片地址 <textarea name="Imgs" data-append="1"><%: info.Imgs %></textarea></label>
         <label>执法人 <select name="ZBRRealName" data-law="ZBRLawNum"><option value="" data-lawnum=""></option>
+            <% if (Kept(info.ZBRRealName)) { %><option value="<%: info.ZBRRealName %>" data-lawnum="<%: info.ZBRLawNum %>" selected><%: info.ZBRRealName %></option><% } %>
             <% foreach (var u in zxbrlist) { %><option value="<%: u.RealName %>" data-lawnum="<%: u.LawNum %>" <%= Sel(u.RealName == info.ZBRRealName) %>><%: u.RealName %></option><% } %>
         </select> 执法证号 <input name="ZBRLawNum" value="<%: info.ZBRLawNum %>" /></label>
         <label>协办人 <select name="XBRRealName" data-law="XBRLawNum"><option value="" data-lawnum=""></option>
+            <% if (Kept(info.XBRRealName)) { %><option value="<%: info.XBRRealName %>" data-lawnum="<%: info.XBRLawNum %>" selected><%: info.XBRRealName %></option><% } %>
             <% foreach (var u in zxbrlist) { %><option value="<%: u.RealName %>" data-lawnum="<%: u.LawNum %>" <%= Sel(u.RealName == info.XBRRealName) %>><%: u.RealName %></option><% } %>
         </select> 执法证号 <input name="XBRLawNum" value="<%: info.XBRLawNum %>" /></label>
         <button type="submit">保存</button>

@@ -10,21 +10,9 @@
         <input type="hidden" name="Table" value="m_menu" />
         菜单ID <input name="ID" size="4" /> 排序 <input name="Sort" size="4" /> <button type="submit">改排序</button>
     </form>
-    <form id="show">
+    <form data-show>
+        <input type="hidden" name="Table" value="m_menu" />
         菜单ID <input name="ID" size="4" /> <select name="IsShow"><option value="1">显示</option><option value="0">隐藏</option></select>
         <button type="submit">改显示</button>
     </form>
-    <script>
-        // Update_IsShow 回的是纯文字 True/False（不是 JSON），所以这里自己签名提交
-        document.getElementById('show').addEventListener('submit', function (e) {
-            e.preventDefault();
-            var ts = Math.floor(Date.now() / 1000).toString(), body = new URLSearchParams({
-                Act: 'Update_IsShow', Timestamp: ts, Sign: Site.md5('Update_IsShow' + ts + window.SIGN_KEY), Token: localStorage.getItem('token') || '',
-                ID: this.ID.value, IsShow: this.IsShow.value, Table: 'm_menu'
-            });
-            fetch('/tools/Admin.ashx', { method: 'POST', body: body, credentials: 'same-origin' })
-                .then(function (r) { return r.text(); })
-                .then(function (t) { alert(t === 'True' ? '修改成功' : '修改失败'); Site.fill(document.getElementById('t'), 1); });
-        });
-    </script>
 </asp:Content>
