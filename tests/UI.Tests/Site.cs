@@ -141,6 +141,8 @@ namespace UI.Tests
 
         public void Dispose()
         {
+            // nginx stops its workers itself; a killed master would leave them running
+            try { Start("nginx", "-p " + Root + " -c nginx.conf -s stop").WaitForExit(5000); } catch (Exception) { }
             foreach (Process p in processes)
             {
                 try { p.Kill(); p.WaitForExit(5000); } catch (Exception) { }
