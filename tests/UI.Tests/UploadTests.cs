@@ -89,20 +89,10 @@ namespace UI.Tests
         }
 
         [Fact]
-        public void IdCardAndLicenceAreSavedUnderTheirFolders()
-        {
-            JObject card = Site.Parse(Post("handle=upload_file_x", Jpeg(100, 60), "card.jpg"));
-            Assert.Contains("/upload/idcard/", (string)card["data"]["Path"]);
-            Assert.True(File.Exists(Local((string)card["data"]["Path"])));
-            JObject licence = Site.Parse(Post("handle=upload_file_b", Jpeg(100, 60), "licence.jpg"));
-            Assert.Contains("/upload/blicense/", (string)licence["data"]["Path"]);
-            Assert.True(File.Exists(Local((string)licence["data"]["Path"])));
-        }
-
-        [Fact]
         public void FilesAreFiledUnderTheirHandlesFolder()
         {
-            foreach (string[] c in new[] { new[] { "upload_file_z", "/upload/zfzpic/" }, new[] { "upload_file_audio", "/upload/audio/" }, new[] { "upload_file_video", "/upload/video/" } })
+            foreach (string[] c in new[] { new[] { "upload_file_z", "/upload/zfzpic/" }, new[] { "upload_file_audio", "/upload/audio/" }, new[] { "upload_file_video", "/upload/video/" },
+                new[] { "upload_file_x", "/upload/idcard/" }, new[] { "upload_file_b", "/upload/blicense/" } })
             {
                 JObject reply = Site.Parse(Post("handle=" + c[0], Jpeg(50, 50), "f.jpg"));
                 Assert.Contains(c[1], (string)reply["data"]["Path"]);
