@@ -18,6 +18,11 @@ namespace UI.tools
 
         private HttpContext content;
 
+        /// <summary>
+        /// 服务器会执行或按代码处理的文件类型：除代码同步（upload_file_code）外不保存
+        /// </summary>
+        private static readonly string[] executableExts = { ".aspx", ".ashx", ".asmx", ".asax", ".ascx", ".master", ".config", ".cs", ".svc", ".soap", ".rem" };
+
         #endregion
 
         #region IHttpHandler Members
@@ -32,6 +37,15 @@ namespace UI.tools
             content = context;
             string handle = context.Request["handle"];
             context.Response.ContentType = "text/plain";
+            //服务器会执行的文件类型不收
+            for (int i = 0; i < context.Request.Files.Count && handle != "upload_file_code"; i++)
+            {
+                if (Array.IndexOf(executableExts, Path.GetExtension(context.Request.Files[i].FileName).ToLowerInvariant()) >= 0)
+                {
+                    context.Response.Write(Util.Common.GetFaild("不允许上传该类型的文件"));
+                    return;
+                }
+            }
             //身份证
             if (handle == "upload_file_x")
             {
@@ -125,7 +139,7 @@ namespace UI.tools
             }
 
             dynamic result = new ExpandoObject();
-            //1、 上传文件+生成图片类【文件自动重命名为时分秒毫秒】
+            //1、 上传文件+生成图片类【文件自动重命名为GUID】
             for (int i = 0; i < content.Request.Files.Count; i++)
             {
                 HttpPostedFile file = content.Request.Files[i];
@@ -133,11 +147,11 @@ namespace UI.tools
                 {
                     //文件扩展名
                     string fileExt = Path.GetExtension(file.FileName);
-                    //自定义文件名
-                    string fileName = DateTime.Now.ToString("HHmmssfff");
+                    //自定义文件名：GUID去掉横线，同一目录下不重名
+                    string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
-                    // 根据时间戳创建新的文件名来保存文件,去掉横线，如
-                    string savafileAppend = savefileName.Substring(0, savefileName.LastIndexOf('.'));
+                    // 不含扩展名的保存路径（缩略图在其后加尺寸）
+                    string savafileAppend = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -160,6 +174,7 @@ namespace UI.tools
                                     //创建目录-文件保存
                                     var savefileAppend = saveDirectory + "1" + fileName + fileExt;
                                     Image.MakeThumbnail(savefileName, savefileAppend, bmp.Width, bmp.Height, "Auto", 100);
+                                    bmp.Dispose();
                                     if (System.IO.File.Exists(savefileAppend))
                                     {
                                         System.IO.File.Delete(savefileName);
@@ -205,7 +220,7 @@ namespace UI.tools
             }
 
             dynamic result = new ExpandoObject();
-            //1、 上传文件+生成图片类【文件自动重命名为时分秒毫秒】
+            //1、 上传文件+生成图片类【文件自动重命名为GUID】
             for (int i = 0; i < content.Request.Files.Count; i++)
             {
                 HttpPostedFile file = content.Request.Files[i];
@@ -213,11 +228,11 @@ namespace UI.tools
                 {
                     //文件扩展名
                     string fileExt = Path.GetExtension(file.FileName);
-                    //自定义文件名
-                    string fileName = DateTime.Now.ToString("HHmmssfff");
+                    //自定义文件名：GUID去掉横线，同一目录下不重名
+                    string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
-                    // 根据时间戳创建新的文件名来保存文件,去掉横线，如
-                    string savafileAppend = savefileName.Substring(0, savefileName.LastIndexOf('.'));
+                    // 不含扩展名的保存路径（缩略图在其后加尺寸）
+                    string savafileAppend = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -241,6 +256,7 @@ namespace UI.tools
                         //创建目录-文件保存
                         var savefileAppend = saveDirectory + "1" + fileName + fileExt;
                         Image.MakeThumbnailSunmi(savefileName, savefileAppend, bmp.Width, bmp.Height, "Auto", 100);
+                        bmp.Dispose();
                         if (System.IO.File.Exists(savefileAppend))
                         {
                             System.IO.File.Delete(savefileName);
@@ -277,7 +293,7 @@ namespace UI.tools
             }
 
             dynamic result = new ExpandoObject();
-            //1、 上传文件+生成图片类【文件自动重命名为时分秒毫秒】
+            //1、 上传文件+生成图片类【文件自动重命名为GUID】
             for (int i = 0; i < content.Request.Files.Count; i++)
             {
                 HttpPostedFile file = content.Request.Files[i];
@@ -285,11 +301,11 @@ namespace UI.tools
                 {
                     //文件扩展名
                     string fileExt = Path.GetExtension(file.FileName);
-                    //自定义文件名
-                    string fileName = DateTime.Now.ToString("HHmmssfff");
+                    //自定义文件名：GUID去掉横线，同一目录下不重名
+                    string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
-                    // 根据时间戳创建新的文件名来保存文件,去掉横线，如
-                    string savafileAppend = savefileName.Substring(0, savefileName.LastIndexOf('.'));
+                    // 不含扩展名的保存路径（缩略图在其后加尺寸）
+                    string savafileAppend = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -313,6 +329,7 @@ namespace UI.tools
                         //创建目录-文件保存
                         var savefileAppend = saveDirectory + "1" + fileName + fileExt;
                         Image.MakeThumbnailSignName(savefileName, savefileAppend, bmp.Width, bmp.Height, "Auto", 100);
+                        bmp.Dispose();
                         if (System.IO.File.Exists(savefileAppend))
                         {
                             System.IO.File.Delete(savefileName);
@@ -350,7 +367,7 @@ namespace UI.tools
             }
             string json = "";
 
-            //上传文件+生成图片类【文件自动重命名为时分秒毫秒】
+            //上传文件+生成图片类【文件自动重命名为GUID】
             for (int i = 0; i < content.Request.Files.Count; i++)
             {
                 HttpPostedFile file = content.Request.Files[i];
@@ -358,11 +375,11 @@ namespace UI.tools
                 {
                     //文件扩展名
                     string fileExt = Path.GetExtension(file.FileName);
-                    //自定义文件名
-                    string fileName = DateTime.Now.ToString("HHmmssfff");
+                    //自定义文件名：GUID去掉横线，同一目录下不重名
+                    string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
-                    // 根据时间戳创建新的文件名来保存文件,去掉横线，如
-                    string savafileAppend = savefileName.Substring(0, savefileName.LastIndexOf('.'));
+                    // 不含扩展名的保存路径（缩略图在其后加尺寸）
+                    string savafileAppend = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
                     json = Util.Common.Domain + savePath + fileName + fileExt + "*" + file.FileName;
@@ -390,7 +407,7 @@ namespace UI.tools
             }
 
             dynamic result = new ExpandoObject();
-            //1、 上传文件+生成图片类【文件自动重命名为时分秒毫秒】
+            //1、 上传文件+生成图片类【文件自动重命名为GUID】
             for (int i = 0; i < content.Request.Files.Count; i++)
             {
                 HttpPostedFile file = content.Request.Files[i];
@@ -398,11 +415,11 @@ namespace UI.tools
                 {
                     //文件扩展名
                     string fileExt = Path.GetExtension(file.FileName);
-                    //自定义文件名
-                    string fileName = DateTime.Now.ToString("HHmmssfff");
+                    //自定义文件名：GUID去掉横线，同一目录下不重名
+                    string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
-                    // 根据时间戳创建新的文件名来保存文件,去掉横线，如
-                    string savafileAppend = savefileName.Substring(0, savefileName.LastIndexOf('.'));
+                    // 不含扩展名的保存路径（缩略图在其后加尺寸）
+                    string savafileAppend = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -431,7 +448,7 @@ namespace UI.tools
             }
 
             dynamic result = new ExpandoObject();
-            //1、 上传文件+生成图片类【文件自动重命名为时分秒毫秒】
+            //1、 上传文件+生成图片类【文件自动重命名为GUID】
             for (int i = 0; i < content.Request.Files.Count; i++)
             {
                 HttpPostedFile file = content.Request.Files[i];
@@ -439,11 +456,11 @@ namespace UI.tools
                 {
                     //文件扩展名
                     string fileExt = Path.GetExtension(file.FileName);
-                    //自定义文件名
-                    string fileName = DateTime.Now.ToString("HHmmssfff");
+                    //自定义文件名：GUID去掉横线，同一目录下不重名
+                    string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
-                    // 根据时间戳创建新的文件名来保存文件,去掉横线，如
-                    string savafileAppend = savefileName.Substring(0, savefileName.LastIndexOf('.'));
+                    // 不含扩展名的保存路径（缩略图在其后加尺寸）
+                    string savafileAppend = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -473,7 +490,7 @@ namespace UI.tools
             }
 
             dynamic result = new ExpandoObject();
-            //1、 上传文件+生成图片类【文件自动重命名为时分秒毫秒】
+            //1、 上传文件+生成图片类【文件自动重命名为GUID】
             for (int i = 0; i < content.Request.Files.Count; i++)
             {
                 HttpPostedFile file = content.Request.Files[i];
@@ -481,11 +498,11 @@ namespace UI.tools
                 {
                     //文件扩展名
                     string fileExt = Path.GetExtension(file.FileName);
-                    //自定义文件名
-                    string fileName = DateTime.Now.ToString("HHmmssfff");
+                    //自定义文件名：GUID去掉横线，同一目录下不重名
+                    string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
-                    // 根据时间戳创建新的文件名来保存文件,去掉横线，如
-                    string savafileAppend = savefileName.Substring(0, savefileName.LastIndexOf('.'));
+                    // 不含扩展名的保存路径（缩略图在其后加尺寸）
+                    string savafileAppend = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -516,7 +533,9 @@ namespace UI.tools
             }
 
             dynamic result = new ExpandoObject();
-            //1、 上传文件+生成图片类【文件自动重命名为时分秒毫秒】
+            //没有文件时回复空路径
+            result.Path = "";
+            //1、 上传文件+生成图片类【文件自动重命名为GUID】
             for (int i = 0; i < content.Request.Files.Count; i++)
             {
                 HttpPostedFile file = content.Request.Files[i];
@@ -524,11 +543,11 @@ namespace UI.tools
                 {
                     //文件扩展名
                     string fileExt = Path.GetExtension(file.FileName);
-                    //自定义文件名
-                    string fileName = DateTime.Now.ToString("HHmmssfff");
+                    //自定义文件名：GUID去掉横线，同一目录下不重名
+                    string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
-                    // 根据时间戳创建新的文件名来保存文件,去掉横线，如
-                    string savafileAppend = savefileName.Substring(0, savefileName.LastIndexOf('.'));
+                    // 不含扩展名的保存路径（缩略图在其后加尺寸）
+                    string savafileAppend = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -556,7 +575,7 @@ namespace UI.tools
             }
 
             dynamic result = new ExpandoObject();
-            //1、 上传文件+生成图片类【文件自动重命名为时分秒毫秒】
+            //1、 上传文件+生成图片类【文件自动重命名为GUID】
             for (int i = 0; i < content.Request.Files.Count; i++)
             {
                 HttpPostedFile file = content.Request.Files[i];
@@ -564,11 +583,11 @@ namespace UI.tools
                 {
                     //文件扩展名
                     string fileExt = Path.GetExtension(file.FileName);
-                    //自定义文件名
-                    string fileName = DateTime.Now.ToString("HHmmssfff");
+                    //自定义文件名：GUID去掉横线，同一目录下不重名
+                    string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
-                    // 根据时间戳创建新的文件名来保存文件,去掉横线，如
-                    string savafileAppend = savefileName.Substring(0, savefileName.LastIndexOf('.'));
+                    // 不含扩展名的保存路径（缩略图在其后加尺寸）
+                    string savafileAppend = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -591,7 +610,7 @@ namespace UI.tools
             }
 
             dynamic result = new ExpandoObject();
-            //1、 上传文件+生成图片类【文件自动重命名为时分秒毫秒】
+            //1、 上传文件+生成图片类【文件自动重命名为GUID】
             for (int i = 0; i < content.Request.Files.Count; i++)
             {
                 HttpPostedFile file = content.Request.Files[i];
@@ -599,11 +618,11 @@ namespace UI.tools
                 {
                     //文件扩展名
                     string fileExt = Path.GetExtension(file.FileName);
-                    //自定义文件名
-                    string fileName = DateTime.Now.ToString("HHmmssfff");
+                    //自定义文件名：GUID去掉横线，同一目录下不重名
+                    string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
-                    // 根据时间戳创建新的文件名来保存文件,去掉横线，如
-                    string savafileAppend = savefileName.Substring(0, savefileName.LastIndexOf('.'));
+                    // 不含扩展名的保存路径（缩略图在其后加尺寸）
+                    string savafileAppend = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 

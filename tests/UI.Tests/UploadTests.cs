@@ -114,6 +114,30 @@ namespace UI.Tests
         }
 
         [Fact]
+        public void APageFileIsNotStored()
+        {
+            foreach (string handle in new[] { "upload_file_o", "upload_file_audio", "upload_file_by_tinymce" })
+            {
+                Assert.False((bool)Site.Parse(Post("handle=" + handle, new byte[] { 65, 66 }, "note.aspx"))["State"], handle);
+            }
+            Assert.Empty(Directory.GetFiles(Directory.CreateDirectory(Path.Combine(site.Root, "upload")).FullName, "*.aspx", SearchOption.AllDirectories));
+        }
+
+        [Fact]
+        public void EveryFileOfAPostIsKept()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(site.Root, "upload", "zfzpic")).FullName;
+            int before = Directory.GetFiles(dir).Length;
+            MultipartFormDataContent form = new MultipartFormDataContent();
+            for (int i = 0; i < 20; i++)
+            {
+                form.Add(new ByteArrayContent(new byte[] { (byte)i }), "file", "f.jpg");
+            }
+            Assert.True((bool)Site.Parse(site.Client.PostAsync("/tools/Upload.ashx?handle=upload_file_z", form).Result)["State"]);
+            Assert.Equal(before + 20, Directory.GetFiles(dir).Length);
+        }
+
+        [Fact]
         public void CodeFilesAreWrittenInsideTheSiteOnly()
         {
             JObject reply = Site.Parse(Post("handle=upload_file_code&path=static/deploy/", new byte[] { 65, 66 }, "x.txt"));
