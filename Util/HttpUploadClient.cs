@@ -8,7 +8,8 @@ using System.Web;
 namespace Util
 {
     /// <summary>
-    /// 把站点下的文件上传到另一站点（appSetting "UploadHost"，默认本站）的 Upload.ashx?handle=upload_file_code
+    /// 把站点下的文件上传到另一站点（appSetting "UploadHost"，默认本站）的 Upload.ashx?handle=upload_file_code，
+    /// 带上两站相同的同步密钥（appSetting "UploadKey"）
     /// </summary>
     public static class HttpUploadClient
     {
@@ -30,6 +31,7 @@ namespace Util
                 string url = host.TrimEnd('/') + "/tools/Upload.ashx?handle=upload_file_code&path=" + HttpUtility.UrlEncode(path);
                 using (WebClient client = new WebClient())
                 {
+                    client.Headers.Add("UploadKey", ConfigurationManager.AppSettings["UploadKey"]);
                     return Encoding.UTF8.GetString(client.UploadFile(url, "POST", fullPath));
                 }
             }

@@ -115,6 +115,13 @@ namespace UI.tools
             //编辑代码中图片附件同步上传，上传路径为代码相对路径
             if (handle == "upload_file_code")
             {
+                //只收带同步密钥（appSetting "UploadKey"）的代码同步
+                string key = System.Configuration.ConfigurationManager.AppSettings["UploadKey"];
+                if (string.IsNullOrEmpty(key) || context.Request.Headers["UploadKey"] != key)
+                {
+                    context.Response.Write(Util.Common.GetFaild("同步密钥错误"));
+                    return;
+                }
                 string path = context.Request["path"];
                 path = UploadFileCode(path);
                 context.Response.Write(path);

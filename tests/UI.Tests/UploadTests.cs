@@ -33,14 +33,19 @@ namespace UI.Tests
             }
         }
 
-        private HttpResponseMessage Post(string query, byte[] file, string name)
+        private HttpResponseMessage Post(string query, byte[] file, string name, string uploadKey = null)
         {
             MultipartFormDataContent form = new MultipartFormDataContent();
             if (file != null)
             {
                 form.Add(new ByteArrayContent(file), "file", name);
             }
-            return site.Client.PostAsync("/tools/Upload.ashx?" + query, form).Result;
+            HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, "/tools/Upload.ashx?" + query) { Content = form };
+            if (uploadKey != null)
+            {
+                request.Headers.Add("UploadKey", uploadKey);
+            }
+            return site.Client.SendAsync(request).Result;
         }
 
         private string Local(string url)
@@ -140,10 +145,13 @@ namespace UI.Tests
         [Fact]
         public void CodeFilesAreWrittenInsideTheSiteOnly()
         {
-            JObject reply = Site.Parse(Post("handle=upload_file_code&path=static/deploy/", new byte[] { 65, 66 }, "x.txt"));
+            // without the sync key (Web.config UploadKey) nothing is written
+            Assert.False((bool)Site.Parse(Post("handle=upload_file_code&path=static/deploy/", new byte[] { 65 }, "x.aspx"))["State"]);
+            Assert.False(File.Exists(Path.Combine(site.Root, "static", "deploy", "x.aspx")));
+            JObject reply = Site.Parse(Post("handle=upload_file_code&path=static/deploy/", new byte[] { 65, 66 }, "x.txt", "change-this-upload-key"));
             Assert.True((bool)reply["State"]);
             Assert.Equal("AB", File.ReadAllText(Path.Combine(site.Root, "static", "deploy", "x.txt")));
-            HttpResponseMessage outside = Post("handle=upload_file_code&path=../outside/", new byte[] { 65 }, "y.txt");
+            HttpResponseMessage outside = Post("handle=upload_file_code&path=../outside/", new byte[] { 65 }, "y.txt", "change-this-upload-key");
             Assert.Equal(400, (int)outside.StatusCode);
             Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(site.Root), "outside", "y.txt")));
         }
