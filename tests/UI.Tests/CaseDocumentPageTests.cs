@@ -183,6 +183,18 @@ namespace UI.Tests
         }
 
         [Fact]
+        public void DecisionsAndTheDemandDraftFromTheNoticeAndTheReport()
+        {
+            int caseID = NewCase(Unique("当事人"));
+            DAL.DbHelper.Execute("INSERT INTO m_case_xzcfsxgzs (CaseID, Evidence) VALUES (@p0, '证据甲&证据乙')", caseID);
+            DAL.DbHelper.Execute("INSERT INTO m_case_ajdczjbg (CaseID, Upper) VALUES (@p0, '叁佰元整')", caseID);
+            DAL.DbHelper.Execute("UPDATE m_case SET CauseActionName='占道经营' WHERE ID=@p0", caseID);
+            Assert.Contains("<li>证据甲</li>", Page("Case_Xqccjds", caseID));
+            Assert.Contains("<li>证据甲</li>", Page("Case_Xzcfjds", caseID));
+            Assert.Contains("对你（单位）占道经营的违法行为作出罚款叁佰元整的行政处罚决定", Page("Case_Xzjdlxcgs", caseID));
+        }
+
+        [Fact]
         public void EachPlainDocumentIsSavedFromItsFormAndMovesTheCase()
         {
             foreach (string spec in Plain)

@@ -30,13 +30,13 @@ namespace UI.Admin.Case
                 entity = DAL.CaseXqccjdsDAL.FindOneByCaseID(id);
                 xzcfsxgzs = DAL.CaseXzcfsxgzsDAL.FindOneByCaseID(id);
                 causeaction = DAL.CauseActionDAL.FindOneByID(info.CauseActionID);
-                // Evidence is split on both newlines and "&" into display lines. This runs before
-                // the empty-field fallback, so for an empty value it yields a single empty entry.
-                Evidences = entity.Evidence.Replace("\n","&").Split('&').ToList();
                 // "涉嫌" is removed from the situation text, because a decision states the facts as
                 // found.
                 entity.BasicCase = entity.BasicCase == "" ? Common.FilterChar(Common.TranDateStr(info.AFDate) + "，执法人员" + info.ZBRRealName + "、" + info.XBRRealName + "巡查至" + info.AFAddress + "时，" + Common.FilterChar(info.WFQK.Replace("涉嫌", "") + "。")) : entity.BasicCase;
                 entity.Evidence = entity.Evidence == "" ? xzcfsxgzs.Evidence : entity.Evidence;
+                // Evidence is split on both newlines and "&" into display lines, after the
+                // empty-field fallback, so an empty value shows the notice's evidence.
+                Evidences = entity.Evidence.Replace("\n","&").Split('&').ToList();
                 entity.Violate = entity.Violate == "" ? causeaction.Violated : entity.Violate;
                 entity.LegalBasis = entity.LegalBasis == "" ? causeaction.LegalBasis : entity.LegalBasis;
                 entity.Base = entity.Base == "" ? RangeBLL.GetBase(causeaction.LegalBasis) : entity.Base;

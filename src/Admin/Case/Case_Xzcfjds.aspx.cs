@@ -31,14 +31,14 @@ namespace UI.Admin.Case
                 CaseInvestigationReport = InvestigationReportDAL.FindOneByCaseID(ID);
                 PenaltyNotice = CaseXzcfsxgzsDAL.FindOneByCaseID(ID);
                 causeaction = CauseActionDAL.FindOneByID(info.CauseActionID);
-                // Evidences is split before the defaults below, so a decision with no saved
-                // evidence gets a single empty entry. Each line break becomes a separator; for
-                // example "a\nb&c" yields three items.
-                Evidences = entity.Evidence.Replace("\n", "&").Split('&').ToList();
                 entity.BasicCase = entity.BasicCase == "" ? PenaltyNotice.BasicCase : entity.BasicCase;
                 // Full stops in the notice's evidence text become semicolons so the items read as
                 // one list. The delivery-receipt sentence is then added as the last item.
                 entity.Evidence = entity.Evidence == "" ? PenaltyNotice.Evidence.Replace("。", "；") + "行政处罚事先告知书及送达回证壹份。" : entity.Evidence;
+                // Evidences is split after the default above, so a decision with no saved evidence
+                // lists the notice's. Each line break becomes a separator; for example "a\nb&c"
+                // yields three items.
+                Evidences = entity.Evidence.Replace("\n", "&").Split('&').ToList();
                 entity.Violate = entity.Violate == "" ? causeaction.Violated : entity.Violate;
                 entity.LegalBasis = entity.LegalBasis == "" ? causeaction.LegalBasis : entity.LegalBasis;
                 // The base is derived from the cause of action's legal basis, not from the
