@@ -372,6 +372,14 @@ namespace UI.Tests
         }
 
         [Fact]
+        public void UpCodeListsAFolderOfStylesheets()
+        {
+            Directory.CreateDirectory(Path.Combine(site.Root, "css" + mark));
+            File.WriteAllText(Path.Combine(site.Root, "css" + mark, "a.css"), "");
+            Assert.Contains("/css" + mark + "/a.css\"", Page("/Admin/Config/UpCode.aspx"));
+        }
+
+        [Fact]
         public void ContentFormsSaveTheirRows()
         {
             int top = (int)Post("/Admin/Category/CategoryAdd.aspx", "Save_Category", "Name", "一级" + mark);

@@ -63,7 +63,7 @@ namespace UI.Admin.Config
                     var filename = f.Substring(f.LastIndexOf("\\") + 1, f.Length - f.LastIndexOf("\\") - 1);
                     // The extension is the text after the last dot, so "a.min.js" counts as ".js".
                     // Matching is case-sensitive, so ".JPG" does not count.
-                    if (extlist.Contains("." + filename.Split('.')[filename.Split('.').Length-1])&&!filename.Contains(".cs")) { count++; }
+                    if (extlist.Contains("." + filename.Split('.')[filename.Split('.').Length-1])&&!filename.Contains(".aspx.cs")) { count++; }
                 }
                 // A folder is listed only if it holds at least one allowed file or any subfolder.
                 // Empty or unrelated folders are skipped and never descended into.
