@@ -69,8 +69,11 @@ namespace UI
                             break;
                         }
                     }
-                    info.FZJGRealName = userList[j % 4].RealName;
-                    info.FZJGLawNum = userList[j % 4].LawNum;
+                    if (userList.Count > 0)
+                    {
+                        info.FZJGRealName = userList[j % userList.Count].RealName;
+                        info.FZJGLawNum = userList[j % userList.Count].LawNum;
+                    }
                 }
 
                 if (userlist.Count(x => DepartIDs.Contains(x.DepartID.ToString()) && x.IsShow == 1) > 0)

@@ -159,6 +159,8 @@ namespace UI.Tests
                 { "/Admin/ChuFa/ParkAdd.aspx?id=" + park, new[] { "豫" + tag } },
                 { "/Admin/Easy/EasyList.aspx?Type=1", new[] { "name=\"Type\" value=\"1\"", "执法一中队" } },
                 { "/Admin/Easy/EasyList.aspx?Type=2", new[] { "name=\"Type\" value=\"2\"" } },
+                { "/Admin/Easy/EasyList.aspx", new[] { "name=\"Type\" value=\"0\"" } },
+                { "/Admin/Easy/EasyList.aspx?Type=", new[] { "name=\"Type\" value=\"0\"" } },
                 { "/Admin/Easy/EasyAdd.aspx?id=" + easy, new[] { "简易" + tag, "selected>简易案由" + tag } },
                 { "/Admin/Easy/EasyDetail.aspx?ID=" + easy, new[] { "简易" + tag, "罚款人民币：贰佰元整" } },
                 { "/Admin/Easy/PayEwm.aspx?id=" + easy, new[] { "<img src=\"/upload/ewm" + tag + ".png\"/>" } },
@@ -194,6 +196,23 @@ namespace UI.Tests
 
             Assert.True((bool)Submit("/Admin/Case/CaseDelete.aspx?ID=" + id)["State"]);
             Assert.Equal(1, CaseDAL.FindOneByID(id).DeleteType);
+        }
+
+        [Fact]
+        public void TheCaseFormTakesTheNextReviewerWhenFewerThanFour()
+        {
+            CaseDAL.Save(new CaseInfo { AdminID = 1, DepartID = 1, RealName = "当事人" + tag, FZJGRealName = "吴刚" });
+            try
+            {
+                DbHelper.Execute("UPDATE m_user SET RoleID=1 WHERE ID IN (11, 12)");
+                Assert.Contains("data-lawnum=\"SZ00009\" selected", Page("/Admin/Case/CaseAdd.aspx"));
+                DbHelper.Execute("UPDATE m_user SET RoleID=1 WHERE ID IN (9, 10)");
+                Assert.Contains("法制审核", Page("/Admin/Case/CaseAdd.aspx"));
+            }
+            finally
+            {
+                DbHelper.Execute("UPDATE m_user SET RoleID=5 WHERE ID BETWEEN 9 AND 12");
+            }
         }
 
         [Fact]
