@@ -71,8 +71,8 @@ namespace UI
                     }
                     if (userList.Count > 0)
                     {
-                        info.FZJGRealName = userList[j % userList.Count].RealName;
-                        info.FZJGLawNum = userList[j % userList.Count].LawNum;
+                        info.FZJGRealName = userList[j % Math.Min(4, userList.Count)].RealName;
+                        info.FZJGLawNum = userList[j % Math.Min(4, userList.Count)].LawNum;
                     }
                 }
 
