@@ -11,15 +11,17 @@ namespace DAL
     /// </summary>
     public class EasyDAL : BaseDAL<EasyInfo>
     {
+        /// <summary>管理员 @p1 能看到的部门（所在部门的 DepartIDs 为 "0" 时全部，否则为其中的部门和本部门）</summary>
+        private const string Visible = " AND EXISTS (SELECT 1 FROM [m_admin] a LEFT JOIN [m_depart] d ON d.ID=a.DepartID WHERE a.ID=@p1 AND (a.DepartID=[m_easy].DepartID"
+            + " OR IFNULL(d.DepartIDs,'')='0' OR ','||REPLACE(IFNULL(d.DepartIDs,''),' ','')||',' LIKE '%,'||[m_easy].DepartID||',%'))";
+
         /// <summary>
         /// 分页：departID、type 为 0、state 小于 0 时不筛选；只列管理员可见的部门
         /// （所在部门的 DepartIDs 为 "0" 时全部，否则为其中的部门和本部门）
         /// </summary>
         public static List<EasyInfo> FindPage(int departID, int adminID, int type, int state, PagerInfo pager, out int total)
         {
-            string where = "DeleteType=0 AND (@p0=0 OR DepartID=@p0) AND (@p2=0 OR Type=@p2) AND (@p3<0 OR State=@p3)"
-                + " AND EXISTS (SELECT 1 FROM [m_admin] a LEFT JOIN [m_depart] d ON d.ID=a.DepartID WHERE a.ID=@p1 AND (a.DepartID=[m_easy].DepartID"
-                + " OR IFNULL(d.DepartIDs,'')='0' OR ','||REPLACE(IFNULL(d.DepartIDs,''),' ','')||',' LIKE '%,'||[m_easy].DepartID||',%'))";
+            string where = "DeleteType=0 AND (@p0=0 OR DepartID=@p0) AND (@p2=0 OR Type=@p2) AND (@p3<0 OR State=@p3)" + Visible;
             return Page(where, pager.Desc == "desc" ? "ID DESC" : "ID", pager, out total, departID, adminID, type, state);
         }
 
@@ -84,6 +86,12 @@ namespace DAL
                 info.PunishType, info.PunishMoney, info.PerformType, info.ExtendDate, info.BillNum, info.ZBRRealName, info.ZBRLawNum, info.XBRRealName,
                 info.XBRLawNum, info.State, info.Type, info.DeleteType, info.OrderDate, info.JADate, info.ID);
             return n > 0 ? info.ID : 0;
+        }
+
+        /// <summary>管理员能否看到这个未删除的记录（同列表的部门范围）</summary>
+        public static bool IsVisible(int id, int adminID)
+        {
+            return Scalar("SELECT COUNT(*) FROM [m_easy] WHERE ID=@p0 AND DeleteType=0" + Visible, id, adminID) > 0;
         }
 
         /// <summary>删除（标记 DeleteType=1，编号留给 FindDeleteNum）</summary>

@@ -230,7 +230,7 @@ namespace UI.Tools
 			internal string DeleteEasy(int AdminID)
 			{
 				int ID = Util.JobRequest.GetRequestInt("ID");
-				bool ok = DAL.EasyDAL.Delete(ID);
+				bool ok = DAL.EasyDAL.IsVisible(ID, AdminID) && DAL.EasyDAL.Delete(ID);
 				if (ok)
 				{
 					dynamic data = new ExpandoObject();

@@ -156,6 +156,7 @@ namespace UI.Tests
             Assert.True(DateTime.Now - row.JADate < TimeSpan.FromMinutes(5));
             Assert.Equal(1, (int)Ok(Api("Find_Easy", t, "Type", 2, "State", 1))["Count"]);
 
+            Refused("删除失败", Api("Delete_Easy", NewAdmin(1).Item3, "ID", id));
             Ok(Api("Delete_Easy", t, "ID", id));
             Assert.Equal(1, EasyDAL.FindOneByID(id).DeleteType);
             Assert.Equal(0, (int)Ok(Api("Find_Easy", t, "Type", 2, "State", 1))["Count"]);
