@@ -168,7 +168,7 @@ namespace UI.Tools
     try
     {
     string base64String = JobRequest.GetRequestString("HeadImg");
-    string path = string.Format("/upload/{0}/", 0);
+    string path = string.Format("/upload/{0}/", AdminID);
     string dir = HttpContext.Current.Server.MapPath(path);
     if (!Directory.Exists(dir))
     {
@@ -176,11 +176,11 @@ namespace UI.Tools
     }
 
     byte[] bit = Convert.FromBase64String(base64String.Replace(" ", "+"));
-    MemoryStream ms = new MemoryStream(bit);
-    Bitmap bitmap = new Bitmap(ms);
-
+    using (MemoryStream ms = new MemoryStream(bit))
+    using (Bitmap bitmap = new Bitmap(ms))
+    {
     bitmap.Save(dir + "headimg.jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
-    ms.Close();
+    }
 
     int random = new Random().Next(1000, 9999);
     string extName = ".jpg";
@@ -203,7 +203,7 @@ namespace UI.Tools
     catch (Exception ex)
     {
     Common.Log(ex.Message);
-    return "";
+    return GetFaild("上传失败");
     }
     }
 

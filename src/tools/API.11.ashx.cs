@@ -32,7 +32,7 @@ namespace UI.Tools
                 List<AreaInfo> list = AreaDAL.FindAll();
                 dynamic v = new ExpandoObject();
                 v.List = list;
-                v.Count = 0;
+                v.Count = list.Count;
                 return GetSuccess("获取成功", v);
             }
         }

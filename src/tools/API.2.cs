@@ -78,6 +78,7 @@ namespace UI.Tools
                             if (AuditNumOne || (item.Method == "Case_Ajjaspb" && backEntity.AuditNum == 100 && role.AuditNum >= AuditNum.Five && caseinfo.State == 2))
                             {
                                 item.IsRemind = 1;
+                                reminds++;
                             }
                         }
                         item.IsExamine = backEntity.IsExamine;

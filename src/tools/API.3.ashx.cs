@@ -454,9 +454,10 @@ namespace UI.Tools
                 int NoteNum = 1;
                 Model.CaseXxdjbczjspbInfo item = DAL.CaseXxdjbczjspbDAL.FindOneByCaseID(CaseID);
                 ID = item.ID;
-                if (ID > 0)
+                if (ID >= 0)
                 {
                     item.ID = ID;
+                    item.CaseID = CaseID;
                     item.CBJGSHYJ_IsAgree = CBJGSHYJ_IsAgree;
                     item.CBJGSHYJ_Reason = CBJGSHYJ_Reason;
                     item.CBJGSHYJ_Date = CBJGSHYJ_Date;

@@ -39,7 +39,11 @@ namespace UI.Tools
                 if (Common.CheckSign())
                 {
                     int AdminID = 0;
-                    if (Common.NoCheckToken.Contains(Act))
+                    if (!hs.ContainsKey(Act))
+                    {
+                        result = Common.GetFaild("接口不存在");
+                    }
+                    else if (Common.NoCheckToken.Contains(Act))
                     {
                         if (!string.IsNullOrEmpty(Token))
                         {
@@ -307,7 +311,7 @@ namespace UI.Tools
                 }
                 if (roleInfo.ModelPower.Trim() != "")
                 {
-                    if (CaseType == 0 || !roleInfo.ModelPower.Contains(CaseType.ToString()))
+                    if (CaseType == 0 || !roleInfo.ModelPower.Split(',').Contains(CaseType.ToString()))
                     {
                         CaseType = DataConvert.ToInt(roleInfo.ModelPower.Split(',')[0]);
                     }
@@ -388,7 +392,7 @@ namespace UI.Tools
                 else
                 {
                     SmsCodeInfo smsCodeInfo = SmsCodeDAL.FindOneByMobile(Mobile);
-                    if (smsCodeInfo.TodaySendCount > 5)
+                    if (smsCodeInfo.TodaySendCount >= 5)
                     {
                         return Common.GetFaild("当日验证码接收数量已达到上限5条");
                     }

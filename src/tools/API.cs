@@ -24,9 +24,9 @@ namespace UI.Tools
                     return Common.GetFaild("该手机号不存在");
                 }
                 SmsCodeInfo model = SmsCodeDAL.FindOneByMobile(mobile);
-                // The request is refused only once the stored daily count is above 5; the count
-                // itself is not changed here.
-                if (model.TodaySendCount > 5)
+                // The request is refused once five codes were sent today; the count itself is not
+                // changed here.
+                if (model.TodaySendCount >= 5)
                 {
                     return Common.GetFaild("当日验证码接收数量已达到上限5条");
                 }
@@ -72,7 +72,7 @@ namespace UI.Tools
                 {
                     // If no system was requested, or it is not in the comma list, the first listed
                     // entry is used.
-                    if (CaseType == 0 || !AdminRole.ModelPower.Contains(CaseType.ToString()))
+                    if (CaseType == 0 || !AdminRole.ModelPower.Split(',').Contains(CaseType.ToString()))
                     {
                         CaseType = DataConvert.ToInt(AdminRole.ModelPower.Split(',')[0]);
                     }
@@ -89,7 +89,7 @@ namespace UI.Tools
                 foreach (var item in Common.SysName.Keys)
                 {
                     // Key 0 is never offered as a selectable system.
-                    if (item > 0 && AdminRole.ModelPower.Contains(item.ToString()))
+                    if (item > 0 && AdminRole.ModelPower.Split(',').Contains(item.ToString()))
                     {
                         dynamic sysInfo = new ExpandoObject();
                         sysInfo.CaseType = item;

@@ -177,14 +177,14 @@ namespace UI.Tests
             {
                 SmsCodeDAL.Save(new Model.SmsCodeInfo { Mobile = mobile, Code = "111111", CreateDate = DateTime.Today.AddMinutes(-1) });
             }
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < 4; i++)
             {
                 SmsCodeDAL.Save(new Model.SmsCodeInfo { Mobile = mobile, Code = "222222", CreateDate = DateTime.Now });
             }
             Assert.True((bool)Api("Send_RegistSmsCode", "", "Mobile", mobile)["State"]);
             JObject refused = Api("Send_RegistSmsCode", "", "Mobile", mobile);
             Assert.Equal("当日验证码接收数量已达到上限5条", (string)refused["msg"]);
-            Assert.Equal(12L, Cell("SELECT COUNT(*) FROM m_sms_code WHERE Mobile=@p0", mobile));
+            Assert.Equal(11L, Cell("SELECT COUNT(*) FROM m_sms_code WHERE Mobile=@p0", mobile));
             Assert.Equal(1, SmsLog().Split('\n').Count(l => l.Contains(mobile)));
         }
 
@@ -197,6 +197,12 @@ namespace UI.Tests
             Assert.Equal(3, (int)data["CaseType"]);
             Assert.Equal("违停管理系统", (string)data["SysName"]);
             Assert.Equal(new[] { 1, 2, 3, 4 }, data["SysList"].Select(x => (int)x["CaseType"]));
+
+            // a grant of "23" is no grant of 2 or 3
+            DbHelper.Execute("UPDATE m_admin SET ModelPower='1,23' WHERE Token=@p0", token);
+            data = (JObject)Api("Find_AdminInfo", token, "CaseType", "3")["data"];
+            Assert.Equal(1, (int)data["CaseType"]);
+            Assert.Equal(new[] { 1 }, data["SysList"].Select(x => (int)x["CaseType"]));
         }
 
         [Fact]
@@ -224,11 +230,13 @@ namespace UI.Tests
                 bmp.Save(ms, ImageFormat.Jpeg);
                 jpeg = ms.ToArray();
             }
-            JObject reply = Api("Upload_HeadImg", AdminToken(), "HeadImg", Convert.ToBase64String(jpeg));
-            Assert.StartsWith(Util.Common.Domain + "/upload/0/headimg_150.jpg?id=", (string)reply["data"]["HeadImg"]);
+            string token = Login(2);
+            string id = Cell("SELECT ID FROM m_admin WHERE Token=@p0", token).ToString();
+            JObject reply = Api("Upload_HeadImg", token, "HeadImg", Convert.ToBase64String(jpeg));
+            Assert.StartsWith(Util.Common.Domain + "/upload/" + id + "/headimg_150.jpg?id=", (string)reply["data"]["HeadImg"]);
             foreach (int size in new[] { 30, 50, 80, 150 })
             {
-                using (Image img = Image.FromFile(Path.Combine(site.Root, "upload", "0", "headimg_" + size + ".jpg")))
+                using (Image img = Image.FromFile(Path.Combine(site.Root, "upload", id, "headimg_" + size + ".jpg")))
                 {
                     Assert.Equal(size, img.Width);
                 }
@@ -276,6 +284,7 @@ namespace UI.Tests
             Assert.Equal("", (string)item("Case_Qzd")["Icon"]);
             Assert.Equal(0, (int)item("Case_Qzd")["IsRemind"]);
             Assert.Equal(Convert.ToInt32(Cell("SELECT COUNT(*) FROM m_sheet_menu WHERE IsShow=1")), list.Count);
+            Assert.Equal(1, (int)Api("Find_SheetMenu", two, "ID", caseID.ToString())["data"]["Count"]);
 
             Assert.Equal(0, (int)Api("Find_SheetMenu", Login(4), "ID", caseID.ToString())["data"]["List"].Single(x => (string)x["Method"] == "Case_Laspb")["IsRemind"]);
         }
@@ -390,6 +399,14 @@ namespace UI.Tests
             int caseID = NewCase(Unique("无表"));
             Assert.Equal("提交失败", (string)Submit("Laspb", Login(2), caseID, "CBJGSHYJ_IsAgree", "同意")["msg"]);
             Assert.Equal(0L, Cell("SELECT COUNT(*) FROM m_audit_record WHERE CaseID=@p0", caseID));
+        }
+
+        [Fact]
+        public void ARegistrationApprovalIsSavedForACaseWithoutOne()
+        {
+            int caseID = NewCase(Unique("登记"));
+            Assert.Equal(2, (int)Submit("Xxdjbczjspb", Login(4), caseID, "XZJGSHYJ_IsAgree", "同意")["data"]);
+            Assert.Equal("同意", CaseXxdjbczjspbDAL.FindOneByCaseID(caseID).XZJGSHYJ_IsAgree);
         }
 
         [Fact]
