@@ -27,6 +27,8 @@ namespace Model
 
         public DateTime CBJGSHYJ_Date { get; set; }
 
+        public string CBJGSHYJ_Reason { get; set; }
+
         public string FGLDSHYJ_IsAgree { get; set; }
 
         public DateTime FGLDSHYJ_Date { get; set; }

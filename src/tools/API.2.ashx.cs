@@ -99,7 +99,7 @@ namespace UI.Tools
                 if (Result > 0)
                 {
                     //如果存在
-                    m.ID = Result; m.CBJGSHYJ_IsAgree = CBJGSHYJ_IsAgree; m.CBJGSHYJ_Date = CBJGSHYJ_Date;
+                    m.ID = Result; m.CBJGSHYJ_IsAgree = CBJGSHYJ_IsAgree; m.CBJGSHYJ_Reason = CBJGSHYJ_Reason; m.CBJGSHYJ_Date = CBJGSHYJ_Date;
                     m.XZJGSHYJ_IsAgree = XZJGSHYJ_IsAgree; m.XZJGSHYJ_Date = XZJGSHYJ_Date;
                 }
                 Result = CaseLaspbDAL.Update(m);

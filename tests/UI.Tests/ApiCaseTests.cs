@@ -386,8 +386,9 @@ namespace UI.Tests
             Assert.Equal(4, Level("Laspb", caseID));
             Submit("Laspb", four, caseID, "XZJGSHYJ_IsAgree", "不同意");
             Assert.Equal(2, Level("Laspb", caseID));
-            Submit("Laspb", two, caseID, "CBJGSHYJ_IsAgree", "不同意");
+            Submit("Laspb", two, caseID, "CBJGSHYJ_IsAgree", "不同意", "CBJGSHYJ_Reason", "材料不全");
             Assert.Equal(1, Level("Laspb", caseID));
+            Assert.Equal("材料不全", CaseLaspbDAL.FindOneByCaseID(caseID).CBJGSHYJ_Reason);
             Assert.Equal(0, CaseDAL.FindOneByID(caseID).NoteNum);
             Assert.Equal(new[] { "同意", "不同意", "同意", "同意", "不同意", "不同意", "同意", "不同意", "不同意" },
                 DbHelper.Table("SELECT Content FROM m_audit_record WHERE CaseID=@p0 ORDER BY ID", caseID).Rows.Cast<System.Data.DataRow>().Select(r => (string)r[0]));
