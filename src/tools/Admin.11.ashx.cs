@@ -110,7 +110,7 @@ namespace UI.Tools
             internal string DeleteEasyInfo(int AdminID)
             {
                 int IDs = JobRequest.GetRequestInt("IDs");
-                bool res = EasyDAL.Delete(IDs);
+                bool res = EasyDAL.IsVisible(IDs, AdminID) && EasyDAL.Delete(IDs);
                 if (res)
                 {
                     return GetSuccess("删除成功", "");

@@ -174,6 +174,7 @@ namespace UI.Tests
             Assert.Equal(new[] { "/upload/ewm.png", "/upload/bill.png" }, new[] { e.PayEwm, e.EBill });
             Assert.Contains("\t13711112222\tSMS_462045444\t{\"RealName\":\"" + name + "\",\"SmsNum\":\"\"}", SmsLog());
 
+            Assert.Equal("删除失败", (string)Call(NewAdmin("87", out _), "Delete_Easy", "IDs", id.ToString())["msg"]);
             Ok(Call(token, "Delete_Easy", "IDs", id.ToString()));
             Assert.Equal(1, EasyDAL.FindOneByID(id).DeleteType);
             Assert.DoesNotContain(Ok(Call(token, "Find_Easy", "Type", "1", "PageSize", "100000"))["data"]["List"], x => (int)x["ID"] == id);
