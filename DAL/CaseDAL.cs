@@ -28,7 +28,7 @@ namespace DAL
         private static readonly string[] AuditTables = { "m_case_laspb", "m_case_ajysspb", "m_case_ajjaspb", "m_case_xzcfgzspb", "m_case_xqccgzspb", "m_case_xzcfjdspb", "m_case_xqccjdspb", "m_case_zybyfqspb", "m_case_cssbtzfhyjs", "m_case_xxdjbczjspb", "m_case_jcfkspb" };
 
         /// <summary>修改案件时写入的列（SaveCase 提交的内容；状态、阶段、各日期等由各自的方法维护）</summary>
-        private static readonly string[] EditColumns = { "Num", "CauseActionID", "CauseActionName", "PersonType", "RealName", "LegalName", "Birthday", "WorkUnit", "Sex", "Age", "CardType", "IDCard", "CreditCode", "Duty", "Mobile", "Address", "WorkAddress", "AFDate", "AFAddress", "XQGZDate", "ZCZFDate", "ZLGZQSQK", "WFQK", "ZBRRealName", "ZBRLawNum", "XBRRealName", "XBRLawNum", "XBRRealName2", "XBRLawNum2", "CBJGRealName", "CBJGLawNum", "FGLDRealName", "FGLDLawNum", "DWLDRealName", "DWLDLawNum", "FZJGRealName", "FZJGLawNum", "XZJGRealName", "XZJGLawNum", "OfficeRealName", "OfficeMobile", "OfficeAddress", "Type" };
+        private static readonly string[] EditColumns = { "Num", "CauseActionID", "CauseActionName", "PersonType", "RealName", "LegalName", "Birthday", "WorkUnit", "Sex", "Age", "CardType", "IDCard", "CreditCode", "Duty", "Mobile", "Address", "WorkAddress", "LADate", "AFDate", "AFAddress", "XQGZDate", "ZCZFDate", "ZLGZQSQK", "WFQK", "ZBRRealName", "ZBRLawNum", "XBRRealName", "XBRLawNum", "XBRRealName2", "XBRLawNum2", "CBJGRealName", "CBJGLawNum", "FGLDRealName", "FGLDLawNum", "DWLDRealName", "DWLDLawNum", "FZJGRealName", "FZJGLawNum", "XZJGRealName", "XZJGLawNum", "OfficeRealName", "OfficeMobile", "OfficeAddress", "Type" };
 
         private static string P(List<object> ps, object v)
         {

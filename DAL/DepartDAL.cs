@@ -25,10 +25,10 @@ namespace DAL
             return Query("SELECT * FROM [m_depart] WHERE ID IN (" + CommonDAL.InParams(list.Count) + ") ORDER BY Sort, ID", list.Cast<object>().ToArray());
         }
 
-        /// <summary>修改编号、名称和文号（Sort 及其他列不变），返回 ID，失败为 0</summary>
+        /// <summary>修改编号、名称、文号和排序（其他列不变），返回 ID，失败为 0</summary>
         public static new int Edit(DepartInfo info)
         {
-            int n = Execute("UPDATE [m_depart] SET Num=@p0,Name=@p1,DocNum=@p2 WHERE ID=@p3", info.Num, info.Name, info.DocNum, info.ID);
+            int n = Execute("UPDATE [m_depart] SET Num=@p0,Name=@p1,DocNum=@p2,Sort=@p4 WHERE ID=@p3", info.Num, info.Name, info.DocNum, info.ID, info.Sort);
             return n > 0 ? info.ID : 0;
         }
     }

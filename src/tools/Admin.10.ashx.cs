@@ -102,9 +102,7 @@ namespace UI.Tools
                 int CauseTypeID = JobRequest.GetRequestInt("CauseTypeID");
                 PagerInfo pager = JobRequest.GetRequestPager();
                 int RecordCount = 0;
-                // The -1 is passed in place of the CauseTypeID read above, so that request value
-                // does not reach this query.
-                List<EasyCauseActionInfo> list = DAL.EasyCauseActionDAL.FindPage(-1, pager, out RecordCount);
+                List<EasyCauseActionInfo> list = DAL.EasyCauseActionDAL.FindPage(CauseTypeID, pager, out RecordCount);
                 List<CauseTypeInfo> causeTypeList = DAL.CauseTypeDAL.FindAll();
                 List<RangeInfo> rangeList = DAL.RangeDAL.FindAll();
                 // Range and cause-type tables are loaded once and matched in memory rather than

@@ -257,7 +257,8 @@ namespace UI.Tools
                     // With no master page nothing is changed, yet success is still reported.
                     if (System.IO.File.Exists(masterPath))
                     {
-                        StreamReader masterFile = new StreamReader(masterPath, Encoding.UTF8);
+                        // The file is read whole and closed at once, so nothing below holds it open.
+                        StringReader masterFile = new StringReader(File.ReadAllText(masterPath, Encoding.UTF8));
 
                         // The first line of the master page holds the current version as an HTML
                         // comment, such as "<!--7-->", and the rest is the page body.
@@ -273,8 +274,6 @@ namespace UI.Tools
                         // "v=70" is rewritten too, to "v=80".
                         masterNext = Regex.Replace(masterNext, "v=" + count, "v=" + (count + 1));
 
-                        // The reader is closed before the write so the file is not held open while
-                        // it is overwritten.
                         masterFile.Close();
 
                         // The version comment is written back as the first line so the next run

@@ -301,7 +301,7 @@ namespace UI.Tools
                 string RealName = JobRequest.GetRequestString("RealName");
                 string Sex = JobRequest.GetRequestString("Sex");
 
-                UserInfo old = UserDAL.FindOneByRealName(RealName);
+                UserInfo old = UserDAL.FindOneByID(ID);
 
                 string HeadImg = old.HeadImg.Replace(Common.Domain, "");
                 LawImg = LawImg.Replace(Common.Domain, "");

@@ -268,7 +268,7 @@ namespace UI.Tools
                     MarketMoney = MarketMoney,
                     InventoryCount = InventoryCount,
                     ClickCount = ClickCount,
-                    Sort = CommonDAL.MaxSort("m_product"),
+                    Sort = Sort,
                     ContextType = ContextType,
                     Imgtext = Imgtext,
                     Context = Context,

@@ -117,7 +117,7 @@ namespace UI.Tools
                 // The child check runs before anything is deleted, so a menu that still has
                 // children is refused and its child rows are never left pointing at a deleted
                 // parent.
-                var count = MenuDAL.FindByParentID(DataConvert.ToInt(IDs)).Count;
+                var count = IDs.Split(',').Sum(id => MenuDAL.FindByParentID(DataConvert.ToInt(id)).Count);
                 if(count > 0)
                 {
                     return GetFaild("该菜单下还有子菜单，禁止删除");
@@ -368,7 +368,7 @@ namespace UI.Tools
                     Num = Num,
                     Name = Name,
                     DocNum = DocNum,
-                    Sort = CommonDAL.MaxSort("m_depart")
+                    Sort = Sort
                 };
                 // An ID of 0 means a new department is inserted; any other ID edits the existing
                 // row.

@@ -96,12 +96,13 @@ namespace UI.Tools
                 Model.PagerInfo pager = JobRequest.GetRequestPager();
                 //待我处理的案件数
                 int recordCount = 0;
+                int payCount = 0;
                 decimal totalAmount = 0;
 
                 //添加审批案件信息
                 List<Model.CaseInfo> Lauditlist = CaseDAL.FindAuditPage(AdminID, 0, ZBRRealName, XBRRealName, 12, pager, out recordCount);
                 //添加待缴费信息
-                List<Model.CaseInfo> Lpaylist = DAL.CaseDAL.FindPage(AdminID, 0, DepartID, CauseActionID, 0, 0, 0, 0, ZBRRealName, XBRRealName, "", "", "", 0, State, AFBeginDate, AFEndDate, LABeginDate, LAEndDate, "", "", pager, ref recordCount, ref totalAmount);
+                List<Model.CaseInfo> Lpaylist = DAL.CaseDAL.FindPage(AdminID, 0, DepartID, CauseActionID, 0, 0, 0, 0, ZBRRealName, XBRRealName, "", "", "", 0, State, AFBeginDate, AFEndDate, LABeginDate, LAEndDate, "", "", pager, ref payCount, ref totalAmount);
 
                 // Audit cases are added first and kept whole; any pay-list case whose ID is
                 // already among them is skipped, so each case appears once, and the audit copy
@@ -130,11 +131,11 @@ namespace UI.Tools
                     item.DepartName = BusinessHelper.Instance(departs.FirstOrDefault(x => x.ID == item.DepartID)).Name;//设置所属部门
                 }
 
-                // Count is the recordCount left by the last query, so it may not match the number
-                // of items in List.
+                // Count is the audit total plus the pay total, a case this page finds on both lists
+                // counted once.
                 dynamic lists = new ExpandoObject();
                 lists.List = l;
-                lists.Count = recordCount;
+                lists.Count = recordCount + payCount - Lpaylist.Count(x => luad.Contains(x.ID));
                 return Admin.GetSuccess("获取成功", lists);
             }
 

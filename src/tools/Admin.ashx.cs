@@ -232,7 +232,7 @@ namespace UI.Tools
                     // without a token. Everything else has to pass the check below.
                     if (Common.NoCheckToken.Contains(act))
                     {
-                        json = Handlers[act](AdminID);
+                        json = Handlers.ContainsKey(act) ? Handlers[act](AdminID) : GetFaild("操作失败");
                     }
                     else
                     {
@@ -246,7 +246,7 @@ namespace UI.Tools
                         }
                         else
                         {
-                            json = Handlers[act](AdminID);
+                            json = Handlers.ContainsKey(act) ? Handlers[act](AdminID) : GetFaild("操作失败");
                         }
                     }
             }

@@ -257,6 +257,7 @@ namespace UI.Tools
                     Mobile = Mobile,
                     Address = Address,
                     WorkAddress = WorkAddress,
+                    LADate = LADate,
                     AFDate = AFDate,
                     AFAddress = AFAddress,
                     XQGZDate = XQGZDate,
@@ -340,7 +341,7 @@ namespace UI.Tools
                 int ID = JobRequest.GetRequestInt("ID");
                 string CauseActionName = JobRequest.GetRequestString("CauseActionName");
 
-                bool result = CommonDAL.UpdateColumnByID(ID, "CauseActionName", CauseActionName, "m_case");
+                bool result = CaseDAL.IsVisible(ID, AdminID) && CommonDAL.UpdateColumnByID(ID, "CauseActionName", CauseActionName, "m_case");
                 if (result)
                 {
                     return GetSuccess("修改成功", "");

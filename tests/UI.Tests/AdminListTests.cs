@@ -39,7 +39,9 @@ namespace UI.Tests
 
             Refused(Call("Delete_Menu", "IDs", parent.ToString()), "该菜单下还有子菜单，禁止删除");
             Assert.NotNull(Row("m_menu", parent));
-            Deleted("Delete_Menu", "m_menu", child);
+            int other = Save("Save_Menu", "ParentID", parent.ToString(), "Name", U("菜单"));
+            Ok(Call("Delete_Menu", "IDs", child + "," + other), "删除成功");
+            Assert.Null(Row("m_menu", child));
             Deleted("Delete_Menu", "m_menu", parent);
         }
 
@@ -84,11 +86,10 @@ namespace UI.Tests
         [Fact]
         public void ADepartmentIsSavedListedNumberedAndDeleted()
         {
-            int sort = MaxSort("m_depart") + 1;
             int id = Save("Save_Depart", "Num", "77", "Name", U("中队"), "DocNum", "示综执", "Sort", "1");
-            Stored("m_depart", id, "Num", "77", "DocNum", "示综执", "Sort", sort.ToString());
-            Assert.Equal(id, Save("Save_Depart", "ID", id.ToString(), "Num", "78", "Name", "三中队", "DocNum", "示执"));
-            Stored("m_depart", id, "Num", "78", "Name", "三中队", "DocNum", "示执", "Sort", sort.ToString());
+            Stored("m_depart", id, "Num", "77", "DocNum", "示综执", "Sort", "1");
+            Assert.Equal(id, Save("Save_Depart", "ID", id.ToString(), "Num", "78", "Name", "三中队", "DocNum", "示执", "Sort", "5"));
+            Stored("m_depart", id, "Num", "78", "Name", "三中队", "DocNum", "示执", "Sort", "5");
 
             JObject all = Call("Find_Depart", "PageSize", "1000");
             Assert.NotNull(Listed(all, 1));
@@ -214,12 +215,11 @@ namespace UI.Tests
             Deleted("Delete_News", "m_news", news);
             Deleted("Delete_NewsType", "m_news_type", type);
 
-            int sort = MaxSort("m_product") + 1;
             int product = Save("Save_Product", "Num", "P1", "Name", U("产品"), "Img", Common.Domain + "/upload/p.png", "Imgs", Common.Domain + "/upload/1.png," + Common.Domain + "/upload/2.png",
                 "MarketMoney", "12.5", "Coin", "3", "Unit", "件", "InventoryCount", "7", "ContextType", "1", "Imgtext", "", "Context", "内容", "ClickCount", "2", "Sort", "99");
-            Stored("m_product", product, "Img", "/upload/p.png", "Imgs", "/upload/1.png,/upload/2.png", "MarketMoney", "12.5", "InventoryCount", "7", "Sort", sort.ToString());
-            Assert.Equal(product, Save("Save_Product", "ID", product.ToString(), "Num", "P2", "Name", "产品二", "MarketMoney", "1"));
-            Stored("m_product", product, "Num", "P2", "MarketMoney", "1", "Sort", sort.ToString());
+            Stored("m_product", product, "Img", "/upload/p.png", "Imgs", "/upload/1.png,/upload/2.png", "MarketMoney", "12.5", "InventoryCount", "7", "Sort", "99");
+            Assert.Equal(product, Save("Save_Product", "ID", product.ToString(), "Num", "P2", "Name", "产品二", "MarketMoney", "1", "Sort", "98"));
+            Stored("m_product", product, "Num", "P2", "MarketMoney", "1", "Sort", "98");
             Found("Find_Product", product);
             Deleted("Delete_Product", "m_product", product);
 
@@ -262,6 +262,7 @@ namespace UI.Tests
                 Stored(table, id, "Num", "13", "Light", "轻二", "WhichOne", "", "Sort", sort.ToString());
 
                 JToken item = Found("Find_" + act, id, "CauseTypeID", type);
+                Assert.Null(Listed(Call("Find_" + act, "CauseTypeID", "1", "PageSize", "1000"), id));
                 Assert.Equal("Range改", (string)item["RangeName"]);
                 Assert.Equal("CauseType改", (string)item["CauseTypeName"]);
                 JObject total = Call("Find_Total" + act);

@@ -300,6 +300,13 @@ namespace UI.Tests
             Assert.Equal(Convert.ToInt32(DbHelper.Scalar("SELECT COUNT(*) FROM m_user")), sheet.LastRowNum);
             Assert.Contains(Enumerable.Range(1, sheet.LastRowNum), r => sheet.GetRow(r).GetCell(0).StringCellValue == name && sheet.GetRow(r).GetCell(2).StringCellValue == "男");
 
+            // a new officer of the same name starts with the default head image; an edit keeps its own, whatever the name
+            DbHelper.Execute("UPDATE m_user SET HeadImg='/upload/u.png' WHERE ID=@p0", id);
+            int twin = Save("Save_User", "RealName", name);
+            Stored("m_user", twin, "HeadImg", "/img/boy.png");
+            Assert.Equal(id, Save("Save_User", "ID", id.ToString(), "RealName", name + "改"));
+            Stored("m_user", id, "HeadImg", "/upload/u.png");
+            Deleted("Delete_User", "m_user", twin);
             Deleted("Delete_User", "m_user", id);
         }
 

@@ -86,19 +86,20 @@ namespace UI.Tests
             string token = Login("admin");
             string name = "当事人" + Tag();
             int causeAction = CauseActionDAL.Save(new CauseActionInfo { Name = "案由" + name });
-            int id = SaveCase(token, "CauseActionID", causeAction.ToString(), "PersonType", "1", "RealName", name, "ZBRRealName", "张伟", "AFDate", "2024-05-06 08:00");
+            int id = SaveCase(token, "CauseActionID", causeAction.ToString(), "PersonType", "1", "RealName", name, "ZBRRealName", "张伟", "AFDate", "2024-05-06 08:00", "LADate", "2024-05-07");
             CaseInfo c = Case(id);
-            Assert.Equal(new object[] { 1, 1, 1, "示综执", "王明", "案由" + name, new DateTime(2024, 5, 6, 8, 0, 0) },
-                new object[] { c.State, c.DepartID, c.AdminID, c.DocNum, c.OfficeRealName, c.CauseActionName, c.AFDate });
+            Assert.Equal(new object[] { 1, 1, 1, "示综执", "王明", "案由" + name, new DateTime(2024, 5, 6, 8, 0, 0), new DateTime(2024, 5, 7) },
+                new object[] { c.State, c.DepartID, c.AdminID, c.DocNum, c.OfficeRealName, c.CauseActionName, c.AFDate, c.LADate });
 
             JObject list = Ok(Call(token, "Find_Case", "IDs", id.ToString()));
             Assert.Equal(1, (int)list["data"]["Count"]);
             Assert.Equal(new[] { name, "系统管理", c.Num }, new[] { (string)list["data"]["List"][0]["RealName"], (string)list["data"]["List"][0]["DepartName"], (string)list["data"]["List"][0]["Num"] });
 
-            Assert.Equal(id, (int)Ok(Call(token, "Save_Case", "ID", id.ToString(), "Num", c.Num, "RealName", name + "改", "CauseActionID", causeAction.ToString()))["data"]);
+            Assert.Equal(id, (int)Ok(Call(token, "Save_Case", "ID", id.ToString(), "Num", c.Num, "RealName", name + "改", "CauseActionID", causeAction.ToString(), "LADate", "2024-05-08"))["data"]);
+            Assert.False((bool)Call(NewAdmin("79", out _), "Update_CauseAction", "ID", id.ToString(), "CauseActionName", "别处改的案由")["State"]);
             Ok(Call(token, "Update_CauseAction", "ID", id.ToString(), "CauseActionName", "改过的案由"));
             c = Case(id);
-            Assert.Equal(new object[] { name + "改", "改过的案由" }, new object[] { c.RealName, c.CauseActionName });
+            Assert.Equal(new object[] { name + "改", "改过的案由", new DateTime(2024, 5, 8) }, new object[] { c.RealName, c.CauseActionName, c.LADate });
 
             Ok(Call(token, "Delete_Case", "IDs", id.ToString()));
             Assert.Equal(1, Case(id).DeleteType);
@@ -253,6 +254,8 @@ namespace UI.Tests
 
             JToken row = Ok(Call(token, "Find_CaseAuditList", "ZBRRealName", "主办" + tag, "PageSize", "100"))["data"]["List"].Single(x => (int)x["ID"] == waiting);
             Assert.Equal(new object[] { 1, "系统管理" }, new object[] { (int)row["Dot"], (string)row["DepartName"] });
+            // a waiting case that the pay list (here: settled cases) leaves out still counts
+            Assert.Equal(1, (int)Ok(Call(token, "Find_CaseAuditList", "ZBRRealName", "主办" + tag, "State", "3"))["data"]["Count"]);
 
             string num = Case(waiting).Num;
             JToken found = Ok(Call(token, "Find_CaseSearchList", "Num", num, "ZBRRealName", "主办" + tag, "Year", DateTime.Now.Year.ToString()))["data"];
