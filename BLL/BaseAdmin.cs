@@ -22,22 +22,16 @@ namespace BLL
         }
 
         /// <summary>
-        /// 登录时勾选记住我所写的 Cookie：admin_username、admin_userpwd（密码 AES 加密）、admin_rememberme
+        /// 登录时勾选记住我所写的 Cookie：admin_token（账号的 Token，不含密码）、admin_rememberme
         /// </summary>
         private static bool LoginByCookie()
         {
-            string userName = CookieHelper.GetCookie("admin_username");
-            string userPwd = CookieHelper.GetCookie("admin_userpwd");
-            if (CookieHelper.GetCookie("admin_rememberme") != "true" || userName == "" || userPwd == "")
+            string token = CookieHelper.GetCookie("admin_token");
+            if (CookieHelper.GetCookie("admin_rememberme") != "true" || token == "")
             {
                 return false;
             }
-            string pwd = DESEncrypt.DecryptByAES(userPwd);
-            if (pwd == "")
-            {
-                return false;
-            }
-            AdminInfo admin = AdminDAL.Login(userName, DESEncrypt.Encrypt(pwd));
+            AdminInfo admin = AdminDAL.FindOneByID(AdminDAL.CheckToken(token));
             if (admin.ID == 0)
             {
                 return false;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Model;
+using Util;
 
 namespace DAL
 {
@@ -8,14 +9,15 @@ namespace DAL
     /// </summary>
     public class AdminDAL : BaseDAL<AdminInfo>
     {
-        /// <summary>用户名和加密后的密码都相符的管理员；用户名为空时不匹配</summary>
-        public static AdminInfo Login(string userName, string encryptedPwd)
+        /// <summary>用户名相符、密码与存下的值相符（PasswordHash.Verify）的管理员；用户名为空时不匹配</summary>
+        public static AdminInfo Login(string userName, string pwd)
         {
             if (string.IsNullOrEmpty(userName))
             {
                 return new AdminInfo();
             }
-            return QueryOne("SELECT * FROM [m_admin] WHERE UserName=@p0 AND UserPwd=@p1", userName, encryptedPwd ?? "");
+            AdminInfo admin = FindOneByUserName(userName);
+            return PasswordHash.Verify(pwd, admin.UserPwd) ? admin : new AdminInfo();
         }
 
         /// <summary>Token 与参数相同的管理员 ID，没有或参数为空时为 0</summary>

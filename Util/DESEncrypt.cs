@@ -5,7 +5,7 @@ using System.Text;
 namespace Util
 {
     /// <summary>
-    /// 固定密钥的加解密：同一明文总得到同一密文（密码按密文比较），密文为十六进制
+    /// 固定密钥的加解密：同一明文总得到同一密文，密文为十六进制（旧的密码按 DES 密文存，PasswordHash.Verify 仍认它）
     /// </summary>
     public static class DESEncrypt
     {
@@ -35,7 +35,7 @@ namespace Util
         }
 
         /// <summary>
-        /// AES 加密（记住密码的 Cookie）
+        /// AES 加密
         /// </summary>
         public static string EncryptByAES(string text)
         {

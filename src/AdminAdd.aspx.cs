@@ -27,7 +27,7 @@ namespace UI
                 if (id != 0)
                 {
                     info = AdminDAL.FindOneByID(id);
-                    info.UserPwd = DESEncrypt.Decrypt(info.UserPwd);
+                    info.UserPwd = string.Empty;
                 }
                 else
                 {

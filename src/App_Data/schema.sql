@@ -1271,8 +1271,8 @@ INSERT INTO m_depart (ID, Num, Name, DocNum, DepartIDs, CaseFirstNum, EasyFirstN
 
 -- 管理员：1 admin（密码 123456），2 单位超管（密码 123456）
 INSERT INTO m_admin (ID, UserName, UserPwd, RealName, DepartID, RoleID, Sex, Token, Power, ModelPower, Edition, OfficeRealName, OfficeMobile, OfficeAddress, CreateDate) VALUES
-(1, 'admin', 'F49C9E2821BC8D5E', '系统管理员', 1, 1, '男', '4f1c2a9e8b7d6c5e3a2b1c0d9e8f7a61', '', '', 1, '王明', '0000-12345678', '示例市示例区人民路1号', '2024-01-01 00:00:00'),
-(2, 'manager', 'F49C9E2821BC8D5E', '单位超管', 2, 6, '男', '9a8b7c6d5e4f3a2b1c0d9e8f7a6b5c42', '', '', 1, '王明', '0000-12345678', '示例市示例区人民路1号', '2024-01-01 00:00:00');
+(1, 'admin', '3JfXYqHu9RapKwrmDNergg==:RfFs0xndjSO5iYEfqlqXh4RMzTP6KahIKFR+u8NhQ7s=', '系统管理员', 1, 1, '男', '4f1c2a9e8b7d6c5e3a2b1c0d9e8f7a61', '', '', 1, '王明', '0000-12345678', '示例市示例区人民路1号', '2024-01-01 00:00:00'),
+(2, 'manager', 'jutO1iIkN0lzEvO/egOZHw==:aYkg/97bteZHaGuplvIdE4xKboQTrpI7PIyQJs5mIwE=', '单位超管', 2, 6, '男', '9a8b7c6d5e4f3a2b1c0d9e8f7a6b5c42', '', '', 1, '王明', '0000-12345678', '示例市示例区人民路1号', '2024-01-01 00:00:00');
 
 -- 执法人员：每个审核级别至少一人，法制审核（级别 5）四人轮流
 INSERT INTO m_user (ID, RealName, LawNum, DepartID, RoleID, Sex, Mobile, LawImg, HeadImg, Token, IsShow, CreateDate) VALUES

@@ -332,7 +332,7 @@ namespace UI.Tools
                     string UserName = JobRequest.GetRequestString("UserName");
                     string UserPwd = JobRequest.GetRequestString("UserPwd");
                     int Source = JobRequest.GetRequestInt("Source");
-                    AdminInfo admininfo = AdminDAL.Login(UserName, DESEncrypt.Encrypt(UserPwd));
+                    AdminInfo admininfo = AdminDAL.Login(UserName, UserPwd);
                     RoleInfo roleInfo = RoleDAL.FindOneByID(admininfo.RoleID);
                     if (admininfo.ID == 0)
                     {
@@ -358,13 +358,13 @@ namespace UI.Tools
                 string NewPwd = JobRequest.GetRequestString("NewPwd");
                 int Source = JobRequest.GetRequestInt("Source");
                 AdminInfo adminInfo = AdminDAL.FindOneByID(AdminID);
-                if (adminInfo.UserPwd != DESEncrypt.Encrypt(OldPwd))
+                if (!PasswordHash.Verify(OldPwd, adminInfo.UserPwd))
                 {
                     return GetFaild("旧密码错误");
                 }
                 else
                 {
-                    NewPwd = DESEncrypt.Encrypt(NewPwd);
+                    NewPwd = PasswordHash.Hash(NewPwd);
                     bool flag = CommonDAL.UpdateColumnByID(adminInfo.ID, "UserPwd", NewPwd, "[m_admin]");
                     if (flag)
                     {

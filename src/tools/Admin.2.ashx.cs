@@ -32,6 +32,7 @@ namespace UI.Tools
                 int Source = JobRequest.GetRequestInt("Source");
                 int n = 0;
                 AdminInfo old = AdminDAL.FindOneByUserName(UserName);
+                AdminInfo saved = AdminDAL.FindOneByID(ID);
                 ConfigInfo configInfo = ConfigDAL.FindOneByID(1);
                 //新增路劲用户名是否已存在
                 if (old.ID != ID && old.ID > 0 && !string.IsNullOrEmpty(UserName))
@@ -39,7 +40,7 @@ namespace UI.Tools
                     return GetFaild("用户名【" + UserName + "】已存在");
                 }
 
-                string HeadImg = old.HeadImg.Replace(Common.Domain, "");
+                string HeadImg = saved.HeadImg.Replace(Common.Domain, "");
                 if (Common.IsEmptyOrDomain(HeadImg) || HeadImg.Contains("/img/"))
                 {
                     HeadImg = "/img/boy.png";
@@ -50,7 +51,7 @@ namespace UI.Tools
                     DepartID = DepartID,
                     RoleID = RoleID == 0 ? 1 : RoleID,
                     UserName = UserName,
-                    UserPwd = DESEncrypt.Encrypt(UserPwd),
+                    UserPwd = ID > 0 && UserPwd == "" ? saved.UserPwd : PasswordHash.Hash(UserPwd),
                     RealName = RealName,
                     Power = Power,
                     HeadImg = HeadImg,
@@ -95,7 +96,7 @@ namespace UI.Tools
                     bool RememberMe = JobRequest.GetRequestBool("RememberMe");
                     int Source = JobRequest.GetRequestInt("Source");
 
-                    AdminInfo loginmodel = AdminDAL.Login(UserName, DESEncrypt.Encrypt(UserPwd));
+                    AdminInfo loginmodel = AdminDAL.Login(UserName, UserPwd);
                     RoleInfo roleInfo = RoleDAL.FindOneByID(loginmodel.RoleID);
                     loginmodel.AuditNum = roleInfo.AuditNum;
                     if (loginmodel.ID > 0)
@@ -104,12 +105,12 @@ namespace UI.Tools
                             BLL.BusinessHelper.MyAdmin = loginmodel;
                             if (RememberMe)
                             {
-                                CookieHelper.WriteCookie("admin_userpwd", DESEncrypt.EncryptByAES(UserPwd), 43200);
+                                CookieHelper.WriteCookie("admin_token", loginmodel.Token, 43200);
                                 CookieHelper.WriteCookie("admin_rememberme", "true", 43200);
                             }
                             else
                             {
-                                CookieHelper.WriteCookie("admin_userpwd", "", 43200);
+                                CookieHelper.WriteCookie("admin_token", "", 43200);
                                 CookieHelper.WriteCookie("admin_rememberme", "false", 43200);
                             }
                             CookieHelper.WriteCookie("admin_username", UserName, 43200);
@@ -142,12 +143,12 @@ namespace UI.Tools
                     model = AdminDAL.FindOneByID(UserID);
                 }
 
-                if (model.UserPwd != DESEncrypt.Encrypt(OldPwd))
+                if (!PasswordHash.Verify(OldPwd, model.UserPwd))
                 {
                     return GetFaild("旧密码错误");
                 }
 
-                NewPwd = DESEncrypt.Encrypt(NewPwd);
+                NewPwd = PasswordHash.Hash(NewPwd);
                 bool n = CommonDAL.UpdateColumnByID(model.ID, "UserPwd", NewPwd, "[m_admin]");
 
                 if (n)

@@ -80,6 +80,13 @@ namespace UI.Tests
             }
         }
 
+        /// <summary>The account's stored password is neither the plain text nor its old DES form, and checks against pwd.</summary>
+        private static void PwdStored(int id, string pwd)
+        {
+            string stored = Row("m_admin", id)["UserPwd"].ToString();
+            Assert.True(stored != pwd && stored != DESEncrypt.Encrypt(pwd) && PasswordHash.Verify(pwd, stored), stored);
+        }
+
         private static int MaxSort(string table) => Convert.ToInt32(DbHelper.Scalar("SELECT IFNULL(MAX(Sort),0) FROM [" + table + "]"));
 
         /// <summary>Find_X's {List, Count}: the listed item with this ID (null when absent).</summary>
@@ -146,7 +153,8 @@ namespace UI.Tests
             Assert.Equal(1, (int)reply["data"]["AuditNum"]);
             Assert.Equal("admin", Cookie(jar, "admin_username"));
             Assert.Equal("true", Cookie(jar, "admin_rememberme"));
-            Assert.Equal("123456", DESEncrypt.DecryptByAES(Cookie(jar, "admin_userpwd")));
+            Assert.Equal(Token(1), Cookie(jar, "admin_token"));
+            Assert.Null(Cookie(jar, "admin_userpwd"));
 
             // the session opens the home page with the seeded menu and the account's name
             string home = Page(browser, "/Admin/Index.aspx");
@@ -157,11 +165,11 @@ namespace UI.Tests
             // the remember-me cookies alone (a new browser session) log in again
             Assert.Contains("href=\"/Admin/Admin/AdminList.aspx\"", Page(NewClient(AdminCookies(jar)), "/Admin/Index.aspx"));
 
-            // without remember-me the cookies hold no password and do not log in
+            // without remember-me the cookies hold no token and do not log in
             CookieContainer forgot = new CookieContainer();
             Ok(Site.Parse(Post(NewClient(forgot), "Login", "", null, "UserName", "admin", "UserPwd", "123456", "Source", "1")), "登陆成功");
             Assert.Equal("false", Cookie(forgot, "admin_rememberme"));
-            Assert.Equal("", Cookie(forgot, "admin_userpwd"));
+            Assert.Equal("", Cookie(forgot, "admin_token"));
             Assert.Null(Page(NewClient(AdminCookies(forgot)), "/Admin/Index.aspx"));
         }
 
@@ -213,7 +221,8 @@ namespace UI.Tests
             string name = U("acc");
             int id = Save("Save_Admin", "UserName", name, "RealName", "测试员", "UserPwd", "654321", "DepartID", "3", "RoleID", "0", "Power", "menu-1", "Sex", "女");
             Model.ConfigInfo config = ConfigDAL.FindOneByID(1);
-            Stored("m_admin", id, "UserName", name, "UserPwd", DESEncrypt.Encrypt("654321"), "RoleID", "1", "DepartID", "3", "HeadImg", "/img/boy.png",
+            PwdStored(id, "654321");
+            Stored("m_admin", id, "UserName", name, "RoleID", "1", "DepartID", "3", "HeadImg", "/img/boy.png",
                 "Edition", "1", "Power", "menu-1", "OfficeRealName", config.Contact, "OfficeMobile", config.Phone, "OfficeAddress", config.Address);
             Assert.Equal(32, Token(id).Length);
 
@@ -234,7 +243,7 @@ namespace UI.Tests
             string token = (string)login["data"]["Token"];
             Refused(Site.Parse(Post(browser, "Update_Pwd", token, null, "OldPwd", "000000", "NewPwd", "111111", "Source", "0")), "旧密码错误");
             Ok(Site.Parse(Post(browser, "Update_Pwd", token, null, "OldPwd", "654321", "NewPwd", "111111", "Source", "0")), "修改成功");
-            Stored("m_admin", id, "UserPwd", DESEncrypt.Encrypt("111111"));
+            PwdStored(id, "111111");
             Ok(As(token, "Update_Pwd", "UserID", id.ToString(), "OldPwd", "111111", "NewPwd", "222222", "Source", "2"), "修改成功");
             Ok(As(token, "Login", "UserName", name, "UserPwd", "222222", "Source", "2"), "登陆成功");
             Assert.Equal(id, Save("Update_AdminInfo", "ID", id.ToString(), "RealName", "新名字", "HeadImg", "/upload/h.png"));
@@ -246,7 +255,12 @@ namespace UI.Tests
 
             // saved again under its own name: a new token, the form's columns, ModelPower kept
             Assert.Equal(id, Save("Save_Admin", "ID", id.ToString(), "UserName", name, "RealName", "再改", "UserPwd", "333333", "DepartID", "4", "RoleID", "2"));
-            Stored("m_admin", id, "RealName", "再改", "DepartID", "4", "RoleID", "2", "ModelPower", "1,2", "UserPwd", DESEncrypt.Encrypt("333333"), "HeadImg", "/upload/h.png");
+            Stored("m_admin", id, "RealName", "再改", "DepartID", "4", "RoleID", "2", "ModelPower", "1,2", "HeadImg", "/upload/h.png");
+            PwdStored(id, "333333");
+            // saved under a new name with the password left empty: the head image and the password stay
+            Assert.Equal(id, Save("Save_Admin", "ID", id.ToString(), "UserName", name + "x", "RealName", "再改", "UserPwd", "", "DepartID", "4", "RoleID", "2"));
+            Stored("m_admin", id, "UserName", name + "x", "HeadImg", "/upload/h.png");
+            Ok(Call("Login", "UserName", name + "x", "UserPwd", "333333", "Source", "2"), "登陆成功");
             Assert.NotEqual(token, Token(id));
             Assert.Equal(Error.F401, (int)As(token, "Find_Admin")["code"]);
             Deleted("Delete_Admin", "m_admin", id);

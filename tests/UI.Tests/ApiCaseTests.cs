@@ -136,7 +136,8 @@ namespace UI.Tests
 
             Assert.Equal("旧密码错误", (string)Api("Update_Pwd", token, "OldPwd", "wrong", "NewPwd", "new-pw")["msg"]);
             Assert.True((bool)Api("Update_Pwd", token, "OldPwd", "old-pw", "NewPwd", "new-pw")["State"]);
-            Assert.Equal(Util.DESEncrypt.Encrypt("new-pw"), (string)Cell("SELECT UserPwd FROM m_admin WHERE ID=@p0", id));
+            string stored = (string)Cell("SELECT UserPwd FROM m_admin WHERE ID=@p0", id);
+            Assert.True(stored != "new-pw" && stored != Util.DESEncrypt.Encrypt("new-pw") && Util.PasswordHash.Verify("new-pw", stored), stored);
             Assert.True((bool)Api("Login", "", "UserName", name, "UserPwd", "new-pw")["State"]);
             Assert.False((bool)Api("Login", "", "UserName", name, "UserPwd", "old-pw")["State"]);
         }

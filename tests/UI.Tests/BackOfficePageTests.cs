@@ -157,7 +157,7 @@ namespace UI.Tests
             {
                 { "/Admin/Admin/AdminList.aspx", new[] { "部门" + mark, "角色" + mark, "data-find=\"Find_Admin\"" } },
                 { "/Admin/Admin/AdminAdd.aspx", new[] { "value=\"男\" checked", "法制科" } },
-                { "/Admin/Admin/AdminAdd.aspx?id=" + adminID, new[] { "value=\"p" + mark + "\"", "value=\"页" + mark + "\"", "value=\"pw\"", "value=\"4\" selected>执法二中队", "value=\"" + roleID + "\" selected>角色" + mark, "value=\"女\" checked" } },
+                { "/Admin/Admin/AdminAdd.aspx?id=" + adminID, new[] { "value=\"p" + mark + "\"", "value=\"页" + mark + "\"", "value=\"4\" selected>执法二中队", "value=\"" + roleID + "\" selected>角色" + mark, "value=\"女\" checked" } },
                 { "/Admin/Admin/AdminPower.aspx?id=" + adminID, new[] { "页" + mark, "value=\"menu-24\" checked />内容管理", "value=\"menu-33\" checked />管理员", "value=\"menu-25\" />新闻管理", "value=\"btn-" + menuID + "-M" + mark + "\" />按钮" + mark } },
                 { "/Admin/Admin/ModelPower.aspx?id=" + adminID, new[] { "页" + mark, "value=\"3\" checked />违停管理系统", "value=\"1\" />行政处罚系统" } },
                 { "/Admin/Admin/AdminPwd.aspx", new[] { "name=\"OldPwd\"" } },
@@ -205,6 +205,9 @@ namespace UI.Tests
             {
                 Has(Page(page.Key), page.Value);
             }
+            // the edit page leaves the password out; an account stored in the old form still logs in
+            Assert.DoesNotContain("value=\"pw\"", Page("/Admin/Admin/AdminAdd.aspx?id=" + adminID));
+            Assert.True((bool)site.Call("Admin.ashx", "Login", "", "UserName", "p" + mark, "UserPwd", "pw", "Source", "2")["State"]);
         }
 
         [Fact]
@@ -213,12 +216,13 @@ namespace UI.Tests
             string user = "u" + mark;
             int id = (int)Post("/Admin/Admin/AdminAdd.aspx", "Save_Admin", "UserName", user, "RealName", "新人" + mark, "UserPwd", "pw1", "DepartID", "3");
             AdminInfo row = AdminDAL.FindOneByID(id);
-            Assert.Equal(new object[] { user, "新人" + mark, 3, 1, "男", Util.DESEncrypt.Encrypt("pw1") }, new object[] { row.UserName, row.RealName, row.DepartID, row.RoleID, row.Sex, row.UserPwd });
+            Assert.Equal(new object[] { user, "新人" + mark, 3, 1, "男" }, new object[] { row.UserName, row.RealName, row.DepartID, row.RoleID, row.Sex });
+            Assert.True(Util.PasswordHash.Verify("pw1", row.UserPwd) && row.UserPwd != Util.DESEncrypt.Encrypt("pw1"));
             Assert.Contains(Find("Find_Admin", "DepartID", "3"), a => (int)a["ID"] == id && (string)a["DepartName"] == "执法一中队" && (string)a["UserPwd"] == "");
 
-            // The edit page shows the saved password, so saving it unchanged keeps it
+            // The edit page leaves the password empty, and saving it so keeps the password
             Post("/Admin/Admin/AdminAdd.aspx?id=" + id, "Save_Admin", "Sex", "女");
-            Assert.Equal(Util.DESEncrypt.Encrypt("pw1"), AdminDAL.FindOneByID(id).UserPwd);
+            Assert.Equal(row.UserPwd, AdminDAL.FindOneByID(id).UserPwd);
 
             Post("/Admin/Admin/AdminPower.aspx?id=" + id, "Power_Admin", "Power", "menu-1,menu-2");
             Assert.Equal("menu-1,menu-2", AdminDAL.FindOneByID(id).Power);
@@ -245,7 +249,7 @@ namespace UI.Tests
                 pwd["NewPwd"] = "pw2";
                 JObject reply = site.Call("Admin.ashx", "Update_Pwd", own, Fields(pwd));
                 Assert.True((bool)reply["State"], reply.ToString());
-                Assert.Equal(Util.DESEncrypt.Encrypt("pw2"), AdminDAL.FindOneByID(id).UserPwd);
+                Assert.True(Util.PasswordHash.Verify("pw2", AdminDAL.FindOneByID(id).UserPwd));
             }
             finally
             {

@@ -14,7 +14,7 @@
         </select></label>
         <label>用户名 <input name="UserName" value="<%: info.UserName %>" /></label>
         <label>姓名 <input name="RealName" value="<%: info.RealName %>" /></label>
-        <label>密码 <input name="UserPwd" type="password" value="<%: info.UserPwd %>" /></label>
+        <label>密码 <input name="UserPwd" type="password" placeholder="<%= info.ID == 0 ? "" : "不修改请留空" %>" /></label>
         <label>性别 <input type="radio" name="Sex" value="男"<%= info.Sex != "女" ? " checked" : "" %> />男
             <input type="radio" name="Sex" value="女"<%= info.Sex == "女" ? " checked" : "" %> />女</label>
         <button type="submit">保存</button>
