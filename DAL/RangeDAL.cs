@@ -13,10 +13,10 @@ namespace DAL
             return Page("1=1", "Sort, ID", pager, out total);
         }
 
-        /// <summary>修改名称（Sort 不变：保存时送来的是新行的排序值），返回 ID，失败为 0</summary>
+        /// <summary>修改名称和排序，返回 ID，失败为 0</summary>
         public static new int Edit(RangeInfo info)
         {
-            int n = Execute("UPDATE [m_range] SET Name=@p0 WHERE ID=@p1", info.Name, info.ID);
+            int n = Execute("UPDATE [m_range] SET Name=@p0,Sort=@p2 WHERE ID=@p1", info.Name, info.ID, info.Sort);
             return n > 0 ? info.ID : 0;
         }
     }

@@ -77,7 +77,7 @@ namespace UI.Tools
                 Model.CauseTypeInfo info = new Model.CauseTypeInfo() {
                     ID = ID,
                     Name = Name,
-                    Sort = CommonDAL.MaxSort("m_cause_type")
+                    Sort = Sort
                 };
 
                 if (ID == 0)//新增
@@ -271,7 +271,7 @@ namespace UI.Tools
                 {
                     ID = ID,
                     Name = Name,
-                    Sort = CommonDAL.MaxSort("m_range")
+                    Sort = Sort
                 };
 
                 if (ID == 0)//新增

@@ -244,8 +244,9 @@ namespace UI.Tests
             {
                 int sort = MaxSort(lists[i][1]) + 1;
                 ids[i] = Save("Save_" + lists[i][0], "Name", U(lists[i][0]), "Sort", "1");
-                Assert.Equal(ids[i], Save("Save_" + lists[i][0], "ID", ids[i].ToString(), "Name", lists[i][0] + "改"));
-                Stored(lists[i][1], ids[i], "Name", lists[i][0] + "改", "Sort", sort.ToString());
+                Assert.Equal(ids[i], Save("Save_" + lists[i][0], "ID", ids[i].ToString(), "Name", lists[i][0] + "改", "Sort", "5"));
+                // the cause type and range forms keep the sort they send; the source's Act reads none
+                Stored(lists[i][1], ids[i], "Name", lists[i][0] + "改", "Sort", i < 2 ? "5" : sort.ToString());
                 Found("Find_" + lists[i][0], ids[i]);
             }
             string type = ids[0].ToString(), range = ids[1].ToString();
@@ -262,7 +263,7 @@ namespace UI.Tests
                 Stored(table, id, "Num", "13", "Light", "轻二", "WhichOne", "", "Sort", sort.ToString());
 
                 JToken item = Found("Find_" + act, id, "CauseTypeID", type);
-                Assert.Null(Listed(Call("Find_" + act, "CauseTypeID", "1", "PageSize", "1000"), id));
+                Assert.Null(Listed(Call("Find_" + act, "CauseTypeID", (ids[0] + 1).ToString(), "PageSize", "1000"), id));
                 Assert.Equal("Range改", (string)item["RangeName"]);
                 Assert.Equal("CauseType改", (string)item["CauseTypeName"]);
                 JObject total = Call("Find_Total" + act);
