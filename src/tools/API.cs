@@ -111,10 +111,9 @@ namespace UI.Tools
             {
                 PagerInfo pager = JobRequest.GetRequestPager();
                 int totalCount1 = 0;
+                int totalCount2 = 0;
                 List<CaseInfo> list = CaseDAL.FindAuditPage(AdminID, 0, "", "", 12, pager, out totalCount1);
-                // This call overwrites totalCount1, so the returned Count is the state-1 search
-                // total, not the audit total.
-                List<CaseInfo> orderList = CaseDAL.FindSearchPage(AdminID, 1, pager, out totalCount1);
+                List<CaseInfo> orderList = CaseDAL.FindSearchPage(AdminID, 1, pager, out totalCount2);
                 List<CaseInfo> caseInfos = new List<CaseInfo>();
                 List<int> ids = list.Select(x => x.ID).ToList();
                 // Dot = 1 flags the audit cases, which are added first so they lead the list.
@@ -140,7 +139,9 @@ namespace UI.Tools
                 }
                 dynamic waitOrder = new ExpandoObject();
                 waitOrder.List = caseInfos;
-                waitOrder.Count = totalCount1;
+                // Count is the audit total plus the state-1 total, a case this page finds on both
+                // lists counted once.
+                waitOrder.Count = totalCount1 + totalCount2 - orderList.Count(x => ids.Contains(x.ID));
                 return Common.GetSuccess("获取成功", waitOrder);
             }
 
