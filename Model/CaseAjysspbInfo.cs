@@ -31,6 +31,10 @@ namespace Model
 
         public DateTime CBJGSHYJ_Date { get; set; }
 
+        public string FGLDSHYJ_IsAgree { get; set; }
+
+        public DateTime FGLDSHYJ_Date { get; set; }
+
         public string FZJGSHYJ_IsAgree { get; set; }
 
         public string FZJGSHYJ_Reason { get; set; }

@@ -289,6 +289,10 @@ namespace UI.Tools
                     model.CBJGSHYJ_IsAgree          =   CBJGSHYJ_IsAgree;
                     model.CBJGSHYJ_Reason           =   CBJGSHYJ_Reason;
                     model.CBJGSHYJ_Date             =   CBJGSHYJ_Date;
+                    model.FGLDSHYJ_IsAgree          =   FGLDSHYJ_IsAgree;
+                    model.FGLDSHYJ_Date             =   FGLDSHYJ_Date;
+                    model.DWLDSHYJ_IsAgree          =   DWLDSHYJ_IsAgree;
+                    model.DWLDSHYJ_Date             =   DWLDSHYJ_Date;
                     model.FZJGSHYJ_IsAgree          =   FZJGSHYJ_IsAgree;
                     model.FZJGSHYJ_Reason           =   FZJGSHYJ_Reason;
                     model.FZJGSHYJ_Date             =   FZJGSHYJ_Date;

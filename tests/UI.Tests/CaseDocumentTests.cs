@@ -154,9 +154,9 @@ namespace UI.Tests
         /// <summary>Approval forms: act, the NoteNum its final approval sets (0: none), whether it replies 1/2 rather than its ID.</summary>
         private static readonly object[][] Approvals =
         {
-            new object[] { "Laspb", 1, true }, new object[] { "Ajysspb", 0, false }, new object[] { "Ajjaspb", 4, true },
+            new object[] { "Laspb", 1, true }, new object[] { "Ajysspb", 0, true }, new object[] { "Ajjaspb", 4, true },
             new object[] { "Xzcfgzspb", 2, true }, new object[] { "Xqccgzspb", 2, true }, new object[] { "Xzcfjdspb", 3, true },
-            new object[] { "Xqccjdspb", 3, true }, new object[] { "Zybyfqspb", 0, false }, new object[] { "Cssbtzfhyjs", 0, false },
+            new object[] { "Xqccjdspb", 3, true }, new object[] { "Zybyfqspb", 0, true }, new object[] { "Cssbtzfhyjs", 0, true },
             new object[] { "Xxdjbczjspb", 0, false }, new object[] { "Jcfkspb", 0, false }
         };
 
@@ -204,8 +204,10 @@ namespace UI.Tests
                 Assert.Equal("/upload/" + form + ".jpg", AnnexPath(caseId, "Case_" + form));
                 Assert.Equal(form == "Laspb" ? 2 : 0, CaseDAL.FindOneByID(caseId).CauseFromID);
 
-                Decide(5, form, id, caseId, "DWLDSHYJ_IsAgree", "同意", "FZJGSHYJ_IsAgree", "同意", "FZJGSHYJ_Date", "2024-04-02");
+                Decide(5, form, id, caseId, "FGLDSHYJ_IsAgree", "同意", "DWLDSHYJ_IsAgree", "同意", "FZJGSHYJ_IsAgree", "同意", "FZJGSHYJ_Date", "2024-04-02");
                 Assert.Equal(AuditNum.Six, AuditNumOf(form, id));
+                DataRow decided = Row("m_case_" + form.ToLower(), id);
+                Assert.Equal(new[] { "同意", "同意" }, new[] { (string)decided["FGLDSHYJ_IsAgree"], (string)decided["DWLDSHYJ_IsAgree"] });
 
                 JObject reply = Decide(6, form, id, caseId, "XZJGSHYJ_IsAgree", "同意", "XZJGSHYJ_Date", "2024-05-06");
                 Assert.Equal((bool)a[2] ? 2 : id, (int)reply["data"]);
@@ -271,8 +273,8 @@ namespace UI.Tests
                 int noteNum = CaseDAL.FindOneByID(caseId).NoteNum;
                 string table = "m_case_" + form.ToLower();
 
-                // below level five the row is written back unchanged, and the reply is still a success
-                Assert.Equal("取消成功", (string)Ok(Token(1), "Cancel_Case" + form, "ID", id, "CaseID", caseId)["msg"]);
+                // below level five the cancellation is refused and the row keeps its approvals
+                Assert.Equal("取消失败", (string)Act(Token(1), "Cancel_Case" + form, "ID", id, "CaseID", caseId)["msg"]);
                 Assert.Equal(AuditDAL<CaseLaspbInfo>.Closed, AuditNumOf(form, id));
                 Assert.Equal("同意", Row(table, id)["XZJGSHYJ_IsAgree"]);
 
@@ -292,6 +294,15 @@ namespace UI.Tests
                 Assert.Equal(noteNum, CaseDAL.FindOneByID(caseId).NoteNum);
                 Assert.Equal("取消失败", (string)Act(Token(6), "Cancel_Case" + form, "ID", id + 100000, "CaseID", caseId)["msg"]);
             }
+        }
+
+        [Fact]
+        public void TheEvidenceFormWaitsForTheHandlersOpinion()
+        {
+            int caseId = NewCase();
+            int id = (int)Ok(Token(1), "Save_CaseXxdjbczjspb", "ID", 0, "CaseID", caseId, "SaveAddress", "仓库")["data"];
+            Assert.Equal(0, AuditNumOf("Xxdjbczjspb", id));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM m_audit_record WHERE CaseID=@p0", caseId));
         }
 
         [Fact]

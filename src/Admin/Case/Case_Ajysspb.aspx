@@ -18,8 +18,8 @@
 <label>承办机构审查意见 <input name="CBJGSHYJ_IsAgree" value="<%: entity.CBJGSHYJ_IsAgree %>"></label>
 <label>承办机构审查理由 <textarea name="CBJGSHYJ_Reason"><%: entity.CBJGSHYJ_Reason %></textarea></label>
 <label>承办机构审查日期 <input name="CBJGSHYJ_Date" value="<%= D(entity.CBJGSHYJ_Date) %>"></label>
-<label>分管领导审查意见 <input name="FGLDSHYJ_IsAgree" value=""></label>
-<label>分管领导审查日期 <input name="FGLDSHYJ_Date" value=""></label>
+<label>分管领导审查意见 <input name="FGLDSHYJ_IsAgree" value="<%: entity.FGLDSHYJ_IsAgree %>"></label>
+<label>分管领导审查日期 <input name="FGLDSHYJ_Date" value="<%= D(entity.FGLDSHYJ_Date) %>"></label>
 <label>单位领导审查意见 <input name="DWLDSHYJ_IsAgree" value="<%: entity.DWLDSHYJ_IsAgree %>"></label>
 <label>单位领导审查日期 <input name="DWLDSHYJ_Date" value="<%= D(entity.DWLDSHYJ_Date) %>"></label>
 <label>法制机构审核意见 <input name="FZJGSHYJ_IsAgree" value="<%: entity.FZJGSHYJ_IsAgree %>"></label>
