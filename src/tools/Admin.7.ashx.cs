@@ -628,7 +628,7 @@ namespace UI.Tools
                     #region 记录系统操作日志
                     AnnexBLL.Save(CaseID, "Case_Cssbtzfhyjs");
                     #endregion
-                    return Admin.GetSuccess("保存成功", ID);
+                    return Admin.GetSuccess("保存成功", Result);
                 }
                 else
                 {

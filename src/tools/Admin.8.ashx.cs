@@ -621,7 +621,7 @@ namespace UI.Tools
                     SheetMenuInfo infoMenu = SheetMenuDAL.FindOneByMethod("Case_Zybyfqspb");
                     CaseDAL.UpdateStage(CaseID, infoMenu.Stage);
                     AnnexBLL.Save(CaseID, "Case_Zybyfqspb");
-                    return GetSuccess("保存成功", ID);
+                    return GetSuccess("保存成功", KeyID);
                 }
                 else
                 {

@@ -393,7 +393,7 @@ namespace UI.Tools
                     Model.SheetMenuInfo menu = DAL.SheetMenuDAL.FindOneByMethod("Case_Ajysspb");
                     DAL.CaseDAL.UpdateStage(CaseID, menu.Stage);
                     BLL.AnnexBLL.Save(CaseID, "Case_Ajysspb");
-                    return GetSuccess("保存成功", ID);
+                    return GetSuccess("保存成功", HasRead);
                 }
                 else
                 {
