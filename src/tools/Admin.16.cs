@@ -255,6 +255,10 @@ namespace UI.Tools
                 info.XZJGSHYJ_IsAgree = "";
                 info.XZJGSHYJ_Date = DateHelper.DefaultDate;
             }
+            else
+            {
+                return GetFaild("取消失败");
+            }
             id = CaseLaspbDAL.Update(info);
             if (id > 0)
             {
@@ -284,6 +288,10 @@ namespace UI.Tools
                 info.FZJGSHYJ_Date = DateHelper.DefaultDate;
                 info.XZJGSHYJ_IsAgree = "";
                 info.XZJGSHYJ_Date = DateHelper.DefaultDate;
+            }
+            else
+            {
+                return GetFaild("取消失败");
             }
             id = CaseAjysspbDAL.Update(info);
             if (id > 0)
@@ -315,6 +323,10 @@ namespace UI.Tools
                 info.XZJGSHYJ_IsAgree = "";
                 info.XZJGSHYJ_Date = DateHelper.DefaultDate;
             }
+            else
+            {
+                return GetFaild("取消失败");
+            }
             id = CaseXzcfgzspbDAL.Update(info);
             if (id > 0)
             {
@@ -344,6 +356,10 @@ namespace UI.Tools
                 info.FZJGSHYJ_Date = DateHelper.DefaultDate;
                 info.XZJGSHYJ_IsAgree = "";
                 info.XZJGSHYJ_Date = DateHelper.DefaultDate;
+            }
+            else
+            {
+                return GetFaild("取消失败");
             }
             id = CaseXzcfjdspbDAL.Update(info);
             if (id > 0)

@@ -27,7 +27,7 @@ namespace UI.Tools
                 RoleInfo modelRole = RoleDAL.FindOneByID(modelAdmin.RoleID);
                 CaseZybyfqspbInfo model = CaseZybyfqspbDAL.FindOneByID(ID);
                 // Only roles at AuditNum.Five or above clear the approvals; for lower roles the
-                // record is written back unchanged, so the update can still report success.
+                // cancellation is refused and nothing is written.
                 if (modelRole.AuditNum >= AuditNum.Five)
                 {
                     // Resetting to AuditNum.One together with blanking all three sign-off pairs
@@ -41,8 +41,11 @@ namespace UI.Tools
                     model.XZJGSHYJ_IsAgree = "";
                     model.XZJGSHYJ_Date = DateHelper.DefaultDate;
                 }
-                // Update runs whether or not the role check passed; a positive return is read as
-                // success, zero or less as failure.
+                else
+                {
+                    return GetFaild("取消失败");
+                }
+                // A positive return is read as success, zero or less as failure.
                 ID = CaseZybyfqspbDAL.Update(model);
                 if (ID > 0)
                 {
@@ -61,8 +64,7 @@ namespace UI.Tools
                 AdminInfo modelAdmin = AdminDAL.FindOneByID(AdminID);
                 RoleInfo modelRole = RoleDAL.FindOneByID(modelAdmin.RoleID);
                 CaseAjjaspbInfo model = CaseAjjaspbDAL.FindOneByID(ID);
-                // Same rule as the first-level form: below AuditNum.Five nothing is cleared, but
-                // the update still runs.
+                // Same rule as the first-level form: below AuditNum.Five the cancellation is refused.
                 if (modelRole.AuditNum >= AuditNum.Five)
                 {
                     model.AuditNum = AuditNum.One;
@@ -72,6 +74,10 @@ namespace UI.Tools
                     model.FZJGSHYJ_Date = DateHelper.DefaultDate;
                     model.XZJGSHYJ_IsAgree = "";
                     model.XZJGSHYJ_Date = DateHelper.DefaultDate;
+                }
+                else
+                {
+                    return GetFaild("取消失败");
                 }
                 ID = CaseAjjaspbDAL.Update(model);
                 if (ID > 0)
@@ -91,8 +97,7 @@ namespace UI.Tools
                 AdminInfo modelAdmin = AdminDAL.FindOneByID(AdminID);
                 RoleInfo modelRole = RoleDAL.FindOneByID(modelAdmin.RoleID);
                 CaseXxdjbczjspbInfo model = CaseXxdjbczjspbDAL.FindOneByID(ID);
-                // Same rule as the first-level form: below AuditNum.Five nothing is cleared, but
-                // the update still runs.
+                // Same rule as the first-level form: below AuditNum.Five the cancellation is refused.
                 if (modelRole.AuditNum >= AuditNum.Five)
                 {
                     model.AuditNum = AuditNum.One;
@@ -102,6 +107,10 @@ namespace UI.Tools
                     model.FZJGSHYJ_Date = DateHelper.DefaultDate;
                     model.XZJGSHYJ_IsAgree = "";
                     model.XZJGSHYJ_Date = DateHelper.DefaultDate;
+                }
+                else
+                {
+                    return GetFaild("取消失败");
                 }
                 ID = CaseXxdjbczjspbDAL.Update(model);
                 if (ID > 0)
@@ -121,8 +130,7 @@ namespace UI.Tools
                 AdminInfo modelAdmin = AdminDAL.FindOneByID(AdminID);
                 RoleInfo modelRole = RoleDAL.FindOneByID(modelAdmin.RoleID);
                 CaseJcfkspbInfo model = CaseJcfkspbDAL.FindOneByID(ID);
-                // Same rule as the first-level form: below AuditNum.Five nothing is cleared, but
-                // the update still runs.
+                // Same rule as the first-level form: below AuditNum.Five the cancellation is refused.
                 if (modelRole.AuditNum >= AuditNum.Five)
                 {
                     model.AuditNum = AuditNum.One;
@@ -132,6 +140,10 @@ namespace UI.Tools
                     model.FZJGSHYJ_Date = DateHelper.DefaultDate;
                     model.XZJGSHYJ_IsAgree = "";
                     model.XZJGSHYJ_Date = DateHelper.DefaultDate;
+                }
+                else
+                {
+                    return GetFaild("取消失败");
                 }
                 ID = CaseJcfkspbDAL.Update(model);
                 if (ID > 0)

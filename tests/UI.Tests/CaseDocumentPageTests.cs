@@ -55,12 +55,13 @@ namespace UI.Tests
         private static readonly string[] ImgsNeverLoaded = { "Case_Xqccjds", "Case_Xzcfjds" };
 
         private readonly Site site;
-        private readonly string token;
+        private readonly string token, manager;
 
         public CaseDocumentPageTests(Site site)
         {
             this.site = site;
             token = (string)site.Call("Admin.ashx", "Login", "", "UserName", "admin", "UserPwd", "123456", "Source", "0")["data"]["Token"];
+            manager = (string)site.Call("Admin.ashx", "Login", "", "UserName", "manager", "UserPwd", "123456", "Source", "0")["data"]["Token"];
         }
 
         private static string Unique(string prefix)
@@ -132,7 +133,8 @@ namespace UI.Tests
         }
 
         /// <summary>Posts the page's (last) form with a marker in the document's column and an attachment, then finds the
-        /// row, the marker and the attachment on the page, the case at its sheet's stage, and the Cancel_* it offers working.</summary>
+        /// row, the marker and the attachment on the page, the case at its sheet's stage, and the Cancel_* it offers working
+        /// (for a level-six user: below level five a cancel is refused).</summary>
         private int SavesThroughItsForm(string spec, params string[] set)
         {
             string[] s = spec.Split(' ');
@@ -156,7 +158,7 @@ namespace UI.Tests
             {
                 JObject args = JObject.Parse(c.Groups[2].Value);
                 Assert.True((int)args["ID"] > 0, s[0]);
-                Assert.True((bool)site.Call("Admin.ashx", c.Groups[1].Value, token, "ID", (string)args["ID"], "CaseID", (string)args["CaseID"])["State"]);
+                Assert.True((bool)site.Call("Admin.ashx", c.Groups[1].Value, manager, "ID", (string)args["ID"], "CaseID", (string)args["CaseID"])["State"]);
             }
             return caseID;
         }
