@@ -43,6 +43,8 @@ namespace Model
 
         public string FZJGSHYJ_IsAgree { get; set; }
 
+        public string FZJGSHYJ_Reason { get; set; }
+
         public DateTime FZJGSHYJ_Date { get; set; }
 
         public string XZJGSHYJ_IsAgree { get; set; }

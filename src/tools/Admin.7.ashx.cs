@@ -540,6 +540,7 @@ namespace UI.Tools
                     model.DWLDSHYJ_IsAgree = DWLDSHYJ_IsAgree;
                     model.DWLDSHYJ_Date = DWLDSHYJ_Date;
                     model.FZJGSHYJ_IsAgree = FZJGSHYJ_IsAgree;
+                    model.FZJGSHYJ_Reason = FZJGSHYJ_Reason;
                     model.FZJGSHYJ_Date = FZJGSHYJ_Date;
                     model.XZJGSHYJ_IsAgree = XZJGSHYJ_IsAgree;
                     model.XZJGSHYJ_Date = XZJGSHYJ_Date;

@@ -264,6 +264,7 @@ namespace UI.Tools
                     info.DWLDSHYJ_IsAgree = DWLDSHYJ_IsAgree;
                     info.DWLDSHYJ_Date = DWLDSHYJ_Date;
                     info.FZJGSHYJ_IsAgree = FZJGSHYJ_IsAgree;
+                    info.FZJGSHYJ_Reason = FZJGSHYJ_Reason;
                     info.FZJGSHYJ_Date = FZJGSHYJ_Date;
                     info.XZJGSHYJ_IsAgree = XZJGSHYJ_IsAgree;
                     info.XZJGSHYJ_Date = XZJGSHYJ_Date;
@@ -281,7 +282,7 @@ namespace UI.Tools
                     //负责人
                     AdminInfo aInfo = AdminDAL.FindOneByID(AdminID);
                     RoleInfo roleInfo = RoleDAL.FindOneByID(aInfo.RoleID);
-                    if (roleInfo.AuditNum == AuditNum.One)
+                    if (roleInfo.AuditNum == AuditNum.One && CBRYJ != "")
                     {
                         CaseXxdjbczjspbDAL.Audit(ID, AuditNum.Four, "Next");
                         AuditRecordBLL.Save(CaseID, AdminID, "Case_Xxdjbczjspb", "");

@@ -25,7 +25,7 @@
 <label>单位领导审查意见 <input name="DWLDSHYJ_IsAgree" value="<%: entity.DWLDSHYJ_IsAgree %>"></label>
 <label>单位领导审查日期 <input name="DWLDSHYJ_Date" value="<%= D(entity.DWLDSHYJ_Date) %>"></label>
 <label>法制机构审核意见 <input name="FZJGSHYJ_IsAgree" value="<%: entity.FZJGSHYJ_IsAgree %>"></label>
-<label>法制机构审核理由 <textarea name="FZJGSHYJ_Reason"></textarea></label>
+<label>法制机构审核理由 <textarea name="FZJGSHYJ_Reason"><%: entity.FZJGSHYJ_Reason %></textarea></label>
 <label>法制机构审核日期 <input name="FZJGSHYJ_Date" value="<%= D(entity.FZJGSHYJ_Date) %>"></label>
 <label>行政机关审批意见 <input name="XZJGSHYJ_IsAgree" value="<%: entity.XZJGSHYJ_IsAgree %>"></label>
 <label>行政机关审批日期 <input name="XZJGSHYJ_Date" value="<%= D(entity.XZJGSHYJ_Date) %>"></label>
