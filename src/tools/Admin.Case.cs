@@ -289,6 +289,10 @@ namespace UI.Tools
                     model.CBJGSHYJ_IsAgree          =   CBJGSHYJ_IsAgree;
                     model.CBJGSHYJ_Reason           =   CBJGSHYJ_Reason;
                     model.CBJGSHYJ_Date             =   CBJGSHYJ_Date;
+                    model.FGLDSHYJ_IsAgree          =   FGLDSHYJ_IsAgree;
+                    model.FGLDSHYJ_Date             =   FGLDSHYJ_Date;
+                    model.DWLDSHYJ_IsAgree          =   DWLDSHYJ_IsAgree;
+                    model.DWLDSHYJ_Date             =   DWLDSHYJ_Date;
                     model.FZJGSHYJ_IsAgree          =   FZJGSHYJ_IsAgree;
                     model.FZJGSHYJ_Reason           =   FZJGSHYJ_Reason;
                     model.FZJGSHYJ_Date             =   FZJGSHYJ_Date;
@@ -389,7 +393,7 @@ namespace UI.Tools
                     Model.SheetMenuInfo menu = DAL.SheetMenuDAL.FindOneByMethod("Case_Ajysspb");
                     DAL.CaseDAL.UpdateStage(CaseID, menu.Stage);
                     BLL.AnnexBLL.Save(CaseID, "Case_Ajysspb");
-                    return GetSuccess("保存成功", ID);
+                    return GetSuccess("保存成功", HasRead);
                 }
                 else
                 {
