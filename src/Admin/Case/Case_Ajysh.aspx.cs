@@ -41,22 +41,22 @@ namespace UI.Admin.Case
             contact = ConfigBLL.GetContact(DepartIDs);
             // Sheet holds entries separated by '&', each with four '@'-separated fields: name,
             // count, source, remark. With no case, Sheet comes from a fresh entity.
-            var arr = entity.Sheet.Split('&');
-            if (arr.Length > 0)
+            var entries = entity.Sheet.Split('&');
+            if (entries.Length > 0)
             {
-                foreach (var item in arr)
+                foreach (var item in entries)
                 {
-                    dynamic tmp = new ExpandoObject();
-                    var arr2 = item.Split('@');
+                    dynamic row = new ExpandoObject();
+                    var fields = item.Split('@');
                     // Entries without exactly four fields are dropped silently, so an '@' inside a
                     // field discards that whole row.
-                    if (arr2.Length == 4)
+                    if (fields.Length == 4)
                     {
-                        tmp.Name = arr2[0];
-                        tmp.Count = arr2[1];
-                        tmp.From = arr2[2];
-                        tmp.Bak = arr2[3];
-                        SheetList.Add(tmp);
+                        row.Name = fields[0];
+                        row.Count = fields[1];
+                        row.From = fields[2];
+                        row.Bak = fields[3];
+                        SheetList.Add(row);
                     }
                 }
             }
@@ -64,15 +64,15 @@ namespace UI.Admin.Case
             // parsed rows are kept and none are added.
             if (SheetList.Count < 10)
             {
-                var now = SheetList.Count;
-                for (int i = 0; i < 10 - now; i++)
+                var parsedCount = SheetList.Count;
+                for (int i = 0; i < 10 - parsedCount; i++)
                 {
-                    dynamic tmp = new ExpandoObject();
-                    tmp.Name = "";
-                    tmp.Count = "";
-                    tmp.From = "";
-                    tmp.Bak = "";
-                    SheetList.Add(tmp);
+                    dynamic row = new ExpandoObject();
+                    row.Name = "";
+                    row.Count = "";
+                    row.From = "";
+                    row.Bak = "";
+                    SheetList.Add(row);
                 }
             }
         }
