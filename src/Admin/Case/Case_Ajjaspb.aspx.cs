@@ -21,10 +21,10 @@ namespace UI.Admin.Case {
                 PenaltyDecision = DAL.CaseXzcfjdsDAL.FindOneByCaseID( id );
                 InvestigationReport = DAL.InvestigationReportDAL.FindOneByCaseID( id );
 
-                AdminInfo user = DAL.AdminDAL.FindOneByID( info.AdminID );
+                AdminInfo admin = DAL.AdminDAL.FindOneByID( info.AdminID );
                 // The case owner's department name overwrites DepartName on the shared
                 // current-admin object.
-                BLL.BusinessHelper.MyAdmin.DepartName = DAL.DepartDAL.FindOneByID( user.DepartID ).Name;
+                BLL.BusinessHelper.MyAdmin.DepartName = DAL.DepartDAL.FindOneByID( admin.DepartID ).Name;
                 DAL.HasReadDAL.HasRead( id,BLL.BusinessHelper.MyAdmin.ID,System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name );
                 causeaction = DAL.CauseActionDAL.FindOneByID( info.CauseActionID );
 

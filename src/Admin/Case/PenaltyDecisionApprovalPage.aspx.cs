@@ -23,10 +23,10 @@ namespace UI.Admin.Case {
                 CaseXzcfgzspbInfo xzcfgzspb = CaseXzcfgzspbDAL.FindOneByCaseID( id );
                 CaseXzcfsxgzsInfo xzcfsxgzs = CaseXzcfsxgzsDAL.FindOneByCaseID( id );
 
-                AdminInfo user = AdminDAL.FindOneByID( info.AdminID );
+                AdminInfo admin = AdminDAL.FindOneByID( info.AdminID );
                 // This replaces the current admin's DepartName with the department of the admin
                 // who owns the case.
-                BLL.BusinessHelper.MyAdmin.DepartName = DepartDAL.FindOneByID( user.DepartID ).Name;
+                BLL.BusinessHelper.MyAdmin.DepartName = DepartDAL.FindOneByID( admin.DepartID ).Name;
                 HasReadDAL.HasRead( id,BLL.BusinessHelper.MyAdmin.ID,"Case_Xzcfjdspb" );
                 causeaction = CauseActionDAL.FindOneByID( info.CauseActionID );
                 // The fact text is built from the filing date, party, cause, the prior notice's
