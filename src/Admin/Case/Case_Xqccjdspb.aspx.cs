@@ -29,7 +29,7 @@ namespace UI.Admin.Case
                 laspb = DAL.CaseLaspbDAL.FindOneByCaseID(id);
                 ajdczjbg = DAL.InvestigationReportDAL.FindOneByCaseID(id);
                 var ajdczjbg2 = DAL.InvestigationReportDAL.FindOneByCaseID(id);
-                var xzcfgzspb = DAL.CaseXqccgzspbDAL.FindOneByCaseID(id);
+                var xqccgzspb = DAL.CaseXqccgzspbDAL.FindOneByCaseID(id);
                 var admin = DAL.AdminDAL.FindOneByID(info.AdminID);
                 BusinessHelper.MyAdmin.DepartName = DAL.DepartDAL.FindOneByID(admin.DepartID).Name;
                 DAL.HasReadDAL.HasRead(id, BusinessHelper.MyAdmin.ID, MethodBase.GetCurrentMethod().DeclaringType.Name);
@@ -39,7 +39,7 @@ namespace UI.Admin.Case
                 // The notice number is assembled from DocNum, the order year and the case Num.
                 entity.Inform = entity.Inform == "" ? Common.FilterChar("执法人员已经履行行政处罚告知的义务，并向当事人发放了《行政处罚事先告知书》" + info.DocNum + "罚先告字〔" + info.OrderDate.Year + "〕第" + info.Num + "号，当事人在规定期限内未提出陈述、申辩要求。") : entity.Inform;
                 // The default opinion is copied from the notice-approval record.
-                entity.CBRYJ = entity.CBRYJ == "" ? xzcfgzspb.CBRYJ : entity.CBRYJ;
+                entity.CBRYJ = entity.CBRYJ == "" ? xqccgzspb.CBRYJ : entity.CBRYJ;
                 Imgs = DAL.AnnexDAL.FindOneByCaseIDAndMethod(id, MethodBase.GetCurrentMethod().DeclaringType.Name).ImgList;
             }
 		}
