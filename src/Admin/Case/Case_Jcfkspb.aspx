@@ -5,7 +5,7 @@
 <h2>加处罚款审批表</h2>
 <p>案号：<%: info.DocNum %><%: info.Num %>　当事人：<%: info.RealName %>　案由：<%: info.CauseActionName %>　案件来源：<%: causefromlist.Where(c => c.ID == info.CauseFromID).Select(c => c.Name).FirstOrDefault() %>　发案：<%: D(info.AFDate) %> <%: info.AFAddress %>　承办人：<%: info.ZBRRealName %> <%: info.XBRRealNames %>　<%: config.ComName %></p>
 <p>违法次数：<%= number %></p>
-<p>送达文号：<%: entitys.DocNumSend %></p>
+<p>送达文号：<%: entity.DocNumSend %></p>
 <p>附件：<% foreach (var img in Imgs) { %><a href="<%: img %>"><img src="<%: img %>" height="60" alt="<%: img %>"></a> <% } %><a href="UploadImg.aspx?CaseID=<%= info.ID %>&amp;Method=Case_Jcfkspb">管理附件</a></p>
 <% foreach (var row in list.Where(x => x.ID > 0).Concat(new[] { new Model.CaseJcfkspbInfo() })) { %>
 <form data-act="Save_CaseJcfkspb" data-back="<%: Request.RawUrl %>">

@@ -13,7 +13,7 @@ namespace UI.Admin.Case
     public class Case_Jcfkspb : BaseAdmin
     {
         public Model.CaseInfo info = new Model.CaseInfo();
-        public Model.CaseJcfkspbInfo entitys = new Model.CaseJcfkspbInfo();
+        public Model.CaseJcfkspbInfo entity = new Model.CaseJcfkspbInfo();
         public List<Model.CaseJcfkspbInfo> list = new List<Model.CaseJcfkspbInfo>();
         public Model.ConfigInfo config = new Model.ConfigInfo();
         public List<Model.CauseFromInfo> causefromlist = new List<Model.CauseFromInfo>();
@@ -28,7 +28,7 @@ namespace UI.Admin.Case
             if (id != 0)
             {
                 info = CaseBLL.FindOneByID(id);
-                entitys = DAL.CaseJcfkspbDAL.FindOneByCaseID(id);
+                entity = DAL.CaseJcfkspbDAL.FindOneByCaseID(id);
                 list = DAL.CaseJcfkspbDAL.FindListByCaseID(id);
                 // An empty row is added so the form always renders at least one editable row.
                 if (list.Count == 0) { list.Add(new Model.CaseJcfkspbInfo()); }
