@@ -18,8 +18,8 @@
 <label>记录人职务 <input name="RecorderDuty" value="<%: entity.RecorderDuty %>"></label>
 <label>出席人员及职务 <textarea name="JoinAndDuty"><%: entity.JoinAndDuty %></textarea></label>
 <label>列席人员及职务 <textarea name="AttendAndDuty"><%: entity.AttendAndDuty %></textarea></label>
-<label>基本案情 <textarea name="BasicCase"><%: string.Join("\n", List1) %></textarea></label>
-<label>意见及理由 <textarea name="OpinionAndReason"><%: string.Join("\n", List2) %></textarea></label>
+<label>基本案情 <textarea name="BasicCase"><%: string.Join("\n", BasicCaseLines) %></textarea></label>
+<label>意见及理由 <textarea name="OpinionAndReason"><%: string.Join("\n", OpinionAndReasonLines) %></textarea></label>
 <label>结论 <textarea name="Conclusion"><%: entity.Conclusion %></textarea></label>
 <label>签名人 <input name="Signatory" value="<%: entity.Signatory %>"></label>
 <label>文书日期 <input name="SaveDate" value="<%= D(entity.SaveDate) %>"></label>

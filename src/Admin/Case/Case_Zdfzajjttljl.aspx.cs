@@ -17,7 +17,7 @@ namespace UI.Admin.Case
         public Model.CaseZdfzajjttljlInfo entity = new Model.CaseZdfzajjttljlInfo();
         public Model.ConfigInfo config = new Model.ConfigInfo();
         public List<Model.CauseFromInfo> causefromlist = new List<Model.CauseFromInfo>();
-        public List<string> List1 = new List<string>(); public List<string> List2 = new List<string>();
+        public List<string> BasicCaseLines = new List<string>(); public List<string> OpinionAndReasonLines = new List<string>();
         public List<string> Imgs = new List<string>();
 		protected void Page_Load(object sender, EventArgs e)
         {
@@ -34,8 +34,8 @@ namespace UI.Admin.Case
                 entity.BasicCase = entity.BasicCase == "" ? xzcfgzspb.Fact + "\n" +xzcfgzspb.Base+"\n"+ xzcfgzspb.CBRYJ.Replace("，建议下达告知文书", ""):entity.BasicCase;
                 // Split on "\n" gives one display line per paragraph. A "\r\n" source would leave
                 // a "\r" at each line end.
-                List1 = entity.BasicCase.Split("\n".ToCharArray()).ToList();
-                List2 = entity.OpinionAndReason.Split("\n".ToCharArray()).ToList();
+                BasicCaseLines = entity.BasicCase.Split("\n".ToCharArray()).ToList();
+                OpinionAndReasonLines = entity.OpinionAndReason.Split("\n".ToCharArray()).ToList();
                 Imgs = DAL.AnnexDAL.FindOneByCaseIDAndMethod(id, MethodBase.GetCurrentMethod().DeclaringType.Name).ImgList;
             }
         }
