@@ -5,8 +5,8 @@
 <h2>行政处罚决定书</h2>
 <p>案号：<%: info.DocNum %><%: info.Num %>　当事人：<%: info.RealName %>　案由：<%: info.CauseActionName %>　发案：<%: D(info.AFDate) %> <%: info.AFAddress %>　承办人：<%: info.ZBRRealName %> <%: info.XBRRealNames %>　<%: config.ComName %></p>
 <p>案由：<%: causeaction.Name %></p>
-<p>事先告知书：<%: PenaltyNotice.Deal %></p>
-<p>调查终结报告：罚款 <%: CaseInvestigationReport.Lower.ToString("0.00") %> 元（<%: CaseInvestigationReport.Upper %>）</p>
+<p>事先告知书：<%: PriorNotice.Deal %></p>
+<p>调查终结报告：罚款 <%: InvestigationReport.Lower.ToString("0.00") %> 元（<%: InvestigationReport.Upper %>）</p>
 <ol><% foreach (var ev in Evidences) { %><li><%: ev %></li><% } %></ol>
 <p>附件：<% foreach (var img in Imgs) { %><a href="<%: img %>"><img src="<%: img %>" height="60" alt="<%: img %>"></a> <% } %><a href="UploadImg.aspx?CaseID=<%= info.ID %>&amp;Method=Case_Xzcfjds">管理附件</a></p>
 <form data-act="Save_CaseXzcfjds" data-back="<%: Request.RawUrl %>">

@@ -28,13 +28,13 @@ namespace UI.Admin.Case
             {
                 info = CaseBLL.FindOneByID(ID);
                 entity = CaseXzcfjdsDAL.FindOneByCaseID(ID);
-                CaseInvestigationReport = InvestigationReportDAL.FindOneByCaseID(ID);
-                PenaltyNotice = CaseXzcfsxgzsDAL.FindOneByCaseID(ID);
+                InvestigationReport = InvestigationReportDAL.FindOneByCaseID(ID);
+                PriorNotice = CaseXzcfsxgzsDAL.FindOneByCaseID(ID);
                 causeaction = CauseActionDAL.FindOneByID(info.CauseActionID);
-                entity.BasicCase = entity.BasicCase == "" ? PenaltyNotice.BasicCase : entity.BasicCase;
+                entity.BasicCase = entity.BasicCase == "" ? PriorNotice.BasicCase : entity.BasicCase;
                 // Full stops in the notice's evidence text become semicolons so the items read as
                 // one list. The delivery-receipt sentence is then added as the last item.
-                entity.Evidence = entity.Evidence == "" ? PenaltyNotice.Evidence.Replace("。", "；") + "行政处罚事先告知书及送达回证壹份。" : entity.Evidence;
+                entity.Evidence = entity.Evidence == "" ? PriorNotice.Evidence.Replace("。", "；") + "行政处罚事先告知书及送达回证壹份。" : entity.Evidence;
                 // Evidences is split after the default above, so a decision with no saved evidence
                 // lists the notice's. Each line break becomes a separator; for example "a\nb&c"
                 // yields three items.
@@ -44,14 +44,14 @@ namespace UI.Admin.Case
                 // The base is derived from the cause of action's legal basis, not from the
                 // decision's own LegalBasis field.
                 entity.Base = entity.Base == "" ? RangeBLL.GetBase(causeaction.LegalBasis) : entity.Base;
-                entity.Deal = entity.Deal == "" ? PenaltyNotice.Deal : entity.Deal;
+                entity.Deal = entity.Deal == "" ? PriorNotice.Deal : entity.Deal;
             }
         }
         public CaseInfo info = new CaseInfo();
         public CaseXzcfjdsInfo entity = new CaseXzcfjdsInfo();
         public CaseLaspbInfo laspb = new CaseLaspbInfo();
-        public CaseXzcfsxgzsInfo PenaltyNotice = new CaseXzcfsxgzsInfo();
-        public CaseAjdczjbgInfo CaseInvestigationReport = new CaseAjdczjbgInfo();
+        public CaseXzcfsxgzsInfo PriorNotice = new CaseXzcfsxgzsInfo();
+        public CaseAjdczjbgInfo InvestigationReport = new CaseAjdczjbgInfo();
         public ConfigInfo config = new ConfigInfo();
         public CauseActionInfo causeaction = new CauseActionInfo();
         public List<string> Evidences = new List<string>();
