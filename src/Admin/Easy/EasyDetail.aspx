@@ -5,13 +5,13 @@
     <p>当事人 <%: Info.RealName %>，电话 <%: Info.Mobile %>，身份证号 <%: Info.IDCard %>，住址 <%: Info.Address %></p>
     <p>案由 <%: EasyCauseAction.Name %></p>
     <% if (Info.Type == 1) { %>
-    <p><%: obj.EasyZeGai1 %><%: obj.EasyZeGai2 %></p>
-    <p><%: obj.EasyZeGai3 %></p>
+    <p><%: Texts.EasyZeGai1 %><%: Texts.EasyZeGai2 %></p>
+    <p><%: Texts.EasyZeGai3 %></p>
     <% } else if (Info.Type == 2) { %>
-    <p><%: Info.RealName %><%: obj.EasyChuFa1 %></p>
-    <p><%: obj.EasyChuFa2 %><%: obj.EasyChuFa3 %></p>
-    <p><%: obj.EasyChuFa4 %></p>
-    <p><%: obj.EasyChuFa5 %></p>
+    <p><%: Info.RealName %><%: Texts.EasyChuFa1 %></p>
+    <p><%: Texts.EasyChuFa2 %><%: Texts.EasyChuFa3 %></p>
+    <p><%: Texts.EasyChuFa4 %></p>
+    <p><%: Texts.EasyChuFa5 %></p>
     <% } %>
     <p>执法人 <%: Info.ZBRRealName %> <%: Info.ZBRLawNum %> <%: Info.XBRRealName %> <%: Info.XBRLawNum %></p>
     <p><%= Info.AFDate.ToString("yyyy年MM月dd日") %></p>
