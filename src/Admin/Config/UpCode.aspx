@@ -8,7 +8,7 @@
     </form>
     <script>
         // 文件树：每个节点 {id, pId, name, title（绝对路径）, checked, type：1 文件夹，2 文件}；保存的是相对站点根的路径
-        var root = '<%= root.Replace("\\", "/") %>', nodes = [<%= str %>];
+        var root = '<%= root.Replace("\\", "/") %>', nodes = [<%= nodejson %>];
         nodes.forEach(function (n) {
             var rel = n.title.substring(root.length), li = document.createElement('li');
             li.innerHTML = '<label><input type="checkbox" name="' + (n.type == 1 ? 'UpFolds' : 'UpFiles') + '"' + (n.checked ? ' checked' : '') + ' /></label>';

@@ -12,12 +12,12 @@ namespace UI.Admin.Config
 	/// </summary>
 	public class UpCode : BLL.BaseAdmin
     {
-        List<string> list = new List<string>();
+        List<string> nodes = new List<string>();
         /// <summary>
         /// id is a running counter shared across all recursive Child calls, so every node gets a
         /// unique id starting at 1; it is never reset within a request.
         /// </summary>
-        public int id = 0; public string root = "", path = "", str = "", domain = "";
+        public int id = 0; public string root = "", path = "", nodejson = "", domain = "";
         public string[] extlist = { ".aspx", ".html", ".txt", ".dll", ".js", ".css", ".jpg", ".jpeg", ".png", ".ico", ".gif", ".Master" };//有效文件类型
         public string[] foldlist = new string[] { };//有效文件夹
         public string[] filelist = new string[] { };//有效文件
@@ -33,7 +33,7 @@ namespace UI.Admin.Config
             domain = Common.Domain;path = Server.MapPath("/");
             root = Server.MapPath("/");
             Child(0, path);
-            str = string.Join(",", list);
+            nodejson = string.Join(",", nodes);
         }
         /// <summary>
         /// Walks one directory level. It first adds qualifying subfolders, then files, and only
@@ -75,7 +75,7 @@ namespace UI.Admin.Config
                     paths.Add(item);
                     // The node text is built by hand as JSON with no escaping, so a quote or
                     // backslash in a name would break the array. "type":1 marks a folder.
-                    list.Add("{ \"id\": "+id+", \"pId\": "+parentid+", \"name\": \""+foldname+"\", \"title\": \""+item.Replace("\\","/")+ "\", \"checked\": " + (foldlist.Contains(item.Replace(root,"").Replace("\\", "/"))?"true":"false")+", \"open\": false, \"type\":1 }");
+                    nodes.Add("{ \"id\": "+id+", \"pId\": "+parentid+", \"name\": \""+foldname+"\", \"title\": \""+item.Replace("\\","/")+ "\", \"checked\": " + (foldlist.Contains(item.Replace(root,"").Replace("\\", "/"))?"true":"false")+", \"open\": false, \"type\":1 }");
                 }
             }
             foreach (FileInfo fi in fs)
@@ -88,7 +88,7 @@ namespace UI.Admin.Config
                 {
                     // "type":2 marks a file; its checked state comes from matching the relative
                     // path, e.g. "js/a.js", against filelist.
-                    list.Add("{ \"id\": "+id+", \"pId\": "+parentid+", \"name\": \""+filename + "\", \"title\": \"" + fi.FullName.Replace("\\", "/") + "\", \"checked\": " + (filelist.Contains(fi.FullName.Replace(root, "").Replace("\\", "/")) ? "true" : "false") + ", \"type\":2}");
+                    nodes.Add("{ \"id\": "+id+", \"pId\": "+parentid+", \"name\": \""+filename + "\", \"title\": \"" + fi.FullName.Replace("\\", "/") + "\", \"checked\": " + (filelist.Contains(fi.FullName.Replace(root, "").Replace("\\", "/")) ? "true" : "false") + ", \"type\":2}");
                 }
             }
             // childs and paths are filled in step, so index i pairs a folder's node id with its
