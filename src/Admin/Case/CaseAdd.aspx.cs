@@ -59,20 +59,20 @@ namespace UI
                 if (info.FZJGRealName == "")
                 {
                     var prevInfo = CaseDAL.FindOneByPrev();
-                    var userList = UserDAL.FindListByAudit();
-                    var j = 0;
-                    for (int i = 0; i < userList.Count; i++)
+                    var fzjglist = UserDAL.FindListByAudit();
+                    var next = 0;
+                    for (int i = 0; i < fzjglist.Count; i++)
                     {
-                        if (userList[i].RealName == prevInfo.FZJGRealName)
+                        if (fzjglist[i].RealName == prevInfo.FZJGRealName)
                         {
-                            j = i + 1;
+                            next = i + 1;
                             break;
                         }
                     }
-                    if (userList.Count > 0)
+                    if (fzjglist.Count > 0)
                     {
-                        info.FZJGRealName = userList[j % Math.Min(4, userList.Count)].RealName;
-                        info.FZJGLawNum = userList[j % Math.Min(4, userList.Count)].LawNum;
+                        info.FZJGRealName = fzjglist[next % Math.Min(4, fzjglist.Count)].RealName;
+                        info.FZJGLawNum = fzjglist[next % Math.Min(4, fzjglist.Count)].LawNum;
                     }
                 }
 
