@@ -27,7 +27,7 @@ namespace UI.Tools
             /// </summary>
             /// <param name="AdminID"></param>
             /// <returns></returns>
-            internal string SaveCaseApprovalForm(int AdminID)
+            internal string SaveCaseXzcfgzspb(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 int CaseID = JobRequest.GetRequestInt("CaseID");
@@ -186,7 +186,7 @@ namespace UI.Tools
             /// </summary>
             /// <param name="AdminID"></param>
             /// <returns></returns>
-            internal string SaveCaseSanctionForm(int AdminID)
+            internal string SaveCaseXzcfsxgzs(int AdminID)
             {
 
                 int ID = JobRequest.GetRequestInt("ID");
@@ -258,7 +258,7 @@ namespace UI.Tools
             /// </summary>
             /// <param name="AdminID"></param>
             /// <returns></returns>
-            internal string SaveCaseInquiryForm(int AdminID)
+            internal string SaveCaseXqccgzspb(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 int CaseID = JobRequest.GetRequestInt("CaseID");
@@ -413,7 +413,7 @@ namespace UI.Tools
             /// </summary>
             /// <param name="AdminID"></param>
             /// <returns></returns>
-            internal string SaveCaseNoticeForm(int AdminID)
+            internal string SaveCaseTztzs(int AdminID)
             {
 
                 int ID = JobRequest.GetRequestInt("ID");
@@ -489,7 +489,7 @@ namespace UI.Tools
             /// </summary>
             /// <param name="AdminID"></param>
             /// <returns></returns>
-            internal string SaveCaseReviewOpinionForm(int AdminID)
+            internal string SaveCaseCssbtzfhyjs(int AdminID)
             {
 
                 int ID = JobRequest.GetRequestInt("ID");
