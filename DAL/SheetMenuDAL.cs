@@ -20,7 +20,7 @@ namespace DAL
             return QueryOne("SELECT * FROM [m_sheet_menu] WHERE Method=@p0 ORDER BY ID LIMIT 1", method ?? "");
         }
 
-        /// <summary>修改菜单（SaveMenu2 送来的各列），不动 Stage，返回 ID，失败为 0</summary>
+        /// <summary>修改菜单（SaveSheetMenu 送来的各列），不动 Stage，返回 ID，失败为 0</summary>
         public static new int Edit(SheetMenuInfo info)
         {
             int n = Execute("UPDATE [m_sheet_menu] SET ParentID=@p0,Name=@p1,SubName=@p2,Sort=@p3,Type=@p4,NoteNum=@p5,Method=@p6,IsShow=@p7 WHERE ID=@p8",

@@ -196,7 +196,7 @@ namespace UI.Tools
             /// <summary>
             /// 保存办案机关表单菜单
             /// </summary>
-            internal string SaveMenu2(int AdminID)
+            internal string SaveSheetMenu(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 int ParentID = JobRequest.GetRequestInt("ParentID");

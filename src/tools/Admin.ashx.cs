@@ -151,7 +151,7 @@ namespace UI.Tools
             { "Cancel_CaseXxdjbczjspb", AdminActions.Instance.CancelXxdjbczjspbAudit },
             { "Cancel_CaseJcfkspb", AdminActions.Instance.CancelJcfkspbAudit },
             { "Find_SheetMenu", AdminActions.Instance.LoadMenuTree },
-            { "Save_SheetMenu", AdminActions.Instance.SaveMenu2 },
+            { "Save_SheetMenu", AdminActions.Instance.SaveSheetMenu },
             { "Delete_SheetMenu", AdminActions.Instance.DeleteMenus },
             { "Move_SheetMenu", AdminActions.Instance.MoveMenu },
             { "Update_NoteNum", AdminActions.Instance.UpdateMenuNote },
