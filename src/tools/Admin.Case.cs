@@ -405,7 +405,7 @@ namespace UI.Tools
 
             #region 案件移送 保存
 
-            internal string SaveCaseHandling(int AdminID)
+            internal string SaveCaseTransfer(int AdminID)
             {
                 int ID = Util.JobRequest.GetRequestInt("ID");
                 int CaseID = Util.JobRequest.GetRequestInt("CaseID");

@@ -99,7 +99,7 @@ namespace UI.Tools
             { "Save_CaseXczpjsm", AdminActions.Instance.SavePhotoRecord },
             { "Save_CaseZjzpdjb", AdminActions.Instance.SaveCollectRecord },
             { "Save_CaseAjysspb", AdminActions.Instance.SaveReviewApproval },
-            { "Save_CaseAjysh", AdminActions.Instance.SaveCaseHandling },
+            { "Save_CaseAjysh", AdminActions.Instance.SaveCaseTransfer },
             { "Save_CaseLaspb", AdminActions.Instance.SaveFilingApproval },
             { "Save_CaseDcxwtzs", AdminActions.Instance.SaveInvestigationNotice },
             { "Save_CaseAjdczjbg", AdminActions.Instance.SaveInvestigationReport },
