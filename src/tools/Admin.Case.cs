@@ -272,7 +272,7 @@ namespace UI.Tools
                 {
                     FZJGSHYJ_Reason = "";
                 }
-                int HasRead = 1;
+                int Result = 1;
 
                 Model.CaseAjysspbInfo model = DAL.CaseAjysspbDAL.FindOneByCaseID(CaseID);
                 if (ID >= 0)
@@ -375,7 +375,7 @@ namespace UI.Tools
                         if (XZJGSHYJ_IsAgree.Contains("不") == false)
                         {
                             DAL.CaseAjysspbDAL.Audit(ID, Util.AuditNum.Six, "Next");
-                            HasRead = 2;
+                            Result = 2;
                         }
                         if (XZJGSHYJ_IsAgree.Contains("不"))
                         {
@@ -393,7 +393,7 @@ namespace UI.Tools
                     Model.SheetMenuInfo menu = DAL.SheetMenuDAL.FindOneByMethod("Case_Ajysspb");
                     DAL.CaseDAL.UpdateStage(CaseID, menu.Stage);
                     BLL.AnnexBLL.Save(CaseID, "Case_Ajysspb");
-                    return GetSuccess("保存成功", HasRead);
+                    return GetSuccess("保存成功", Result);
                 }
                 else
                 {

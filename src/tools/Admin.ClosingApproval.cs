@@ -46,7 +46,7 @@ namespace UI.Tools
                 string XZJGSHYJ_IsAgree = JobRequest.GetRequestString("XZJGSHYJ_IsAgree");
                 DateTime XZJGSHYJ_Date = JobRequest.GetRequestDateTime("XZJGSHYJ_Date");
 
-                int NoteCorrect = 1;
+                int Result = 1;
 
                 CaseAjjaspbInfo oCaseAjjaspbInfo = CaseAjjaspbDAL.FindOneByID(ID);
                 if (ID >= 0)
@@ -164,7 +164,7 @@ namespace UI.Tools
                                 CaseDAL.UpdateNoteNum(CaseID,4);
                                 CaseAjjaspbDAL.Audit(ID, AuditNum.Six, "Next");
                                 CaseDAL.UpdateJADate(CaseID, XZJGSHYJ_Date);
-                                NoteCorrect = 2;
+                                Result = 2;
                             }
                             if (XZJGSHYJ_IsAgree.Contains("不"))
                             {
@@ -186,7 +186,7 @@ namespace UI.Tools
                     CaseDAL.UpdateStage(CaseID, oSheetMenuInfo.Stage);
                     //附件保存
                     AnnexBLL.Save(CaseID, "Case_Ajjaspb");
-                    return GetSuccess("保存成功", NoteCorrect);
+                    return GetSuccess("保存成功", Result);
                 }
                 else
                 {

@@ -47,7 +47,7 @@ namespace UI.Tools
                     FZJGSHYJ_Reason = "";
                 }
 
-                int KeyID = 1;
+                int Result = 1;
                 CaseXzcfjdspbInfo infoCaseXzcfjdspb = CaseXzcfjdspbDAL.FindOneByCaseID(CaseID);
 
                 if (ID >= 0)
@@ -147,7 +147,7 @@ namespace UI.Tools
                         {
                             CaseDAL.UpdateNoteNum(CaseID, 3);
                             CaseXzcfjdspbDAL.Audit(ID, AuditNum.Six, "Next");
-                            KeyID = 2;
+                            Result = 2;
                         }
                         if (XZJGSHYJ_IsAgree.Contains("不"))
                         {
@@ -163,7 +163,7 @@ namespace UI.Tools
                     SheetMenuInfo infoMenu = SheetMenuDAL.FindOneByMethod("Case_Xzcfjdspb");
                     CaseDAL.UpdateStage(CaseID, infoMenu.Stage);
                     AnnexBLL.Save(CaseID, "Case_Xzcfjdspb");
-                    return GetSuccess("保存成功", KeyID);
+                    return GetSuccess("保存成功", Result);
                 }
                 else
                 {
@@ -284,7 +284,7 @@ namespace UI.Tools
                     FZJGSHYJ_Reason = "";
                 }
 
-                int KeyID = 1;
+                int Result = 1;
                 CaseXqccjdspbInfo infoCaseXqccjdspb = CaseXqccjdspbDAL.FindOneByCaseID(CaseID);
 
                 if (ID >= 0)
@@ -384,7 +384,7 @@ namespace UI.Tools
                         {
                             CaseDAL.UpdateNoteNum(CaseID, 3);
                             CaseXqccjdspbDAL.Audit(ID, AuditNum.Six, "Next");
-                            KeyID = 2;
+                            Result = 2;
                         }
                         if (XZJGSHYJ_IsAgree.Contains("不"))
                         {
@@ -400,7 +400,7 @@ namespace UI.Tools
                     SheetMenuInfo infoMenu = SheetMenuDAL.FindOneByMethod("Case_Xqccjdspb");
                     CaseDAL.UpdateStage(CaseID, infoMenu.Stage);
                     AnnexBLL.Save(CaseID, "Case_Xqccjdspb");
-                    return GetSuccess("保存成功", KeyID);
+                    return GetSuccess("保存成功", Result);
                 }
                 else
                 {
@@ -509,7 +509,7 @@ namespace UI.Tools
                 string XZJGSHYJ_IsAgree = JobRequest.GetRequestString("XZJGSHYJ_IsAgree");
                 DateTime XZJGSHYJ_Date = JobRequest.GetRequestDateTime("XZJGSHYJ_Date");
 
-                int KeyID = 1;
+                int Result = 1;
                 CaseZybyfqspbInfo infoCaseZybyfqspb = CaseZybyfqspbDAL.FindOneByCaseID(CaseID);
 
                 if (ID >= 0)
@@ -605,7 +605,7 @@ namespace UI.Tools
                         if (!XZJGSHYJ_IsAgree.Contains("不"))
                         {
                             CaseZybyfqspbDAL.Audit(ID, AuditNum.Six, "Next");
-                            KeyID = 2;
+                            Result = 2;
                         }
                         if (XZJGSHYJ_IsAgree.Contains("不"))
                         {
@@ -621,7 +621,7 @@ namespace UI.Tools
                     SheetMenuInfo infoMenu = SheetMenuDAL.FindOneByMethod("Case_Zybyfqspb");
                     CaseDAL.UpdateStage(CaseID, infoMenu.Stage);
                     AnnexBLL.Save(CaseID, "Case_Zybyfqspb");
-                    return GetSuccess("保存成功", KeyID);
+                    return GetSuccess("保存成功", Result);
                 }
                 else
                 {
