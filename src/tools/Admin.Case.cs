@@ -600,8 +600,8 @@ namespace UI.Tools
                         DAL.CaseLaspbDAL.Audit(ID, Util.AuditNum.Two, "Prev");
                     }
 
-                    Model.CaseLatzsInfo letze = DAL.CaseLatzsDAL.FindOneByCaseID(CaseID);
-                    if (letze.SaveDate == Util.DateHelper.DefaultDate)
+                    Model.CaseLatzsInfo filingNotice = DAL.CaseLatzsDAL.FindOneByCaseID(CaseID);
+                    if (filingNotice.SaveDate == Util.DateHelper.DefaultDate)
                     {
                         DAL.CaseDAL.UpdateLADate(CaseID, XZJGSHYJ_Date);
                     }
