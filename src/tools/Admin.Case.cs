@@ -582,7 +582,7 @@ namespace UI.Tools
                     {
                         if (XZJGSHYJ_IsAgree.Contains("不") == false)
                         {
-                            DAL.CaseDAL.UpdateNoteNum(CaseID, 1);
+                            DAL.CaseDAL.UpdateNoteNum(CaseID, Util.CaseNoteNum.One);
                             DAL.CaseLaspbDAL.Audit(ID, Util.AuditNum.Six, "Next");
                             Agree = 2;
                         }

@@ -150,7 +150,7 @@ namespace UI.Tools
                     {
                         if (!XZJGSHYJ_IsAgree.Contains("不"))
                         {
-                            CaseDAL.UpdateNoteNum(CaseID, 2);
+                            CaseDAL.UpdateNoteNum(CaseID, CaseNoteNum.Two);
                             CaseXzcfgzspbDAL.Audit(ID, AuditNum.Six, "Next");
                             Result = 2;
 
@@ -378,7 +378,7 @@ namespace UI.Tools
                     {
                         if (!XZJGSHYJ_IsAgree.Contains("不"))
                         {
-                            CaseDAL.UpdateNoteNum(CaseID, 2);
+                            CaseDAL.UpdateNoteNum(CaseID, CaseNoteNum.Two);
                             CaseXqccgzspbDAL.Audit(ID, AuditNum.Six, "Next");
                             Result = 2;
                         }
