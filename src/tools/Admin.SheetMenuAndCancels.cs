@@ -190,8 +190,7 @@ namespace UI.Tools
                 dynamic dataInfo = new System.Dynamic.ExpandoObject();
                 dataInfo.List = list;
                 dataInfo.Count = Count;
-                string JsonData = GetSuccess("获取成功", dataInfo);
-                return JsonData;
+                return GetSuccess("获取成功", dataInfo);
             }
             /// <summary>
             /// 保存办案机关表单菜单
@@ -331,8 +330,7 @@ namespace UI.Tools
                 dynamic dataInfo = new System.Dynamic.ExpandoObject();
                 dataInfo.List = list;
                 dataInfo.Count = TotalCount;
-                string JsonData = GetSuccess("获取成功", dataInfo);
-                return JsonData;
+                return GetSuccess("获取成功", dataInfo);
             }
             /// <summary>
             /// 来源-保存
