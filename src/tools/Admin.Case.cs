@@ -272,7 +272,7 @@ namespace UI.Tools
                 {
                     FZJGSHYJ_Reason = "";
                 }
-                int HasRead = 1;
+                int Result = 1;
 
                 Model.CaseAjysspbInfo model = DAL.CaseAjysspbDAL.FindOneByCaseID(CaseID);
                 if (ID >= 0)
@@ -375,7 +375,7 @@ namespace UI.Tools
                         if (XZJGSHYJ_IsAgree.Contains("不") == false)
                         {
                             DAL.CaseAjysspbDAL.Audit(ID, Util.AuditNum.Six, "Next");
-                            HasRead = 2;
+                            Result = 2;
                         }
                         if (XZJGSHYJ_IsAgree.Contains("不"))
                         {
@@ -393,7 +393,7 @@ namespace UI.Tools
                     Model.SheetMenuInfo menu = DAL.SheetMenuDAL.FindOneByMethod("Case_Ajysspb");
                     DAL.CaseDAL.UpdateStage(CaseID, menu.Stage);
                     BLL.AnnexBLL.Save(CaseID, "Case_Ajysspb");
-                    return GetSuccess("保存成功", HasRead);
+                    return GetSuccess("保存成功", Result);
                 }
                 else
                 {
@@ -405,7 +405,7 @@ namespace UI.Tools
 
             #region 案件移送 保存
 
-            internal string SaveCaseHandling(int AdminID)
+            internal string SaveCaseTransfer(int AdminID)
             {
                 int ID = Util.JobRequest.GetRequestInt("ID");
                 int CaseID = Util.JobRequest.GetRequestInt("CaseID");
@@ -582,7 +582,7 @@ namespace UI.Tools
                     {
                         if (XZJGSHYJ_IsAgree.Contains("不") == false)
                         {
-                            DAL.CaseDAL.UpdateNoteNum(CaseID, 1);
+                            DAL.CaseDAL.UpdateNoteNum(CaseID, Util.CaseNoteNum.One);
                             DAL.CaseLaspbDAL.Audit(ID, Util.AuditNum.Six, "Next");
                             Agree = 2;
                         }
@@ -600,8 +600,8 @@ namespace UI.Tools
                         DAL.CaseLaspbDAL.Audit(ID, Util.AuditNum.Two, "Prev");
                     }
 
-                    Model.CaseLatzsInfo letze = DAL.CaseLatzsDAL.FindOneByCaseID(CaseID);
-                    if (letze.SaveDate == Util.DateHelper.DefaultDate)
+                    Model.CaseLatzsInfo filingNotice = DAL.CaseLatzsDAL.FindOneByCaseID(CaseID);
+                    if (filingNotice.SaveDate == Util.DateHelper.DefaultDate)
                     {
                         DAL.CaseDAL.UpdateLADate(CaseID, XZJGSHYJ_Date);
                     }

@@ -27,7 +27,7 @@ namespace UI.Tools
             /// </summary>
             /// <param name="AdminID"></param>
             /// <returns></returns>
-            internal string SaveCaseApprovalForm(int AdminID)
+            internal string SaveCaseXzcfgzspb(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 int CaseID = JobRequest.GetRequestInt("CaseID");
@@ -150,7 +150,7 @@ namespace UI.Tools
                     {
                         if (!XZJGSHYJ_IsAgree.Contains("不"))
                         {
-                            CaseDAL.UpdateNoteNum(CaseID, 2);
+                            CaseDAL.UpdateNoteNum(CaseID, CaseNoteNum.Two);
                             CaseXzcfgzspbDAL.Audit(ID, AuditNum.Six, "Next");
                             Result = 2;
 
@@ -186,7 +186,7 @@ namespace UI.Tools
             /// </summary>
             /// <param name="AdminID"></param>
             /// <returns></returns>
-            internal string SaveCaseSanctionForm(int AdminID)
+            internal string SaveCaseXzcfsxgzs(int AdminID)
             {
 
                 int ID = JobRequest.GetRequestInt("ID");
@@ -258,7 +258,7 @@ namespace UI.Tools
             /// </summary>
             /// <param name="AdminID"></param>
             /// <returns></returns>
-            internal string SaveCaseInquiryForm(int AdminID)
+            internal string SaveCaseXqccgzspb(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 int CaseID = JobRequest.GetRequestInt("CaseID");
@@ -378,7 +378,7 @@ namespace UI.Tools
                     {
                         if (!XZJGSHYJ_IsAgree.Contains("不"))
                         {
-                            CaseDAL.UpdateNoteNum(CaseID, 2);
+                            CaseDAL.UpdateNoteNum(CaseID, CaseNoteNum.Two);
                             CaseXqccgzspbDAL.Audit(ID, AuditNum.Six, "Next");
                             Result = 2;
                         }
@@ -413,7 +413,7 @@ namespace UI.Tools
             /// </summary>
             /// <param name="AdminID"></param>
             /// <returns></returns>
-            internal string SaveCaseNoticeForm(int AdminID)
+            internal string SaveCaseTztzs(int AdminID)
             {
 
                 int ID = JobRequest.GetRequestInt("ID");
@@ -489,7 +489,7 @@ namespace UI.Tools
             /// </summary>
             /// <param name="AdminID"></param>
             /// <returns></returns>
-            internal string SaveCaseReviewOpinionForm(int AdminID)
+            internal string SaveCaseCssbtzfhyjs(int AdminID)
             {
 
                 int ID = JobRequest.GetRequestInt("ID");
