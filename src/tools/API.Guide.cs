@@ -111,7 +111,6 @@ namespace UI.Tools
                 data.Count = totalCount;
                 return GetSuccess("获取成功", data);
             }
-            internal int GetDepartId(EasyInfo x) => x.DepartID;
         }
     }
 }

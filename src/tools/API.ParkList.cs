@@ -87,8 +87,6 @@ namespace UI.Tools
                 return json;
             }
 
-            internal string GetCarNum(Model.ParkInfo x) => x.CarNum;
-
             internal string GetParkStateCounts(int AdminID)
             {
                 int State = JobRequest.GetRequestInt("State");

@@ -243,61 +243,8 @@ namespace UI.Tools
 
         #endregion
 
-        private sealed class CaseDepartFilter
-        {
-            public CaseInfo info;
-
-            internal bool MatchesCaseDepart(DepartInfo x)
-            {
-                return x.ID == info.DepartID;
-            }
-        }
-
-        private sealed class CaseDepartMatch
-        {
-            public CaseInfo info;
-
-            internal bool MatchesCaseDepartAlt(DepartInfo x)
-            {
-                return x.ID == info.DepartID;
-            }
-        }
-
-        private sealed class EasyDepartFilter
-        {
-            public EasyInfo info;
-
-            internal bool MatchesEasyDepart(DepartInfo x)
-            {
-                return x.ID == info.DepartID;
-            }
-        }
-
-        private sealed class ParkCarNumFilter
-        {
-            public ParkInfo info;
-
-            internal bool MatchesParkCarNum(ParkInfo x)
-            {
-                return x.CarNum == info.CarNum;
-            }
-        }
-
-        [Serializable]
         private sealed partial class ParkHandlers
         {
-            public static Func<CaseInfo, int> CaseCountSelector;
-            public static Action<CaseInfo> CaseAction;
-            public static Func<CaseInfo, int> CaseIntSelector;
-            public static Func<CaseInfo, int> CaseIntSelectorAlt;
-            public static Func<EasyInfo, int> EasyIntSelector;
-            public static Func<UserInfo, bool> UserPredicate;
-            public static Func<UserInfo, bool> UserPredicateAlt;
-            public static Action<UserInfo> UserAction;
-            public static Func<ParkInfo, string> ParkStringSelector;
-            public static Func<ParkInfo, bool> ParkPredicate;
-            public static Func<ParkInfo, bool> ParkPredicateAlt;
-            public static Func<UserInfo, bool> UserPredicateOther;
             public static readonly ParkHandlers Instance = new ParkHandlers();
 
             internal string InitHome(int AdminID)
