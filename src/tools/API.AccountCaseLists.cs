@@ -12,7 +12,7 @@ namespace UI.Tools
 {
     public partial class API : IHttpHandler, System.Web.SessionState.IRequiresSessionState
     {
-        private sealed partial class ParkHandlers
+        private sealed partial class ApiActions
         {
             internal string SendMobileCode(int AdminID)
             {

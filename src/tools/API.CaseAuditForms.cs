@@ -18,7 +18,7 @@ namespace UI.Tools
     /// </summary>
     public partial class API : IHttpHandler, IRequiresSessionState
     {
-        private sealed partial class ParkHandlers
+        private sealed partial class ApiActions
         {
             /// <summary>
             /// 获取表单的附件数据

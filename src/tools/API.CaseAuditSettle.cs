@@ -10,7 +10,7 @@ namespace UI.Tools
 {
     public partial class API : IHttpHandler, IRequiresSessionState
     {
-        private sealed partial class ParkHandlers
+        private sealed partial class ApiActions
         {
             internal string SubmitPenaltyApprovalAudit(int AdminID)
             {

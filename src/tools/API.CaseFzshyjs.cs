@@ -16,7 +16,7 @@ namespace UI.Tools
     /// </summary>
     public partial class API : IHttpHandler, IRequiresSessionState
     {
-    private sealed partial class ParkHandlers {
+    private sealed partial class ApiActions {
     internal string SaveCaseXqccgzspb(int UserID)
     {
     int ID = Util.JobRequest.GetRequestInt("ID");

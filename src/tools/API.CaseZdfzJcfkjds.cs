@@ -9,7 +9,7 @@ namespace UI.Tools
 {
     public partial class API
     {
-        private sealed partial class ParkHandlers
+        private sealed partial class ApiActions
         {
 
             #region 重点复制案件询问回复专用笔录

@@ -13,7 +13,7 @@ namespace UI.Tools
     /// </summary>
     public partial class API : IHttpHandler, IRequiresSessionState
     {
-        private sealed partial class ParkHandlers
+        private sealed partial class ApiActions
         {
             internal string BuildConfigResponse(int AdminID)
             {

@@ -19,7 +19,7 @@ namespace UI.Tools
 	/// </summary>
 	public partial class API : IHttpHandler, System.Web.SessionState.IRequiresSessionState
     {
-		private sealed partial class ParkHandlers
+		private sealed partial class ApiActions
 		{
 			/// <summary>
 			///执法-添加

@@ -16,7 +16,7 @@ namespace UI.Tools
     /// </summary>
     public partial class API : IHttpHandler, System.Web.SessionState.IRequiresSessionState
     {
-        private sealed partial class ParkHandlers
+        private sealed partial class ApiActions
         {
             internal string SaveGuide(int AdminID)
             {

@@ -17,7 +17,7 @@ namespace UI.Tools
     public partial class API : IHttpHandler, IRequiresSessionState
     {
         #region 停车管理
-        private sealed partial class ParkHandlers
+        private sealed partial class ApiActions
         {
             internal string SaveCauseAction(int AdminID)
             {

@@ -20,7 +20,7 @@ namespace UI.Tools
     public partial class API : IHttpHandler, IRequiresSessionState
 
     {
-        private sealed partial class ParkHandlers
+        private sealed partial class ApiActions
         {
             /// <summary>
             /// 获取公检单sidebar的内容

@@ -77,82 +77,82 @@ namespace UI.Tools
 
         static API()
         {
-            hs.Add("Init_Home", ParkHandlers.Instance.InitHome);
-            hs.Add("Login", ParkHandlers.Instance.Login);
-            hs.Add("Update_Pwd", ParkHandlers.Instance.UpdatePwd);
-            hs.Add("Send_RegistSmsCode", ParkHandlers.Instance.SendRegistSmsCode);
-            hs.Add("Send_BackPwdSmsCode", ParkHandlers.Instance.SendMobileCode);
-            hs.Add("Find_AdminInfo", ParkHandlers.Instance.LoadAdminMenu);
-            hs.Add("Find_CaseAuditList", ParkHandlers.Instance.GetAuditCases);
-            hs.Add("Find_CaseSearchList", ParkHandlers.Instance.GetCasesByState);
-            hs.Add("Find_SheetMenu", ParkHandlers.Instance.BuildMenuResult);
-            hs.Add("Find_AnnexInfo", ParkHandlers.Instance.GetCaseInfo);
-            hs.Add("Find_CaseInfo", ParkHandlers.Instance.GetCaseDetail);
-            hs.Add("Save_CaseLaspb", ParkHandlers.Instance.SubmitLaspbAudit);
-            hs.Add("Save_CaseXzcfgzspb", ParkHandlers.Instance.SubmitXzcfgzspbAudit);
-            hs.Add("Save_CaseXzcfjdspb", ParkHandlers.Instance.SubmitPenaltyApprovalAudit);
-            hs.Add("Save_CaseAjjaspb", ParkHandlers.Instance.SubmitCaseJudgmentAudit);
-            hs.Add("Save_CaseAjysspb", ParkHandlers.Instance.SubmitHearingApprovalAudit);
-            hs.Add("Save_CaseCssbtzfhyjs", ParkHandlers.Instance.SubmitTwoStepApprovalAudit);
-            hs.Add("Save_CaseZybyfqspb", ParkHandlers.Instance.SubmitDetentionApprovalAudit);
-            hs.Add("Save_CaseXxdjbczjspb", ParkHandlers.Instance.SubmitRegistrationAudit);
-            hs.Add("Settle_Case", ParkHandlers.Instance.SettleCase);
-            hs.Add("Cancel_Audit", ParkHandlers.Instance.CancelCaseAudit);
-            hs.Add("Find_Guide", ParkHandlers.Instance.GetGuidePageResult);
-            hs.Add("Find_GuideInfo", ParkHandlers.Instance.GetGuideInfoResult);
-            hs.Add("Save_Guide", ParkHandlers.Instance.SaveGuide);
-            hs.Add("Delete_Guide", ParkHandlers.Instance.DeleteGuide);
-            hs.Add("Find_Easy", ParkHandlers.Instance.QueryEasyPage);
-            hs.Add("Find_EasyInfo", ParkHandlers.Instance.BuildCaseDocument);
-            hs.Add("Save_Easy", ParkHandlers.Instance.SaveEasy);
-            hs.Add("Delete_Easy", ParkHandlers.Instance.DeleteEasy);
-            hs.Add("Save_SignName", ParkHandlers.Instance.SaveSignName);
-            hs.Add("Delete_Case", ParkHandlers.Instance.DeleteCase);
-            hs.Add("Settle_Easy", ParkHandlers.Instance.SettleEasy);
-            hs.Add("Find_CauseAction", ParkHandlers.Instance.GetCauseActions);
-            hs.Add("Find_EasyCauseAction", ParkHandlers.Instance.GetEasyCauseActions);
-            hs.Add("Find_EasyCauseActionInfo", ParkHandlers.Instance.GetEasyCauseAction);
-            hs.Add("Save_EasyCauseAction", ParkHandlers.Instance.SaveCauseAction);
-            hs.Add("Delete_EasyCauseAction", ParkHandlers.Instance.DeleteCauseAction);
-            hs.Add("Find_Park", ParkHandlers.Instance.FindParkPage);
-            hs.Add("Find_ParkByCarNum", ParkHandlers.Instance.GetParkStateCounts);
-            hs.Add("Init_Park", ParkHandlers.Instance.LoadParkTemplate);
-            hs.Add("Find_ParkInfo", ParkHandlers.Instance.BuildParkNotice);
-            hs.Add("Save_Park", ParkHandlers.Instance.SavePark);
-            hs.Add("Delete_Park", ParkHandlers.Instance.DeletePark);
-            hs.Add("Cancel_Park", ParkHandlers.Instance.CancelPark);
-            hs.Add("Save_ParkSignName", ParkHandlers.Instance.SaveSignName2);
-            hs.Add("Save_ParkSignNameOfH5", ParkHandlers.Instance.SaveEncryptedSignName);
-            hs.Add("ChuFa_Park", ParkHandlers.Instance.PunishPark);
-            hs.Add("Pay_Park", ParkHandlers.Instance.PayPark);
-            hs.Add("Find_CaseZfzfyj", ParkHandlers.Instance.GetCasePage);
-            hs.Add("Find_CaseZfzfyjInfo", ParkHandlers.Instance.GetCase);
-            hs.Add("Save_CaseZfzfyj", ParkHandlers.Instance.SaveCase);
-            hs.Add("Delete_CaseZfzfyj", ParkHandlers.Instance.DeleteCase2);
-            hs.Add("Find_CaseZdfzajjttljl", ParkHandlers.Instance.ListZdfzCasePage);
-            hs.Add("Find_CaseZdfzajjttljlInfo", ParkHandlers.Instance.GetZdfzCase);
-            hs.Add("Save_CaseZdfzajjttljl", ParkHandlers.Instance.SaveZdfzCase);
-            hs.Add("Delete_CaseZdfzajjttljl", ParkHandlers.Instance.DeleteZdfzCase);
-            hs.Add("Find_CaseJcfkjds", ParkHandlers.Instance.ListJcfkjdsCasePage);
-            hs.Add("Find_CaseJcfkjdsInfo", ParkHandlers.Instance.GetJcfkjdsCase);
-            hs.Add("Save_CaseJcfkjds", ParkHandlers.Instance.SaveJcfkjdsCase);
-            hs.Add("Delete_CaseJcfkjds", ParkHandlers.Instance.DeleteJcfkspbCase);
-            hs.Add("Find_CaseJcfkspb", ParkHandlers.Instance.ListJcfkspbCases);
-            hs.Add("Find_CaseJcfkspbInfo", ParkHandlers.Instance.GetJcfkspbCase);
-            hs.Add("Save_CaseJcfkspb", ParkHandlers.Instance.SaveJcfkspbCase);
-            hs.Add("Delete_CaseJcfkspb", ParkHandlers.Instance.DeleteXqccgzspbCase);
-            hs.Add("Find_CaseXqccgzspb", ParkHandlers.Instance.ListXqccgzspbCases);
-            hs.Add("Find_CaseXqccgzspbInfo", ParkHandlers.Instance.GetXqccgzspbCase);
-            hs.Add("Save_CaseXqccgzspb", ParkHandlers.Instance.SaveCaseXqccgzspb);
-            hs.Add("Delete_CaseXqccgzspb", ParkHandlers.Instance.DeleteCaseXqccgzspb);
-            hs.Add("Find_CaseFzshyjs", ParkHandlers.Instance.ListCaseFzshyjs);
-            hs.Add("Find_CaseFzshyjsInfo", ParkHandlers.Instance.GetCaseFzshyjs);
-            hs.Add("Save_CaseFzshyjs", ParkHandlers.Instance.SaveCaseFzshyjs);
-            hs.Add("Delete_CaseFzshyjs", ParkHandlers.Instance.DeleteCaseFzshyjs);
-            hs.Add("Update_Client", ParkHandlers.Instance.GetLatestUpgrade);
-            hs.Add("Upload_HeadImg", ParkHandlers.Instance.UploadHeadImage);
-            hs.Add("Find_ConfigInfo", ParkHandlers.Instance.BuildConfigResponse);
-            hs.Add("Find_CityData", ParkHandlers.Instance.BuildAreaListResponse);
+            hs.Add("Init_Home", ApiActions.Instance.InitHome);
+            hs.Add("Login", ApiActions.Instance.Login);
+            hs.Add("Update_Pwd", ApiActions.Instance.UpdatePwd);
+            hs.Add("Send_RegistSmsCode", ApiActions.Instance.SendRegistSmsCode);
+            hs.Add("Send_BackPwdSmsCode", ApiActions.Instance.SendMobileCode);
+            hs.Add("Find_AdminInfo", ApiActions.Instance.LoadAdminMenu);
+            hs.Add("Find_CaseAuditList", ApiActions.Instance.GetAuditCases);
+            hs.Add("Find_CaseSearchList", ApiActions.Instance.GetCasesByState);
+            hs.Add("Find_SheetMenu", ApiActions.Instance.BuildMenuResult);
+            hs.Add("Find_AnnexInfo", ApiActions.Instance.GetCaseInfo);
+            hs.Add("Find_CaseInfo", ApiActions.Instance.GetCaseDetail);
+            hs.Add("Save_CaseLaspb", ApiActions.Instance.SubmitLaspbAudit);
+            hs.Add("Save_CaseXzcfgzspb", ApiActions.Instance.SubmitXzcfgzspbAudit);
+            hs.Add("Save_CaseXzcfjdspb", ApiActions.Instance.SubmitPenaltyApprovalAudit);
+            hs.Add("Save_CaseAjjaspb", ApiActions.Instance.SubmitCaseJudgmentAudit);
+            hs.Add("Save_CaseAjysspb", ApiActions.Instance.SubmitHearingApprovalAudit);
+            hs.Add("Save_CaseCssbtzfhyjs", ApiActions.Instance.SubmitTwoStepApprovalAudit);
+            hs.Add("Save_CaseZybyfqspb", ApiActions.Instance.SubmitDetentionApprovalAudit);
+            hs.Add("Save_CaseXxdjbczjspb", ApiActions.Instance.SubmitRegistrationAudit);
+            hs.Add("Settle_Case", ApiActions.Instance.SettleCase);
+            hs.Add("Cancel_Audit", ApiActions.Instance.CancelCaseAudit);
+            hs.Add("Find_Guide", ApiActions.Instance.GetGuidePageResult);
+            hs.Add("Find_GuideInfo", ApiActions.Instance.GetGuideInfoResult);
+            hs.Add("Save_Guide", ApiActions.Instance.SaveGuide);
+            hs.Add("Delete_Guide", ApiActions.Instance.DeleteGuide);
+            hs.Add("Find_Easy", ApiActions.Instance.QueryEasyPage);
+            hs.Add("Find_EasyInfo", ApiActions.Instance.BuildCaseDocument);
+            hs.Add("Save_Easy", ApiActions.Instance.SaveEasy);
+            hs.Add("Delete_Easy", ApiActions.Instance.DeleteEasy);
+            hs.Add("Save_SignName", ApiActions.Instance.SaveSignName);
+            hs.Add("Delete_Case", ApiActions.Instance.DeleteCase);
+            hs.Add("Settle_Easy", ApiActions.Instance.SettleEasy);
+            hs.Add("Find_CauseAction", ApiActions.Instance.GetCauseActions);
+            hs.Add("Find_EasyCauseAction", ApiActions.Instance.GetEasyCauseActions);
+            hs.Add("Find_EasyCauseActionInfo", ApiActions.Instance.GetEasyCauseAction);
+            hs.Add("Save_EasyCauseAction", ApiActions.Instance.SaveCauseAction);
+            hs.Add("Delete_EasyCauseAction", ApiActions.Instance.DeleteCauseAction);
+            hs.Add("Find_Park", ApiActions.Instance.FindParkPage);
+            hs.Add("Find_ParkByCarNum", ApiActions.Instance.GetParkStateCounts);
+            hs.Add("Init_Park", ApiActions.Instance.LoadParkTemplate);
+            hs.Add("Find_ParkInfo", ApiActions.Instance.BuildParkNotice);
+            hs.Add("Save_Park", ApiActions.Instance.SavePark);
+            hs.Add("Delete_Park", ApiActions.Instance.DeletePark);
+            hs.Add("Cancel_Park", ApiActions.Instance.CancelPark);
+            hs.Add("Save_ParkSignName", ApiActions.Instance.SaveSignName2);
+            hs.Add("Save_ParkSignNameOfH5", ApiActions.Instance.SaveEncryptedSignName);
+            hs.Add("ChuFa_Park", ApiActions.Instance.PunishPark);
+            hs.Add("Pay_Park", ApiActions.Instance.PayPark);
+            hs.Add("Find_CaseZfzfyj", ApiActions.Instance.GetCasePage);
+            hs.Add("Find_CaseZfzfyjInfo", ApiActions.Instance.GetCase);
+            hs.Add("Save_CaseZfzfyj", ApiActions.Instance.SaveCase);
+            hs.Add("Delete_CaseZfzfyj", ApiActions.Instance.DeleteCase2);
+            hs.Add("Find_CaseZdfzajjttljl", ApiActions.Instance.ListZdfzCasePage);
+            hs.Add("Find_CaseZdfzajjttljlInfo", ApiActions.Instance.GetZdfzCase);
+            hs.Add("Save_CaseZdfzajjttljl", ApiActions.Instance.SaveZdfzCase);
+            hs.Add("Delete_CaseZdfzajjttljl", ApiActions.Instance.DeleteZdfzCase);
+            hs.Add("Find_CaseJcfkjds", ApiActions.Instance.ListJcfkjdsCasePage);
+            hs.Add("Find_CaseJcfkjdsInfo", ApiActions.Instance.GetJcfkjdsCase);
+            hs.Add("Save_CaseJcfkjds", ApiActions.Instance.SaveJcfkjdsCase);
+            hs.Add("Delete_CaseJcfkjds", ApiActions.Instance.DeleteJcfkspbCase);
+            hs.Add("Find_CaseJcfkspb", ApiActions.Instance.ListJcfkspbCases);
+            hs.Add("Find_CaseJcfkspbInfo", ApiActions.Instance.GetJcfkspbCase);
+            hs.Add("Save_CaseJcfkspb", ApiActions.Instance.SaveJcfkspbCase);
+            hs.Add("Delete_CaseJcfkspb", ApiActions.Instance.DeleteXqccgzspbCase);
+            hs.Add("Find_CaseXqccgzspb", ApiActions.Instance.ListXqccgzspbCases);
+            hs.Add("Find_CaseXqccgzspbInfo", ApiActions.Instance.GetXqccgzspbCase);
+            hs.Add("Save_CaseXqccgzspb", ApiActions.Instance.SaveCaseXqccgzspb);
+            hs.Add("Delete_CaseXqccgzspb", ApiActions.Instance.DeleteCaseXqccgzspb);
+            hs.Add("Find_CaseFzshyjs", ApiActions.Instance.ListCaseFzshyjs);
+            hs.Add("Find_CaseFzshyjsInfo", ApiActions.Instance.GetCaseFzshyjs);
+            hs.Add("Save_CaseFzshyjs", ApiActions.Instance.SaveCaseFzshyjs);
+            hs.Add("Delete_CaseFzshyjs", ApiActions.Instance.DeleteCaseFzshyjs);
+            hs.Add("Update_Client", ApiActions.Instance.GetLatestUpgrade);
+            hs.Add("Upload_HeadImg", ApiActions.Instance.UploadHeadImage);
+            hs.Add("Find_ConfigInfo", ApiActions.Instance.BuildConfigResponse);
+            hs.Add("Find_CityData", ApiActions.Instance.BuildAreaListResponse);
         }
 
         public bool IsReusable
@@ -243,9 +243,9 @@ namespace UI.Tools
 
         #endregion
 
-        private sealed partial class ParkHandlers
+        private sealed partial class ApiActions
         {
-            public static readonly ParkHandlers Instance = new ParkHandlers();
+            public static readonly ApiActions Instance = new ApiActions();
 
             internal string InitHome(int AdminID)
             {
