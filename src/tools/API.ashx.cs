@@ -19,7 +19,7 @@ namespace UI.Tools
     public partial class API : IHttpHandler, IRequiresSessionState
     {
 
-        private static Dictionary<string, Func<int, string>> hs = new Dictionary<string, Func<int, string>>();
+        private static Dictionary<string, Func<int, string>> Handlers = new Dictionary<string, Func<int, string>>();
 
         public void ProcessRequest(HttpContext context)
         {
@@ -39,7 +39,7 @@ namespace UI.Tools
                 if (Common.CheckSign())
                 {
                     int AdminID = 0;
-                    if (!hs.ContainsKey(Act))
+                    if (!Handlers.ContainsKey(Act))
                     {
                         result = Common.GetFaild("接口不存在");
                     }
@@ -49,7 +49,7 @@ namespace UI.Tools
                         {
                             AdminID = AdminDAL.CheckToken(Token);
                         }
-                        result = hs[Act](AdminID);
+                        result = Handlers[Act](AdminID);
                     }
                     else
                     {
@@ -60,7 +60,7 @@ namespace UI.Tools
                         }
                         else
                         {
-                            result = hs[Act](AdminID);
+                            result = Handlers[Act](AdminID);
                         }
 
                     }
@@ -77,82 +77,82 @@ namespace UI.Tools
 
         static API()
         {
-            hs.Add("Init_Home", ApiActions.Instance.InitHome);
-            hs.Add("Login", ApiActions.Instance.Login);
-            hs.Add("Update_Pwd", ApiActions.Instance.UpdatePwd);
-            hs.Add("Send_RegistSmsCode", ApiActions.Instance.SendRegistSmsCode);
-            hs.Add("Send_BackPwdSmsCode", ApiActions.Instance.SendMobileCode);
-            hs.Add("Find_AdminInfo", ApiActions.Instance.LoadAdminMenu);
-            hs.Add("Find_CaseAuditList", ApiActions.Instance.GetAuditCases);
-            hs.Add("Find_CaseSearchList", ApiActions.Instance.GetCasesByState);
-            hs.Add("Find_SheetMenu", ApiActions.Instance.BuildMenuResult);
-            hs.Add("Find_AnnexInfo", ApiActions.Instance.GetCaseInfo);
-            hs.Add("Find_CaseInfo", ApiActions.Instance.GetCaseDetail);
-            hs.Add("Save_CaseLaspb", ApiActions.Instance.SubmitLaspbAudit);
-            hs.Add("Save_CaseXzcfgzspb", ApiActions.Instance.SubmitXzcfgzspbAudit);
-            hs.Add("Save_CaseXzcfjdspb", ApiActions.Instance.SubmitPenaltyApprovalAudit);
-            hs.Add("Save_CaseAjjaspb", ApiActions.Instance.SubmitCaseJudgmentAudit);
-            hs.Add("Save_CaseAjysspb", ApiActions.Instance.SubmitHearingApprovalAudit);
-            hs.Add("Save_CaseCssbtzfhyjs", ApiActions.Instance.SubmitTwoStepApprovalAudit);
-            hs.Add("Save_CaseZybyfqspb", ApiActions.Instance.SubmitDetentionApprovalAudit);
-            hs.Add("Save_CaseXxdjbczjspb", ApiActions.Instance.SubmitRegistrationAudit);
-            hs.Add("Settle_Case", ApiActions.Instance.SettleCase);
-            hs.Add("Cancel_Audit", ApiActions.Instance.CancelCaseAudit);
-            hs.Add("Find_Guide", ApiActions.Instance.GetGuidePageResult);
-            hs.Add("Find_GuideInfo", ApiActions.Instance.GetGuideInfoResult);
-            hs.Add("Save_Guide", ApiActions.Instance.SaveGuide);
-            hs.Add("Delete_Guide", ApiActions.Instance.DeleteGuide);
-            hs.Add("Find_Easy", ApiActions.Instance.QueryEasyPage);
-            hs.Add("Find_EasyInfo", ApiActions.Instance.BuildCaseDocument);
-            hs.Add("Save_Easy", ApiActions.Instance.SaveEasy);
-            hs.Add("Delete_Easy", ApiActions.Instance.DeleteEasy);
-            hs.Add("Save_SignName", ApiActions.Instance.SaveSignName);
-            hs.Add("Delete_Case", ApiActions.Instance.DeleteCase);
-            hs.Add("Settle_Easy", ApiActions.Instance.SettleEasy);
-            hs.Add("Find_CauseAction", ApiActions.Instance.GetCauseActions);
-            hs.Add("Find_EasyCauseAction", ApiActions.Instance.GetEasyCauseActions);
-            hs.Add("Find_EasyCauseActionInfo", ApiActions.Instance.GetEasyCauseAction);
-            hs.Add("Save_EasyCauseAction", ApiActions.Instance.SaveCauseAction);
-            hs.Add("Delete_EasyCauseAction", ApiActions.Instance.DeleteCauseAction);
-            hs.Add("Find_Park", ApiActions.Instance.FindParkPage);
-            hs.Add("Find_ParkByCarNum", ApiActions.Instance.GetParkStateCounts);
-            hs.Add("Init_Park", ApiActions.Instance.LoadParkTemplate);
-            hs.Add("Find_ParkInfo", ApiActions.Instance.BuildParkNotice);
-            hs.Add("Save_Park", ApiActions.Instance.SavePark);
-            hs.Add("Delete_Park", ApiActions.Instance.DeletePark);
-            hs.Add("Cancel_Park", ApiActions.Instance.CancelPark);
-            hs.Add("Save_ParkSignName", ApiActions.Instance.SaveSignName2);
-            hs.Add("Save_ParkSignNameOfH5", ApiActions.Instance.SaveEncryptedSignName);
-            hs.Add("ChuFa_Park", ApiActions.Instance.PunishPark);
-            hs.Add("Pay_Park", ApiActions.Instance.PayPark);
-            hs.Add("Find_CaseZfzfyj", ApiActions.Instance.GetCasePage);
-            hs.Add("Find_CaseZfzfyjInfo", ApiActions.Instance.GetCase);
-            hs.Add("Save_CaseZfzfyj", ApiActions.Instance.SaveCase);
-            hs.Add("Delete_CaseZfzfyj", ApiActions.Instance.DeleteCase2);
-            hs.Add("Find_CaseZdfzajjttljl", ApiActions.Instance.ListZdfzCasePage);
-            hs.Add("Find_CaseZdfzajjttljlInfo", ApiActions.Instance.GetZdfzCase);
-            hs.Add("Save_CaseZdfzajjttljl", ApiActions.Instance.SaveZdfzCase);
-            hs.Add("Delete_CaseZdfzajjttljl", ApiActions.Instance.DeleteZdfzCase);
-            hs.Add("Find_CaseJcfkjds", ApiActions.Instance.ListJcfkjdsCasePage);
-            hs.Add("Find_CaseJcfkjdsInfo", ApiActions.Instance.GetJcfkjdsCase);
-            hs.Add("Save_CaseJcfkjds", ApiActions.Instance.SaveJcfkjdsCase);
-            hs.Add("Delete_CaseJcfkjds", ApiActions.Instance.DeleteJcfkspbCase);
-            hs.Add("Find_CaseJcfkspb", ApiActions.Instance.ListJcfkspbCases);
-            hs.Add("Find_CaseJcfkspbInfo", ApiActions.Instance.GetJcfkspbCase);
-            hs.Add("Save_CaseJcfkspb", ApiActions.Instance.SaveJcfkspbCase);
-            hs.Add("Delete_CaseJcfkspb", ApiActions.Instance.DeleteXqccgzspbCase);
-            hs.Add("Find_CaseXqccgzspb", ApiActions.Instance.ListXqccgzspbCases);
-            hs.Add("Find_CaseXqccgzspbInfo", ApiActions.Instance.GetXqccgzspbCase);
-            hs.Add("Save_CaseXqccgzspb", ApiActions.Instance.SaveCaseXqccgzspb);
-            hs.Add("Delete_CaseXqccgzspb", ApiActions.Instance.DeleteCaseXqccgzspb);
-            hs.Add("Find_CaseFzshyjs", ApiActions.Instance.ListCaseFzshyjs);
-            hs.Add("Find_CaseFzshyjsInfo", ApiActions.Instance.GetCaseFzshyjs);
-            hs.Add("Save_CaseFzshyjs", ApiActions.Instance.SaveCaseFzshyjs);
-            hs.Add("Delete_CaseFzshyjs", ApiActions.Instance.DeleteCaseFzshyjs);
-            hs.Add("Update_Client", ApiActions.Instance.GetLatestUpgrade);
-            hs.Add("Upload_HeadImg", ApiActions.Instance.UploadHeadImage);
-            hs.Add("Find_ConfigInfo", ApiActions.Instance.BuildConfigResponse);
-            hs.Add("Find_CityData", ApiActions.Instance.BuildAreaListResponse);
+            Handlers.Add("Init_Home", ApiActions.Instance.InitHome);
+            Handlers.Add("Login", ApiActions.Instance.Login);
+            Handlers.Add("Update_Pwd", ApiActions.Instance.UpdatePwd);
+            Handlers.Add("Send_RegistSmsCode", ApiActions.Instance.SendRegistSmsCode);
+            Handlers.Add("Send_BackPwdSmsCode", ApiActions.Instance.SendMobileCode);
+            Handlers.Add("Find_AdminInfo", ApiActions.Instance.LoadAdminMenu);
+            Handlers.Add("Find_CaseAuditList", ApiActions.Instance.GetAuditCases);
+            Handlers.Add("Find_CaseSearchList", ApiActions.Instance.GetCasesByState);
+            Handlers.Add("Find_SheetMenu", ApiActions.Instance.BuildMenuResult);
+            Handlers.Add("Find_AnnexInfo", ApiActions.Instance.GetCaseInfo);
+            Handlers.Add("Find_CaseInfo", ApiActions.Instance.GetCaseDetail);
+            Handlers.Add("Save_CaseLaspb", ApiActions.Instance.SubmitLaspbAudit);
+            Handlers.Add("Save_CaseXzcfgzspb", ApiActions.Instance.SubmitXzcfgzspbAudit);
+            Handlers.Add("Save_CaseXzcfjdspb", ApiActions.Instance.SubmitPenaltyApprovalAudit);
+            Handlers.Add("Save_CaseAjjaspb", ApiActions.Instance.SubmitCaseJudgmentAudit);
+            Handlers.Add("Save_CaseAjysspb", ApiActions.Instance.SubmitHearingApprovalAudit);
+            Handlers.Add("Save_CaseCssbtzfhyjs", ApiActions.Instance.SubmitTwoStepApprovalAudit);
+            Handlers.Add("Save_CaseZybyfqspb", ApiActions.Instance.SubmitDetentionApprovalAudit);
+            Handlers.Add("Save_CaseXxdjbczjspb", ApiActions.Instance.SubmitRegistrationAudit);
+            Handlers.Add("Settle_Case", ApiActions.Instance.SettleCase);
+            Handlers.Add("Cancel_Audit", ApiActions.Instance.CancelCaseAudit);
+            Handlers.Add("Find_Guide", ApiActions.Instance.GetGuidePageResult);
+            Handlers.Add("Find_GuideInfo", ApiActions.Instance.GetGuideInfoResult);
+            Handlers.Add("Save_Guide", ApiActions.Instance.SaveGuide);
+            Handlers.Add("Delete_Guide", ApiActions.Instance.DeleteGuide);
+            Handlers.Add("Find_Easy", ApiActions.Instance.QueryEasyPage);
+            Handlers.Add("Find_EasyInfo", ApiActions.Instance.BuildCaseDocument);
+            Handlers.Add("Save_Easy", ApiActions.Instance.SaveEasy);
+            Handlers.Add("Delete_Easy", ApiActions.Instance.DeleteEasy);
+            Handlers.Add("Save_SignName", ApiActions.Instance.SaveSignName);
+            Handlers.Add("Delete_Case", ApiActions.Instance.DeleteCase);
+            Handlers.Add("Settle_Easy", ApiActions.Instance.SettleEasy);
+            Handlers.Add("Find_CauseAction", ApiActions.Instance.GetCauseActions);
+            Handlers.Add("Find_EasyCauseAction", ApiActions.Instance.GetEasyCauseActions);
+            Handlers.Add("Find_EasyCauseActionInfo", ApiActions.Instance.GetEasyCauseAction);
+            Handlers.Add("Save_EasyCauseAction", ApiActions.Instance.SaveCauseAction);
+            Handlers.Add("Delete_EasyCauseAction", ApiActions.Instance.DeleteCauseAction);
+            Handlers.Add("Find_Park", ApiActions.Instance.FindParkPage);
+            Handlers.Add("Find_ParkByCarNum", ApiActions.Instance.GetParkStateCounts);
+            Handlers.Add("Init_Park", ApiActions.Instance.LoadParkTemplate);
+            Handlers.Add("Find_ParkInfo", ApiActions.Instance.BuildParkNotice);
+            Handlers.Add("Save_Park", ApiActions.Instance.SavePark);
+            Handlers.Add("Delete_Park", ApiActions.Instance.DeletePark);
+            Handlers.Add("Cancel_Park", ApiActions.Instance.CancelPark);
+            Handlers.Add("Save_ParkSignName", ApiActions.Instance.SaveSignName2);
+            Handlers.Add("Save_ParkSignNameOfH5", ApiActions.Instance.SaveEncryptedSignName);
+            Handlers.Add("ChuFa_Park", ApiActions.Instance.PunishPark);
+            Handlers.Add("Pay_Park", ApiActions.Instance.PayPark);
+            Handlers.Add("Find_CaseZfzfyj", ApiActions.Instance.GetCasePage);
+            Handlers.Add("Find_CaseZfzfyjInfo", ApiActions.Instance.GetCase);
+            Handlers.Add("Save_CaseZfzfyj", ApiActions.Instance.SaveCase);
+            Handlers.Add("Delete_CaseZfzfyj", ApiActions.Instance.DeleteCase2);
+            Handlers.Add("Find_CaseZdfzajjttljl", ApiActions.Instance.ListZdfzCasePage);
+            Handlers.Add("Find_CaseZdfzajjttljlInfo", ApiActions.Instance.GetZdfzCase);
+            Handlers.Add("Save_CaseZdfzajjttljl", ApiActions.Instance.SaveZdfzCase);
+            Handlers.Add("Delete_CaseZdfzajjttljl", ApiActions.Instance.DeleteZdfzCase);
+            Handlers.Add("Find_CaseJcfkjds", ApiActions.Instance.ListJcfkjdsCasePage);
+            Handlers.Add("Find_CaseJcfkjdsInfo", ApiActions.Instance.GetJcfkjdsCase);
+            Handlers.Add("Save_CaseJcfkjds", ApiActions.Instance.SaveJcfkjdsCase);
+            Handlers.Add("Delete_CaseJcfkjds", ApiActions.Instance.DeleteJcfkspbCase);
+            Handlers.Add("Find_CaseJcfkspb", ApiActions.Instance.ListJcfkspbCases);
+            Handlers.Add("Find_CaseJcfkspbInfo", ApiActions.Instance.GetJcfkspbCase);
+            Handlers.Add("Save_CaseJcfkspb", ApiActions.Instance.SaveJcfkspbCase);
+            Handlers.Add("Delete_CaseJcfkspb", ApiActions.Instance.DeleteXqccgzspbCase);
+            Handlers.Add("Find_CaseXqccgzspb", ApiActions.Instance.ListXqccgzspbCases);
+            Handlers.Add("Find_CaseXqccgzspbInfo", ApiActions.Instance.GetXqccgzspbCase);
+            Handlers.Add("Save_CaseXqccgzspb", ApiActions.Instance.SaveCaseXqccgzspb);
+            Handlers.Add("Delete_CaseXqccgzspb", ApiActions.Instance.DeleteCaseXqccgzspb);
+            Handlers.Add("Find_CaseFzshyjs", ApiActions.Instance.ListCaseFzshyjs);
+            Handlers.Add("Find_CaseFzshyjsInfo", ApiActions.Instance.GetCaseFzshyjs);
+            Handlers.Add("Save_CaseFzshyjs", ApiActions.Instance.SaveCaseFzshyjs);
+            Handlers.Add("Delete_CaseFzshyjs", ApiActions.Instance.DeleteCaseFzshyjs);
+            Handlers.Add("Update_Client", ApiActions.Instance.GetLatestUpgrade);
+            Handlers.Add("Upload_HeadImg", ApiActions.Instance.UploadHeadImage);
+            Handlers.Add("Find_ConfigInfo", ApiActions.Instance.BuildConfigResponse);
+            Handlers.Add("Find_CityData", ApiActions.Instance.BuildAreaListResponse);
         }
 
         public bool IsReusable
