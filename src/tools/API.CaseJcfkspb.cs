@@ -21,7 +21,7 @@ namespace UI.Tools
     {
         private sealed partial class ApiActions
         {
-            internal string DeleteJcfkspbCase(int UserID)
+            internal string DeleteJcfkjdsCase(int UserID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 bool flag = CommonDAL.DeleteByID(ID, "[m_case_jcfkjds]");
@@ -102,7 +102,7 @@ namespace UI.Tools
                 return GetFaild("保存失败");
             }
 
-            internal string DeleteXqccgzspbCase(int UserID)
+            internal string DeleteJcfkspbCase(int UserID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 bool flag = CommonDAL.DeleteByID(ID, "[m_case_jcfkspb]");

@@ -136,11 +136,11 @@ namespace UI.Tools
             Handlers.Add("Find_CaseJcfkjds", ApiActions.Instance.ListJcfkjdsCasePage);
             Handlers.Add("Find_CaseJcfkjdsInfo", ApiActions.Instance.GetJcfkjdsCase);
             Handlers.Add("Save_CaseJcfkjds", ApiActions.Instance.SaveJcfkjdsCase);
-            Handlers.Add("Delete_CaseJcfkjds", ApiActions.Instance.DeleteJcfkspbCase);
+            Handlers.Add("Delete_CaseJcfkjds", ApiActions.Instance.DeleteJcfkjdsCase);
             Handlers.Add("Find_CaseJcfkspb", ApiActions.Instance.ListJcfkspbCases);
             Handlers.Add("Find_CaseJcfkspbInfo", ApiActions.Instance.GetJcfkspbCase);
             Handlers.Add("Save_CaseJcfkspb", ApiActions.Instance.SaveJcfkspbCase);
-            Handlers.Add("Delete_CaseJcfkspb", ApiActions.Instance.DeleteXqccgzspbCase);
+            Handlers.Add("Delete_CaseJcfkspb", ApiActions.Instance.DeleteJcfkspbCase);
             Handlers.Add("Find_CaseXqccgzspb", ApiActions.Instance.ListXqccgzspbCases);
             Handlers.Add("Find_CaseXqccgzspbInfo", ApiActions.Instance.GetXqccgzspbCase);
             Handlers.Add("Save_CaseXqccgzspb", ApiActions.Instance.SaveCaseXqccgzspb);
