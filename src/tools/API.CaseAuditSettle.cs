@@ -12,7 +12,7 @@ namespace UI.Tools
     {
         private sealed partial class ApiActions
         {
-            internal string SubmitPenaltyApprovalAudit(int AdminID)
+            internal string SubmitXzcfjdspbAudit(int AdminID)
             {
                 int CaseID = Util.JobRequest.GetRequestInt("CaseID");
                 string CBJGSHYJ_IsAgree = Util.JobRequest.GetRequestString("CBJGSHYJ_IsAgree");
@@ -110,7 +110,7 @@ namespace UI.Tools
                 return GetFaild("提交失败");
             }
 
-            internal string SubmitCaseJudgmentAudit(int AdminID)
+            internal string SubmitAjjaspbAudit(int AdminID)
             {
                 int CaseID = Util.JobRequest.GetRequestInt("CaseID");
                 string CBJGSHYJ_IsAgree = Util.JobRequest.GetRequestString("CBJGSHYJ_IsAgree");
@@ -188,7 +188,7 @@ namespace UI.Tools
                 return GetFaild("提交失败");
             }
 
-            internal string SubmitHearingApprovalAudit(int AdminID)
+            internal string SubmitAjysspbAudit(int AdminID)
             {
                 int CaseID = Util.JobRequest.GetRequestInt("CaseID");
                 string CBJGSHYJ_IsAgree = Util.JobRequest.GetRequestString("CBJGSHYJ_IsAgree");
@@ -293,7 +293,7 @@ namespace UI.Tools
                 return GetFaild("提交失败");
             }
 
-            internal string SubmitTwoStepApprovalAudit(int AdminID)
+            internal string SubmitCssbtzfhyjsAudit(int AdminID)
             {
                 int CaseID = Util.JobRequest.GetRequestInt("CaseID");
                 string CBJGSHYJ_IsAgree = Util.JobRequest.GetRequestString("CBJGSHYJ_IsAgree");
@@ -371,7 +371,7 @@ namespace UI.Tools
                 return GetFaild("提交失败");
             }
 
-            internal string SubmitDetentionApprovalAudit(int AdminID)
+            internal string SubmitZybyfqspbAudit(int AdminID)
             {
                 int CaseID = Util.JobRequest.GetRequestInt("CaseID");
                 string CBJGSHYJ_IsAgree = Util.JobRequest.GetRequestString("CBJGSHYJ_IsAgree");
@@ -442,7 +442,7 @@ namespace UI.Tools
                 return GetFaild("提交失败");
             }
 
-            internal string SubmitRegistrationAudit(int AdminID)
+            internal string SubmitXxdjbczjspbAudit(int AdminID)
             {
                 int CaseID = Util.JobRequest.GetRequestInt("CaseID");
                 string CBJGSHYJ_IsAgree = Util.JobRequest.GetRequestString("CBJGSHYJ_IsAgree");

@@ -90,12 +90,12 @@ namespace UI.Tools
             Handlers.Add("Find_CaseInfo", ApiActions.Instance.GetCaseDetail);
             Handlers.Add("Save_CaseLaspb", ApiActions.Instance.SubmitLaspbAudit);
             Handlers.Add("Save_CaseXzcfgzspb", ApiActions.Instance.SubmitXzcfgzspbAudit);
-            Handlers.Add("Save_CaseXzcfjdspb", ApiActions.Instance.SubmitPenaltyApprovalAudit);
-            Handlers.Add("Save_CaseAjjaspb", ApiActions.Instance.SubmitCaseJudgmentAudit);
-            Handlers.Add("Save_CaseAjysspb", ApiActions.Instance.SubmitHearingApprovalAudit);
-            Handlers.Add("Save_CaseCssbtzfhyjs", ApiActions.Instance.SubmitTwoStepApprovalAudit);
-            Handlers.Add("Save_CaseZybyfqspb", ApiActions.Instance.SubmitDetentionApprovalAudit);
-            Handlers.Add("Save_CaseXxdjbczjspb", ApiActions.Instance.SubmitRegistrationAudit);
+            Handlers.Add("Save_CaseXzcfjdspb", ApiActions.Instance.SubmitXzcfjdspbAudit);
+            Handlers.Add("Save_CaseAjjaspb", ApiActions.Instance.SubmitAjjaspbAudit);
+            Handlers.Add("Save_CaseAjysspb", ApiActions.Instance.SubmitAjysspbAudit);
+            Handlers.Add("Save_CaseCssbtzfhyjs", ApiActions.Instance.SubmitCssbtzfhyjsAudit);
+            Handlers.Add("Save_CaseZybyfqspb", ApiActions.Instance.SubmitZybyfqspbAudit);
+            Handlers.Add("Save_CaseXxdjbczjspb", ApiActions.Instance.SubmitXxdjbczjspbAudit);
             Handlers.Add("Settle_Case", ApiActions.Instance.SettleCase);
             Handlers.Add("Cancel_Audit", ApiActions.Instance.CancelCaseAudit);
             Handlers.Add("Find_Guide", ApiActions.Instance.GetGuidePageResult);
