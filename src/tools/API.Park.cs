@@ -200,7 +200,7 @@ namespace UI.Tools
                 return GetFaild("缴费失败");
             }
 
-            internal string GetCasePage(int UserID)
+            internal string ListZfzfyjCasePage(int UserID)
             {
                 PagerInfo pm = JobRequest.GetRequestPager();
                 int recordCount = 0;
@@ -214,7 +214,7 @@ namespace UI.Tools
                 return GetSuccess("获取成功", result);
             }
 
-            internal string GetCase(int UserID)
+            internal string GetZfzfyjCase(int UserID)
             {
                 var ID = JobRequest.GetRequestInt("ID");
 
@@ -227,7 +227,7 @@ namespace UI.Tools
                 return GetSuccess("获取成功", result);
             }
 
-            internal string SaveCase(int UserID)
+            internal string SaveZfzfyjCase(int UserID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 var CaseID = JobRequest.GetRequestInt("CaseID");
@@ -264,7 +264,7 @@ namespace UI.Tools
                     return GetFaild("保存失败");
                 }
             }
-            internal string DeleteCase2(int UserID)
+            internal string DeleteZfzfyjCase(int UserID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
 

@@ -125,10 +125,10 @@ namespace UI.Tools
             Handlers.Add("Save_ParkSignNameOfH5", ApiActions.Instance.SaveEncryptedSignName);
             Handlers.Add("ChuFa_Park", ApiActions.Instance.PunishPark);
             Handlers.Add("Pay_Park", ApiActions.Instance.PayPark);
-            Handlers.Add("Find_CaseZfzfyj", ApiActions.Instance.GetCasePage);
-            Handlers.Add("Find_CaseZfzfyjInfo", ApiActions.Instance.GetCase);
-            Handlers.Add("Save_CaseZfzfyj", ApiActions.Instance.SaveCase);
-            Handlers.Add("Delete_CaseZfzfyj", ApiActions.Instance.DeleteCase2);
+            Handlers.Add("Find_CaseZfzfyj", ApiActions.Instance.ListZfzfyjCasePage);
+            Handlers.Add("Find_CaseZfzfyjInfo", ApiActions.Instance.GetZfzfyjCase);
+            Handlers.Add("Save_CaseZfzfyj", ApiActions.Instance.SaveZfzfyjCase);
+            Handlers.Add("Delete_CaseZfzfyj", ApiActions.Instance.DeleteZfzfyjCase);
             Handlers.Add("Find_CaseZdfzajjttljl", ApiActions.Instance.ListZdfzCasePage);
             Handlers.Add("Find_CaseZdfzajjttljlInfo", ApiActions.Instance.GetZdfzCase);
             Handlers.Add("Save_CaseZdfzajjttljl", ApiActions.Instance.SaveZdfzCase);
