@@ -19,7 +19,7 @@ namespace UI.Tools
         #region 停车管理
         private sealed partial class ApiActions
         {
-            internal string SaveCauseAction(int AdminID)
+            internal string SaveEasyCauseAction(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 int Num = JobRequest.GetRequestInt("Num");
@@ -50,7 +50,7 @@ namespace UI.Tools
             }
 
 
-            internal string DeleteCauseAction(int AdminID)
+            internal string DeleteEasyCauseAction(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
 

@@ -112,8 +112,8 @@ namespace UI.Tools
             Handlers.Add("Find_CauseAction", ApiActions.Instance.GetCauseActions);
             Handlers.Add("Find_EasyCauseAction", ApiActions.Instance.GetEasyCauseActions);
             Handlers.Add("Find_EasyCauseActionInfo", ApiActions.Instance.GetEasyCauseAction);
-            Handlers.Add("Save_EasyCauseAction", ApiActions.Instance.SaveCauseAction);
-            Handlers.Add("Delete_EasyCauseAction", ApiActions.Instance.DeleteCauseAction);
+            Handlers.Add("Save_EasyCauseAction", ApiActions.Instance.SaveEasyCauseAction);
+            Handlers.Add("Delete_EasyCauseAction", ApiActions.Instance.DeleteEasyCauseAction);
             Handlers.Add("Find_Park", ApiActions.Instance.FindParkPage);
             Handlers.Add("Find_ParkByCarNum", ApiActions.Instance.GetParkStateCounts);
             Handlers.Add("Init_Park", ApiActions.Instance.LoadParkTemplate);
