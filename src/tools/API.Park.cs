@@ -146,7 +146,7 @@ namespace UI.Tools
                 }
                 return GetFaild("撤销失败");
             }
-            internal string SaveSignName2(int AdminID)
+            internal string SaveParkSignName(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 string SignName = JobRequest.GetRequestString("SignName");

@@ -121,7 +121,7 @@ namespace UI.Tools
             Handlers.Add("Save_Park", ApiActions.Instance.SavePark);
             Handlers.Add("Delete_Park", ApiActions.Instance.DeletePark);
             Handlers.Add("Cancel_Park", ApiActions.Instance.CancelPark);
-            Handlers.Add("Save_ParkSignName", ApiActions.Instance.SaveSignName2);
+            Handlers.Add("Save_ParkSignName", ApiActions.Instance.SaveParkSignName);
             Handlers.Add("Save_ParkSignNameOfH5", ApiActions.Instance.SaveEncryptedSignName);
             Handlers.Add("ChuFa_Park", ApiActions.Instance.PunishPark);
             Handlers.Add("Pay_Park", ApiActions.Instance.PayPark);
