@@ -25,7 +25,7 @@ namespace UI.Tools
             /// </summary>
             /// <param name="AdminID"></param>
             /// <returns></returns>
-            internal string GetCaseInfo(int AdminID)
+            internal string GetAnnexInfo(int AdminID)
             {
                 int CaseID = JobRequest.GetRequestInt("CaseID");
                 string MethodName = JobRequest.GetRequestString("Method");

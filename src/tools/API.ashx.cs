@@ -86,7 +86,7 @@ namespace UI.Tools
             Handlers.Add("Find_CaseAuditList", ApiActions.Instance.GetAuditCases);
             Handlers.Add("Find_CaseSearchList", ApiActions.Instance.GetCasesByState);
             Handlers.Add("Find_SheetMenu", ApiActions.Instance.BuildMenuResult);
-            Handlers.Add("Find_AnnexInfo", ApiActions.Instance.GetCaseInfo);
+            Handlers.Add("Find_AnnexInfo", ApiActions.Instance.GetAnnexInfo);
             Handlers.Add("Find_CaseInfo", ApiActions.Instance.GetCaseDetail);
             Handlers.Add("Save_CaseLaspb", ApiActions.Instance.SubmitLaspbAudit);
             Handlers.Add("Save_CaseXzcfgzspb", ApiActions.Instance.SubmitXzcfgzspbAudit);
