@@ -14,7 +14,7 @@ namespace UI.Tools
     {
         private sealed partial class ApiActions
         {
-            internal string SendMobileCode(int AdminID)
+            internal string SendBackPwdSmsCode(int AdminID)
             {
                 string mobile = JobRequest.GetRequestString("Mobile");
                 // Only numbers already registered to a user may receive a code.
@@ -54,7 +54,7 @@ namespace UI.Tools
                 }
             }
 
-            internal string LoadAdminMenu(int AdminID)
+            internal string GetAdminInfo(int AdminID)
             {
                 int CaseType = JobRequest.GetRequestInt("CaseType");
                 AdminInfo AdminNow = AdminDAL.FindOneByID(AdminID);

@@ -81,8 +81,8 @@ namespace UI.Tools
             Handlers.Add("Login", ApiActions.Instance.Login);
             Handlers.Add("Update_Pwd", ApiActions.Instance.UpdatePwd);
             Handlers.Add("Send_RegistSmsCode", ApiActions.Instance.SendRegistSmsCode);
-            Handlers.Add("Send_BackPwdSmsCode", ApiActions.Instance.SendMobileCode);
-            Handlers.Add("Find_AdminInfo", ApiActions.Instance.LoadAdminMenu);
+            Handlers.Add("Send_BackPwdSmsCode", ApiActions.Instance.SendBackPwdSmsCode);
+            Handlers.Add("Find_AdminInfo", ApiActions.Instance.GetAdminInfo);
             Handlers.Add("Find_CaseAuditList", ApiActions.Instance.GetAuditCases);
             Handlers.Add("Find_CaseSearchList", ApiActions.Instance.GetCasesByState);
             Handlers.Add("Find_SheetMenu", ApiActions.Instance.BuildMenuResult);
