@@ -20,7 +20,7 @@ namespace UI.Tools
     {
         private sealed partial class ApiActions
         {
-            internal string BuildCaseDocument(int AdminID)
+            internal string BuildEasyDocument(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 var info = EasyDAL.FindOneByID(ID);

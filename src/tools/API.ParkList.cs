@@ -87,7 +87,7 @@ namespace UI.Tools
                 return json;
             }
 
-            internal string GetParkStateCounts(int AdminID)
+            internal string GetParksByCarNum(int AdminID)
             {
                 int State = JobRequest.GetRequestInt("State");
                 string CarNum = JobRequest.GetRequestString("CarNum");

@@ -103,7 +103,7 @@ namespace UI.Tools
             Handlers.Add("Save_Guide", ApiActions.Instance.SaveGuide);
             Handlers.Add("Delete_Guide", ApiActions.Instance.DeleteGuide);
             Handlers.Add("Find_Easy", ApiActions.Instance.QueryEasyPage);
-            Handlers.Add("Find_EasyInfo", ApiActions.Instance.BuildCaseDocument);
+            Handlers.Add("Find_EasyInfo", ApiActions.Instance.BuildEasyDocument);
             Handlers.Add("Save_Easy", ApiActions.Instance.SaveEasy);
             Handlers.Add("Delete_Easy", ApiActions.Instance.DeleteEasy);
             Handlers.Add("Save_SignName", ApiActions.Instance.SaveSignName);
@@ -115,7 +115,7 @@ namespace UI.Tools
             Handlers.Add("Save_EasyCauseAction", ApiActions.Instance.SaveEasyCauseAction);
             Handlers.Add("Delete_EasyCauseAction", ApiActions.Instance.DeleteEasyCauseAction);
             Handlers.Add("Find_Park", ApiActions.Instance.FindParkPage);
-            Handlers.Add("Find_ParkByCarNum", ApiActions.Instance.GetParkStateCounts);
+            Handlers.Add("Find_ParkByCarNum", ApiActions.Instance.GetParksByCarNum);
             Handlers.Add("Init_Park", ApiActions.Instance.LoadParkTemplate);
             Handlers.Add("Find_ParkInfo", ApiActions.Instance.BuildParkNotice);
             Handlers.Add("Save_Park", ApiActions.Instance.SavePark);
