@@ -17,7 +17,7 @@ namespace UI.Tools
     public partial class API : IHttpHandler, IRequiresSessionState
     {
     private sealed partial class ApiActions {
-    internal string SaveCaseXqccgzspb(int UserID)
+    internal string SaveCaseXqccgzspb(int AdminID)
     {
     int ID = Util.JobRequest.GetRequestInt("ID");
     int CaseID = Util.JobRequest.GetRequestInt("CaseID");
@@ -70,7 +70,7 @@ namespace UI.Tools
     else
     return GetFaild("保存失败");
     }
-    internal string DeleteCaseXqccgzspb(int UserID)
+    internal string DeleteCaseXqccgzspb(int AdminID)
     {
     int ID = Util.JobRequest.GetRequestInt("ID");
 
@@ -83,7 +83,7 @@ namespace UI.Tools
     else
     return GetFaild("删除失败");
     }
-    internal string ListCaseFzshyjs(int UserID)
+    internal string ListCaseFzshyjs(int AdminID)
     {
     Model.PagerInfo page = Util.JobRequest.GetRequestPager();
     int totalCount = 0;
@@ -95,7 +95,7 @@ namespace UI.Tools
     };
     return Util.Common.GetSuccess("获取成功", Sdata);
     }
-    internal string GetCaseFzshyjs(int UserID)
+    internal string GetCaseFzshyjs(int AdminID)
     {
     int ID = Util.JobRequest.GetRequestInt("ID");
     Model.CaseFzshyjsInfo model = DAL.CaseFzshyjsDAL.FindOneByID(ID);
@@ -103,7 +103,7 @@ namespace UI.Tools
     Sdata.Info = model;
     return GetSuccess("获取成功", Sdata);
     }
-    internal string SaveCaseFzshyjs(int UserID)
+    internal string SaveCaseFzshyjs(int AdminID)
     {
     int ID = Util.JobRequest.GetRequestInt("ID");
     int CaseID = Util.JobRequest.GetRequestInt("CaseID");
@@ -144,7 +144,7 @@ namespace UI.Tools
     else
     return GetFaild("保存失败");
     }
-    internal string DeleteCaseFzshyjs(int UserID)
+    internal string DeleteCaseFzshyjs(int AdminID)
     {
     int ID = Util.JobRequest.GetRequestInt("ID");
 

@@ -21,7 +21,7 @@ namespace UI.Tools
     {
         private sealed partial class ApiActions
         {
-            internal string DeleteJcfkjdsCase(int UserID)
+            internal string DeleteJcfkjdsCase(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 bool flag = CommonDAL.DeleteByID(ID, "[m_case_jcfkjds]");
@@ -33,7 +33,7 @@ namespace UI.Tools
                 return GetFaild("删除失败");
             }
 
-            internal string ListJcfkspbCases(int UserID)
+            internal string ListJcfkspbCases(int AdminID)
             {
                 PagerInfo pager = JobRequest.GetRequestPager();
                 int count = 0;
@@ -44,7 +44,7 @@ namespace UI.Tools
                 return GetSuccess("获取成功", json);
             }
 
-            internal string GetJcfkspbCase(int UserID)
+            internal string GetJcfkspbCase(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 CaseJcfkspbInfo info = CaseJcfkspbDAL.FindOneByID(ID);
@@ -53,7 +53,7 @@ namespace UI.Tools
                 return GetSuccess("获取成功", json);
             }
 
-            internal string SaveJcfkspbCase(int UserID)
+            internal string SaveJcfkspbCase(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 int CaseID = JobRequest.GetRequestInt("CaseID");
@@ -102,7 +102,7 @@ namespace UI.Tools
                 return GetFaild("保存失败");
             }
 
-            internal string DeleteJcfkspbCase(int UserID)
+            internal string DeleteJcfkspbCase(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 bool flag = CommonDAL.DeleteByID(ID, "[m_case_jcfkspb]");
@@ -114,7 +114,7 @@ namespace UI.Tools
                 return GetFaild("删除失败");
             }
 
-            internal string ListXqccgzspbCases(int UserID)
+            internal string ListXqccgzspbCases(int AdminID)
             {
                 PagerInfo pager = JobRequest.GetRequestPager();
                 int count = 0;
@@ -125,7 +125,7 @@ namespace UI.Tools
                 return GetSuccess("获取成功", json);
             }
 
-            internal string GetXqccgzspbCase(int UserID)
+            internal string GetXqccgzspbCase(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 CaseXqccgzspbInfo info = CaseXqccgzspbDAL.FindOneByID(ID);

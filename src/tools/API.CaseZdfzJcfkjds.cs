@@ -14,7 +14,7 @@ namespace UI.Tools
 
             #region 重点复制案件询问回复专用笔录
 
-            internal string ListZdfzCasePage(int UserID)
+            internal string ListZdfzCasePage(int AdminID)
             {
                 PagerInfo pager = JobRequest.GetRequestPager();
                 int count = 0;
@@ -25,7 +25,7 @@ namespace UI.Tools
                 return GetSuccess("获取成功", data);
             }
 
-            internal string GetZdfzCase(int UserID)
+            internal string GetZdfzCase(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 CaseZdfzajjttljlInfo info = CaseZdfzajjttljlDAL.FindOneByID(ID);
@@ -34,7 +34,7 @@ namespace UI.Tools
                 return GetSuccess("获取成功", data);
             }
 
-            internal string SaveZdfzCase(int UserID)
+            internal string SaveZdfzCase(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 int CaseID = JobRequest.GetRequestInt("CaseID");
@@ -99,7 +99,7 @@ namespace UI.Tools
                 }
             }
 
-            internal string DeleteZdfzCase(int UserID)
+            internal string DeleteZdfzCase(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
 
@@ -121,7 +121,7 @@ namespace UI.Tools
 
 
             #region 立案处罚行政处罚决定书
-            internal string ListJcfkjdsCasePage(int UserID)
+            internal string ListJcfkjdsCasePage(int AdminID)
             {
                 PagerInfo pager = JobRequest.GetRequestPager();
                 int count = 0;
@@ -132,7 +132,7 @@ namespace UI.Tools
                 return GetSuccess("获取成功", data);
             }
 
-            internal string GetJcfkjdsCase(int UserID)
+            internal string GetJcfkjdsCase(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 CaseJcfkjdsInfo info = CaseJcfkjdsDAL.FindOneByID(ID);
@@ -141,7 +141,7 @@ namespace UI.Tools
                 return GetSuccess("获取成功", data);
             }
 
-            internal string SaveJcfkjdsCase(int UserID)
+            internal string SaveJcfkjdsCase(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 int CaseID = JobRequest.GetRequestInt("CaseID");

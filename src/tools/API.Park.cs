@@ -200,7 +200,7 @@ namespace UI.Tools
                 return GetFaild("缴费失败");
             }
 
-            internal string ListZfzfyjCasePage(int UserID)
+            internal string ListZfzfyjCasePage(int AdminID)
             {
                 PagerInfo pm = JobRequest.GetRequestPager();
                 int recordCount = 0;
@@ -214,7 +214,7 @@ namespace UI.Tools
                 return GetSuccess("获取成功", result);
             }
 
-            internal string GetZfzfyjCase(int UserID)
+            internal string GetZfzfyjCase(int AdminID)
             {
                 var ID = JobRequest.GetRequestInt("ID");
 
@@ -227,7 +227,7 @@ namespace UI.Tools
                 return GetSuccess("获取成功", result);
             }
 
-            internal string SaveZfzfyjCase(int UserID)
+            internal string SaveZfzfyjCase(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 var CaseID = JobRequest.GetRequestInt("CaseID");
@@ -264,7 +264,7 @@ namespace UI.Tools
                     return GetFaild("保存失败");
                 }
             }
-            internal string DeleteZfzfyjCase(int UserID)
+            internal string DeleteZfzfyjCase(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
 
