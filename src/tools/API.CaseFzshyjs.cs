@@ -159,8 +159,7 @@ namespace UI.Tools
     }
     internal string GetLatestUpgrade(int AdminID)
     {
-    Model.UpgradeInfo model = new UpgradeInfo();
-    model = DAL.UpgradeDAL.FindLastOne();
+    Model.UpgradeInfo model = DAL.UpgradeDAL.FindLastOne();
     return Util.Common.GetSuccess("获取成功", model);
     }
     internal string UploadHeadImage(int AdminID)

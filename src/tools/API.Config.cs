@@ -21,8 +21,7 @@ namespace UI.Tools
                 // separate response type.
                 dynamic info = new ExpandoObject();
                 // The configuration always comes from the single record with ID 1.
-                ConfigInfo info2 = ConfigDAL.FindOneByID(1);
-                info.Info = info2;
+                info.Info = ConfigDAL.FindOneByID(1);
                 return GetSuccess("获取成功", info);
             }
 

@@ -253,7 +253,7 @@ namespace UI.Tools
 				bool ok = DAL.EasyDAL.SaveSignName(ID, SignName);
 				if (ok)
 				{
-					return API.GetSuccess("签名成功", (object)"");
+					return API.GetSuccess("签名成功", "");
 				}
 				else
 				{
@@ -279,7 +279,7 @@ namespace UI.Tools
 				bool ok = DAL.EasyDAL.Settle(ID);
 				if (ok)
 				{
-					return API.GetSuccess("结案成功", (object)"");
+					return API.GetSuccess("结案成功", "");
 				}
 				else
 				{

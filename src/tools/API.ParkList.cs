@@ -83,8 +83,7 @@ namespace UI.Tools
                 dynamic param = new ExpandoObject();
                 param.List = list;
                 param.Count = totalCount;
-                string json = GetSuccess("获取成功", param);
-                return json;
+                return GetSuccess("获取成功", param);
             }
 
             internal string GetParksByCarNum(int AdminID)
