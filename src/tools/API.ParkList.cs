@@ -74,10 +74,10 @@ namespace UI.Tools
                 pager.Desc = "desc";
                 int totalCount = 0;
                 List<Model.ParkInfo> list = ParkDAL.FindPage("", "", 0, AdminID, State, pager, out totalCount);
-                List<Model.ParkInfo> listVipCounts = ParkDAL.FindListByCarNums(string.Join("','", list.Select(x => (x.CarNum ?? "").Replace("'", "''"))));
+                List<Model.ParkInfo> carNumParks = ParkDAL.FindListByCarNums(string.Join("','", list.Select(x => (x.CarNum ?? "").Replace("'", "''"))));
                 foreach (var info in list)
                 {
-                    info.ParkCount = listVipCounts.Count(x => x.CarNum == info.CarNum);
+                    info.ParkCount = carNumParks.Count(x => x.CarNum == info.CarNum);
                 }
                 int Count = ParkDAL.FindCount(AdminID);
                 dynamic param = new ExpandoObject();
