@@ -16,7 +16,7 @@ namespace UI.tools
     {
         #region Property
 
-        private HttpContext content;
+        private HttpContext context;
 
         /// <summary>
         /// 服务器会执行或按代码处理的文件类型：除代码同步（upload_file_code）外不保存
@@ -34,7 +34,7 @@ namespace UI.tools
         public void ProcessRequest(HttpContext context)
         {
 
-            content = context;
+            this.context = context;
             string handle = context.Request["handle"];
             context.Response.ContentType = "text/plain";
             //服务器会执行的文件类型不收
@@ -139,7 +139,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/" + DateTime.Now.ToString("yyyy-MM-dd") + "/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -147,9 +147,9 @@ namespace UI.tools
 
             dynamic result = new ExpandoObject();
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -220,7 +220,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/" + DateTime.Now.ToString("yyyy-MM-dd") + "/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -228,9 +228,9 @@ namespace UI.tools
 
             dynamic result = new ExpandoObject();
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -293,7 +293,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/" + DateTime.Now.ToString("yyyy-MM-dd") + "/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -301,9 +301,9 @@ namespace UI.tools
 
             dynamic result = new ExpandoObject();
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -367,7 +367,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/apk/" + DateTime.Now.ToString("yyyy-MM-dd") + "/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -375,9 +375,9 @@ namespace UI.tools
             string json = "";
 
             //上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -407,7 +407,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/zfzpic/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -415,9 +415,9 @@ namespace UI.tools
 
             dynamic result = new ExpandoObject();
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -448,7 +448,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/audio/" + DateTime.Now.ToString("yyyy-MM-dd") + "/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -456,9 +456,9 @@ namespace UI.tools
 
             dynamic result = new ExpandoObject();
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -490,7 +490,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/video/" + DateTime.Now.ToString("yyyy-MM-dd") + "/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -498,9 +498,9 @@ namespace UI.tools
 
             dynamic result = new ExpandoObject();
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -532,8 +532,8 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/" + DateTime.Now.ToString("yyyy-MM-dd") + "/";
-            //文件保存目录路径 - 文件全物理路径：content.Server.MapPath(savePath);
-            string saveDirectory = content.Server.MapPath(savePath);
+            //文件保存目录路径 - 文件全物理路径：context.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -543,9 +543,9 @@ namespace UI.tools
             //没有文件时回复空路径
             result.Path = "";
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -575,7 +575,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/idcard/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -583,9 +583,9 @@ namespace UI.tools
 
             dynamic result = new ExpandoObject();
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -610,7 +610,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/blicense/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -618,9 +618,9 @@ namespace UI.tools
 
             dynamic result = new ExpandoObject();
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -650,7 +650,7 @@ namespace UI.tools
         public string UploadFileCode(string path)
         {
             //文件保存目录路径
-            string rootDirectory = content.Server.MapPath("/");
+            string rootDirectory = context.Server.MapPath("/");
             string saveDirectory = rootDirectory + path;
             if (!IsWithinDirectory(saveDirectory, rootDirectory))
             {
@@ -662,9 +662,9 @@ namespace UI.tools
             }
 
             //上传文件+生成图片类【文件自动重命名为时分秒毫秒】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     string saveFileName = saveDirectory + Path.GetFileName(file.FileName);
