@@ -166,8 +166,8 @@ namespace UI.tools
                     if (thumb)
                     {
                         //判断是否是图片,并且是放在IMG目录，
-                        string result1 = Image.GetImgDirect(savefileName);
-                        switch (result1)
+                        string orientation = Image.GetImgDirect(savefileName);
+                        switch (orientation)
                         {
                             case "6":
                                 {
@@ -247,7 +247,7 @@ namespace UI.tools
                     if (thumb)
                     {
                         //判断是否是图片,并且是放在IMG目录，
-                        string result1 = Image.GetImgDirect(savefileName);
+                        string orientation = Image.GetImgDirect(savefileName);
 
                         var savefileSmall = savafileAppend + "_200" + fileExt;
                         var savefileMiddle = savafileAppend + "_500" + fileExt;
@@ -320,7 +320,7 @@ namespace UI.tools
                     if (thumb)
                     {
                         //判断是否是图片,并且是放在IMG目录，
-                        string result1 = Image.GetImgDirect(savefileName);
+                        string orientation = Image.GetImgDirect(savefileName);
 
                         var savefileSmall = savafileAppend + "_200" + fileExt;
                         var savefileMiddle = savafileAppend + "_500" + fileExt;
