@@ -158,7 +158,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -191,9 +191,9 @@ namespace UI.tools
                         }
 
 
-                        var savefileSmall = savafileAppend + "_200" + fileExt;
-                        var savefileMiddle = savafileAppend + "_500" + fileExt;
-                        var savefileLarge = savafileAppend + "_1000" + fileExt;
+                        var savefileSmall = savefileNoExt + "_200" + fileExt;
+                        var savefileMiddle = savefileNoExt + "_500" + fileExt;
+                        var savefileLarge = savefileNoExt + "_1000" + fileExt;
                         Image.MakeThumbnail(savefileName, savefileSmall, 200, 200, "Cut", 80);
                         Image.MakeThumbnail(savefileName, savefileMiddle, 500, 500, "Auto", 80);
                         Image.MakeThumbnail(savefileName, savefileLarge, 1000, 1000, "Auto", 80);
@@ -239,7 +239,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -249,9 +249,9 @@ namespace UI.tools
                         //判断是否是图片,并且是放在IMG目录，
                         string orientation = Image.GetImgDirect(savefileName);
 
-                        var savefileSmall = savafileAppend + "_200" + fileExt;
-                        var savefileMiddle = savafileAppend + "_500" + fileExt;
-                        var savefileLarge = savafileAppend + "_1000" + fileExt;
+                        var savefileSmall = savefileNoExt + "_200" + fileExt;
+                        var savefileMiddle = savefileNoExt + "_500" + fileExt;
+                        var savefileLarge = savefileNoExt + "_1000" + fileExt;
 
                         Bitmap bmp;
                         using (Bitmap source = new Bitmap(savefileName))
@@ -312,7 +312,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -322,9 +322,9 @@ namespace UI.tools
                         //判断是否是图片,并且是放在IMG目录，
                         string orientation = Image.GetImgDirect(savefileName);
 
-                        var savefileSmall = savafileAppend + "_200" + fileExt;
-                        var savefileMiddle = savafileAppend + "_500" + fileExt;
-                        var savefileLarge = savafileAppend + "_1000" + fileExt;
+                        var savefileSmall = savefileNoExt + "_200" + fileExt;
+                        var savefileMiddle = savefileNoExt + "_500" + fileExt;
+                        var savefileLarge = savefileNoExt + "_1000" + fileExt;
 
                         Bitmap bmp;
                         using (Bitmap source = new Bitmap(savefileName))
@@ -386,7 +386,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
                     json = Util.Common.Domain + savePath + fileName + fileExt + "*" + file.FileName;
@@ -426,7 +426,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -467,7 +467,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -509,7 +509,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -554,7 +554,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -594,7 +594,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -629,7 +629,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
