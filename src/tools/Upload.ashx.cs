@@ -16,7 +16,7 @@ namespace UI.tools
     {
         #region Property
 
-        private HttpContext content;
+        private HttpContext context;
 
         /// <summary>
         /// 服务器会执行或按代码处理的文件类型：除代码同步（upload_file_code）外不保存
@@ -34,7 +34,7 @@ namespace UI.tools
         public void ProcessRequest(HttpContext context)
         {
 
-            content = context;
+            this.context = context;
             string handle = context.Request["handle"];
             context.Response.ContentType = "text/plain";
             //服务器会执行的文件类型不收
@@ -139,7 +139,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/" + DateTime.Now.ToString("yyyy-MM-dd") + "/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -147,9 +147,9 @@ namespace UI.tools
 
             dynamic result = new ExpandoObject();
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -158,7 +158,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -166,8 +166,8 @@ namespace UI.tools
                     if (thumb)
                     {
                         //判断是否是图片,并且是放在IMG目录，
-                        string result1 = Image.GetImgDirect(savefileName);
-                        switch (result1)
+                        string orientation = Image.GetImgDirect(savefileName);
+                        switch (orientation)
                         {
                             case "6":
                                 {
@@ -191,9 +191,9 @@ namespace UI.tools
                         }
 
 
-                        var savefileSmall = savafileAppend + "_200" + fileExt;
-                        var savefileMiddle = savafileAppend + "_500" + fileExt;
-                        var savefileLarge = savafileAppend + "_1000" + fileExt;
+                        var savefileSmall = savefileNoExt + "_200" + fileExt;
+                        var savefileMiddle = savefileNoExt + "_500" + fileExt;
+                        var savefileLarge = savefileNoExt + "_1000" + fileExt;
                         Image.MakeThumbnail(savefileName, savefileSmall, 200, 200, "Cut", 80);
                         Image.MakeThumbnail(savefileName, savefileMiddle, 500, 500, "Auto", 80);
                         Image.MakeThumbnail(savefileName, savefileLarge, 1000, 1000, "Auto", 80);
@@ -220,7 +220,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/" + DateTime.Now.ToString("yyyy-MM-dd") + "/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -228,9 +228,9 @@ namespace UI.tools
 
             dynamic result = new ExpandoObject();
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -239,7 +239,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -247,11 +247,11 @@ namespace UI.tools
                     if (thumb)
                     {
                         //判断是否是图片,并且是放在IMG目录，
-                        string result1 = Image.GetImgDirect(savefileName);
+                        string orientation = Image.GetImgDirect(savefileName);
 
-                        var savefileSmall = savafileAppend + "_200" + fileExt;
-                        var savefileMiddle = savafileAppend + "_500" + fileExt;
-                        var savefileLarge = savafileAppend + "_1000" + fileExt;
+                        var savefileSmall = savefileNoExt + "_200" + fileExt;
+                        var savefileMiddle = savefileNoExt + "_500" + fileExt;
+                        var savefileLarge = savefileNoExt + "_1000" + fileExt;
 
                         Bitmap bmp;
                         using (Bitmap source = new Bitmap(savefileName))
@@ -293,7 +293,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/" + DateTime.Now.ToString("yyyy-MM-dd") + "/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -301,9 +301,9 @@ namespace UI.tools
 
             dynamic result = new ExpandoObject();
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -312,7 +312,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -320,11 +320,11 @@ namespace UI.tools
                     if (thumb)
                     {
                         //判断是否是图片,并且是放在IMG目录，
-                        string result1 = Image.GetImgDirect(savefileName);
+                        string orientation = Image.GetImgDirect(savefileName);
 
-                        var savefileSmall = savafileAppend + "_200" + fileExt;
-                        var savefileMiddle = savafileAppend + "_500" + fileExt;
-                        var savefileLarge = savafileAppend + "_1000" + fileExt;
+                        var savefileSmall = savefileNoExt + "_200" + fileExt;
+                        var savefileMiddle = savefileNoExt + "_500" + fileExt;
+                        var savefileLarge = savefileNoExt + "_1000" + fileExt;
 
                         Bitmap bmp;
                         using (Bitmap source = new Bitmap(savefileName))
@@ -367,7 +367,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/apk/" + DateTime.Now.ToString("yyyy-MM-dd") + "/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -375,9 +375,9 @@ namespace UI.tools
             string json = "";
 
             //上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -386,7 +386,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
                     json = Util.Common.Domain + savePath + fileName + fileExt + "*" + file.FileName;
@@ -407,7 +407,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/zfzpic/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -415,9 +415,9 @@ namespace UI.tools
 
             dynamic result = new ExpandoObject();
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -426,7 +426,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -448,7 +448,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/audio/" + DateTime.Now.ToString("yyyy-MM-dd") + "/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -456,9 +456,9 @@ namespace UI.tools
 
             dynamic result = new ExpandoObject();
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -467,7 +467,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -490,7 +490,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/video/" + DateTime.Now.ToString("yyyy-MM-dd") + "/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -498,9 +498,9 @@ namespace UI.tools
 
             dynamic result = new ExpandoObject();
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -509,7 +509,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -532,8 +532,8 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/" + DateTime.Now.ToString("yyyy-MM-dd") + "/";
-            //文件保存目录路径 - 文件全物理路径：content.Server.MapPath(savePath);
-            string saveDirectory = content.Server.MapPath(savePath);
+            //文件保存目录路径 - 文件全物理路径：context.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -543,9 +543,9 @@ namespace UI.tools
             //没有文件时回复空路径
             result.Path = "";
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -554,7 +554,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -575,7 +575,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/idcard/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -583,9 +583,9 @@ namespace UI.tools
 
             dynamic result = new ExpandoObject();
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -594,7 +594,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -610,7 +610,7 @@ namespace UI.tools
         {
             //文件保存目录路径
             string savePath = "/upload/blicense/";
-            string saveDirectory = content.Server.MapPath(savePath);
+            string saveDirectory = context.Server.MapPath(savePath);
             if (!Directory.Exists(saveDirectory))
             {
                 Directory.CreateDirectory(saveDirectory);
@@ -618,9 +618,9 @@ namespace UI.tools
 
             dynamic result = new ExpandoObject();
             //1、 上传文件+生成图片类【文件自动重命名为GUID】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     //文件扩展名
@@ -629,7 +629,7 @@ namespace UI.tools
                     string fileName = Guid.NewGuid().ToString("N");
                     string savefileName = saveDirectory + fileName + fileExt;
                     // 不含扩展名的保存路径（缩略图在其后加尺寸）
-                    string savafileAppend = saveDirectory + fileName;
+                    string savefileNoExt = saveDirectory + fileName;
                     //创建目录-文件保存
                     file.SaveAs(savefileName);
 
@@ -650,7 +650,7 @@ namespace UI.tools
         public string UploadFileCode(string path)
         {
             //文件保存目录路径
-            string rootDirectory = content.Server.MapPath("/");
+            string rootDirectory = context.Server.MapPath("/");
             string saveDirectory = rootDirectory + path;
             if (!IsWithinDirectory(saveDirectory, rootDirectory))
             {
@@ -662,9 +662,9 @@ namespace UI.tools
             }
 
             //上传文件+生成图片类【文件自动重命名为时分秒毫秒】
-            for (int i = 0; i < content.Request.Files.Count; i++)
+            for (int i = 0; i < context.Request.Files.Count; i++)
             {
-                HttpPostedFile file = content.Request.Files[i];
+                HttpPostedFile file = context.Request.Files[i];
                 if (file.ContentLength > 0)
                 {
                     string saveFileName = saveDirectory + Path.GetFileName(file.FileName);

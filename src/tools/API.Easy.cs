@@ -19,7 +19,7 @@ namespace UI.Tools
 	/// </summary>
 	public partial class API : IHttpHandler, System.Web.SessionState.IRequiresSessionState
     {
-		private sealed partial class ParkHandlers
+		private sealed partial class ApiActions
 		{
 			/// <summary>
 			///执法-添加
@@ -253,7 +253,7 @@ namespace UI.Tools
 				bool ok = DAL.EasyDAL.SaveSignName(ID, SignName);
 				if (ok)
 				{
-					return API.GetSuccess("签名成功", (object)"");
+					return API.GetSuccess("签名成功", "");
 				}
 				else
 				{
@@ -279,7 +279,7 @@ namespace UI.Tools
 				bool ok = DAL.EasyDAL.Settle(ID);
 				if (ok)
 				{
-					return API.GetSuccess("结案成功", (object)"");
+					return API.GetSuccess("结案成功", "");
 				}
 				else
 				{

@@ -18,14 +18,14 @@ namespace UI.Tools
     /// </summary>
     public partial class API : IHttpHandler, IRequiresSessionState
     {
-        private sealed partial class ParkHandlers
+        private sealed partial class ApiActions
         {
             /// <summary>
             /// 获取表单的附件数据
             /// </summary>
             /// <param name="AdminID"></param>
             /// <returns></returns>
-            internal string GetCaseInfo(int AdminID)
+            internal string GetAnnexInfo(int AdminID)
             {
                 int CaseID = JobRequest.GetRequestInt("CaseID");
                 string MethodName = JobRequest.GetRequestString("Method");

@@ -15,7 +15,7 @@ namespace UI.Tools
     /// </summary>
     public partial class API : IHttpHandler, IRequiresSessionState
     {
-        private sealed partial class ParkHandlers
+        private sealed partial class ApiActions
         {
             internal string SavePark(int AdminID)
             {
@@ -146,7 +146,7 @@ namespace UI.Tools
                 }
                 return GetFaild("撤销失败");
             }
-            internal string SaveSignName2(int AdminID)
+            internal string SaveParkSignName(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 string SignName = JobRequest.GetRequestString("SignName");
@@ -200,7 +200,7 @@ namespace UI.Tools
                 return GetFaild("缴费失败");
             }
 
-            internal string GetCasePage(int UserID)
+            internal string ListZfzfyjCasePage(int AdminID)
             {
                 PagerInfo pm = JobRequest.GetRequestPager();
                 int recordCount = 0;
@@ -214,7 +214,7 @@ namespace UI.Tools
                 return GetSuccess("获取成功", result);
             }
 
-            internal string GetCase(int UserID)
+            internal string GetZfzfyjCase(int AdminID)
             {
                 var ID = JobRequest.GetRequestInt("ID");
 
@@ -227,7 +227,7 @@ namespace UI.Tools
                 return GetSuccess("获取成功", result);
             }
 
-            internal string SaveCase(int UserID)
+            internal string SaveZfzfyjCase(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 var CaseID = JobRequest.GetRequestInt("CaseID");
@@ -264,7 +264,7 @@ namespace UI.Tools
                     return GetFaild("保存失败");
                 }
             }
-            internal string DeleteCase2(int UserID)
+            internal string DeleteZfzfyjCase(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
 

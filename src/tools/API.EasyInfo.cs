@@ -18,9 +18,9 @@ namespace UI.Tools
     /// </summary>
     public partial class API : IHttpHandler, IRequiresSessionState
     {
-        private sealed partial class ParkHandlers
+        private sealed partial class ApiActions
         {
-            internal string BuildCaseDocument(int AdminID)
+            internal string BuildEasyDocument(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 var info = EasyDAL.FindOneByID(ID);

@@ -17,9 +17,9 @@ namespace UI.Tools
     public partial class API : IHttpHandler, IRequiresSessionState
     {
         #region 停车管理
-        private sealed partial class ParkHandlers
+        private sealed partial class ApiActions
         {
-            internal string SaveCauseAction(int AdminID)
+            internal string SaveEasyCauseAction(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 int Num = JobRequest.GetRequestInt("Num");
@@ -50,7 +50,7 @@ namespace UI.Tools
             }
 
 
-            internal string DeleteCauseAction(int AdminID)
+            internal string DeleteEasyCauseAction(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
 
@@ -74,22 +74,19 @@ namespace UI.Tools
                 pager.Desc = "desc";
                 int totalCount = 0;
                 List<Model.ParkInfo> list = ParkDAL.FindPage("", "", 0, AdminID, State, pager, out totalCount);
-                List<Model.ParkInfo> listVipCounts = ParkDAL.FindListByCarNums(string.Join("','", list.Select(x => (x.CarNum ?? "").Replace("'", "''"))));
+                List<Model.ParkInfo> carNumParks = ParkDAL.FindListByCarNums(string.Join("','", list.Select(x => (x.CarNum ?? "").Replace("'", "''"))));
                 foreach (var info in list)
                 {
-                    info.ParkCount = listVipCounts.Count(x => x.CarNum == info.CarNum);
+                    info.ParkCount = carNumParks.Count(x => x.CarNum == info.CarNum);
                 }
                 int Count = ParkDAL.FindCount(AdminID);
                 dynamic param = new ExpandoObject();
                 param.List = list;
                 param.Count = totalCount;
-                string json = GetSuccess("获取成功", param);
-                return json;
+                return GetSuccess("获取成功", param);
             }
 
-            internal string GetCarNum(Model.ParkInfo x) => x.CarNum;
-
-            internal string GetParkStateCounts(int AdminID)
+            internal string GetParksByCarNum(int AdminID)
             {
                 int State = JobRequest.GetRequestInt("State");
                 string CarNum = JobRequest.GetRequestString("CarNum");
