@@ -279,9 +279,9 @@ namespace UI.Tools
         /// </summary>
         public static string ReplaceContent(string content)
         {
-            byte[] ss1 = new byte[2] { 194, 160 };
-            string tranString = Encoding.GetEncoding("UTF-8").GetString(ss1);
-            string newStr = content.Replace(tranString, " ");
+            byte[] nbspBytes = new byte[2] { 194, 160 };
+            string nbsp = Encoding.GetEncoding("UTF-8").GetString(nbspBytes);
+            string newStr = content.Replace(nbsp, " ");
             // Plain text replacement runs on every match anywhere in the content, so
             // "../../upload" becomes "../upload" in the same way.
             newStr = newStr.Replace("../upload", "/upload");
