@@ -137,7 +137,7 @@ namespace UI.Tools
             /// </summary>
             /// <param name="AdminID"></param>
             /// <returns></returns>
-            internal string UpdateMenuShow(int AdminID)
+            internal string UpdateIsShow(int AdminID)
             {
                 var ID = JobRequest.GetRequestInt("ID");
                 var Table = JobRequest.GetRequestString("Table");

@@ -62,7 +62,7 @@ namespace UI.Tools
             { "Find_Menu", AdminActions.Instance.GetMenuTree },
             { "Save_Menu", AdminActions.Instance.SaveMenu },
             { "Delete_Menu", AdminActions.Instance.DeleteMenu },
-            { "Update_IsShow", AdminActions.Instance.UpdateMenuShow },
+            { "Update_IsShow", AdminActions.Instance.UpdateIsShow },
             { "Find_Btns", AdminActions.Instance.GetBtnsList },
             { "Save_Btns", AdminActions.Instance.SaveBtns },
             { "Delete_Btns", AdminActions.Instance.DeleteBtns },
