@@ -339,7 +339,7 @@ namespace UI.Tools
                 return GetSuccess("获取成功", info);
             }
 
-            internal string SaveAnnex2(int AdminID)
+            internal string SaveAnnexInfo(int AdminID)
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 int CaseID = JobRequest.GetRequestInt("CaseID");

@@ -194,7 +194,7 @@ namespace UI.Tools
             { "Save_CaseZfzfyj", AdminActions.Instance.SaveCaseZfzfyj },
             { "Delete_CaseZfzfyj", AdminActions.Instance.DeleteCaseZfzfyjs },
             { "Find_Annex", AdminActions.Instance.ListAnnexes },
-            { "Save_Annex", AdminActions.Instance.SaveAnnex2 },
+            { "Save_Annex", AdminActions.Instance.SaveAnnexInfo },
             { "Delete_Annex", AdminActions.Instance.DeleteAnnex },
             { "Find_ChartData", AdminActions.Instance.BuildStatistics },
             { "Update_Config", AdminActions.Instance.SaveSiteConfig },
