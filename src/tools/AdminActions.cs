@@ -31,7 +31,7 @@ namespace UI.Tools
             {
                 int ID = JobRequest.GetRequestInt("ID");
                 int CaseID = JobRequest.GetRequestInt("CaseID");
-                string Methodx = JobRequest.GetRequestString("Method");
+                string Method = JobRequest.GetRequestString("Method");
                 int IsHandle = JobRequest.GetRequestInt("IsHandle");
 
                 int affectedRow = 0;
@@ -40,7 +40,7 @@ namespace UI.Tools
                     ID = ID,
                     AdminID = AdminID,
                     CaseID = CaseID,
-                    Method = Methodx,
+                    Method = Method,
                     IsHandle = IsHandle
                 };
                 if (ID == 0)
