@@ -26,25 +26,25 @@ namespace UI.Tools
                 int count = 0;
 
 
-                List<CategoryInfo> menuList = CategoryDAL.FindAll();
+                List<CategoryInfo> categoryList = CategoryDAL.FindAll();
 
                 // Only top-level categories (ParentID 0) start the list. Each one is followed
                 // directly by its own children, so a category whose parent is not top-level never
                 // appears.
-                List<CategoryInfo> enuList = menuList.Where(x => x.ParentID == 0).ToList();
-                List<CategoryInfo> nenuList = new List<CategoryInfo>();
+                List<CategoryInfo> topList = categoryList.Where(x => x.ParentID == 0).ToList();
+                List<CategoryInfo> orderedList = new List<CategoryInfo>();
                 // This loop fixes the output order as parent, then its children, then the next
                 // parent. The order follows the order of FindAll.
-                foreach (var menu in enuList)
+                foreach (var category in topList)
                 {
-                    nenuList.Add(menu);
-                    nenuList.AddRange(menuList.Where(x => x.ParentID == menu.ID));
+                    orderedList.Add(category);
+                    orderedList.AddRange(categoryList.Where(x => x.ParentID == category.ID));
                 }
 
                 // The reply is built as an object with List and Count. The other list actions
                 // answer in the same shape.
                 dynamic RequestInfo = new ExpandoObject();
-                RequestInfo.List = nenuList;
+                RequestInfo.List = orderedList;
                 // Count is never assigned after it is initialised, so this reply always carries 0
                 // here.
                 RequestInfo.Count = count;
