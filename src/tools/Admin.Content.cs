@@ -155,7 +155,7 @@ namespace UI.Tools
                 // relative to the site. For example, Common.Domain + "/upload/a.jpg" is stored as
                 // "/upload/a.jpg".
                 Img = Img.Replace(Common.Domain, "");
-                int Resutl = 0;
+                int result = 0;
                 NewsInfo info = new NewsInfo
                 {
                     ID = ID,
@@ -170,16 +170,16 @@ namespace UI.Tools
                 // An ID of 0 inserts a new article. Any other ID updates the article with that ID.
                 if (ID == 0)
                 {
-                    Resutl = NewsDAL.Save(info);
+                    result = NewsDAL.Save(info);
                 }
                 else
                 {
-                    Resutl = NewsDAL.Update(info);
+                    result = NewsDAL.Update(info);
                 }
                 // Zero or a negative result from Save or Update is reported as a failure.
-                if (Resutl > 0)
+                if (result > 0)
                 {
-                    return GetSuccess("保存成功", Resutl);
+                    return GetSuccess("保存成功", result);
                 }
                 return GetFaild("保存失败");
 
@@ -255,7 +255,7 @@ namespace UI.Tools
                 // loses the domain.
                 Imgs = Imgs.Replace(Common.Domain, "");
                 Imgtext = Imgtext.Replace(Common.Domain, "");
-                int Resutl = 0;
+                int result = 0;
                 ProductInfo info = new ProductInfo
                 {
                     ID = ID,
@@ -278,15 +278,15 @@ namespace UI.Tools
                 // An ID of 0 inserts a new product. Any other ID edits the existing product.
                 if (ID == 0)
                 {
-                    Resutl = ProductDAL.Save(info);
+                    result = ProductDAL.Save(info);
                 }
                 else
                 {
-                    Resutl = ProductDAL.Edit(info);
+                    result = ProductDAL.Edit(info);
                 }
-                if (Resutl > 0)
+                if (result > 0)
                 {
-                    return GetSuccess("保存成功", Resutl);
+                    return GetSuccess("保存成功", result);
                 }
                 return GetFaild("保存失败");
             }
