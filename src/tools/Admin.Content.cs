@@ -43,13 +43,13 @@ namespace UI.Tools
 
                 // The reply is built as an object with List and Count. The other list actions
                 // answer in the same shape.
-                dynamic RequestInfo = new ExpandoObject();
-                RequestInfo.List = orderedList;
+                dynamic result = new ExpandoObject();
+                result.List = orderedList;
                 // Count is never assigned after it is initialised, so this reply always carries 0
                 // here.
-                RequestInfo.Count = count;
+                result.Count = count;
 
-                return GetSuccess("获取成功", RequestInfo);
+                return GetSuccess("获取成功", result);
             }
 
             /// <summary>
@@ -125,11 +125,11 @@ namespace UI.Tools
                 // data layer reports for the page query.
                 List<NewsInfo> list = NewsDAL.FindPage(Pager, -1, NewsTypeID, out count);
 
-                dynamic RequestInfo = new ExpandoObject();
-                RequestInfo.List = list;
-                RequestInfo.Count = count;
+                dynamic result = new ExpandoObject();
+                result.List = list;
+                result.Count = count;
 
-                return GetSuccess("获取成功", RequestInfo);
+                return GetSuccess("获取成功", result);
             }
 
             /// <summary>
@@ -215,11 +215,11 @@ namespace UI.Tools
 
                 List<ProductInfo> list = ProductDAL.FindPage(Pager, out count);
 
-                dynamic RequestInfo = new ExpandoObject();
-                RequestInfo.List = list;
-                RequestInfo.Count = count;
+                dynamic result = new ExpandoObject();
+                result.List = list;
+                result.Count = count;
 
-                return GetSuccess("获取成功", RequestInfo);
+                return GetSuccess("获取成功", result);
             }
 
             /// <summary>
@@ -321,11 +321,11 @@ namespace UI.Tools
 
                 List<NewsTypeInfo> list = NewsTypeDAL.FindPage(Pager, out count);
 
-                dynamic RequestInfo = new ExpandoObject();
-                RequestInfo.List = list;
-                RequestInfo.Count = count;
+                dynamic result = new ExpandoObject();
+                result.List = list;
+                result.Count = count;
 
-                return GetSuccess("获取成功", RequestInfo);
+                return GetSuccess("获取成功", result);
             }
 
             /// <summary>
