@@ -32,9 +32,9 @@ namespace UI.Tools
                 // own children. For example, tops A(1) and B(2) with children C(parent 1) and
                 // D(parent 2) come out as A, C, B, D. Menus more than one level deep, or whose
                 // parent is missing, are not included.
-                var tempmenus = allmenus.Where(x => x.ParentID == 0).ToList();
+                var topmenus = allmenus.Where(x => x.ParentID == 0).ToList();
                 var menus = new List<MenuInfo>();
-                foreach (var menu in tempmenus)
+                foreach (var menu in topmenus)
                 {
                     menus.Add(menu);
                     menus.AddRange(allmenus.Where(x => x.ParentID == menu.ID));
@@ -42,10 +42,10 @@ namespace UI.Tools
                 // Count is the number of entries in the flattened list, covering both parents and
                 // children.
                 count = menus.Count;
-                dynamic fmenu = new ExpandoObject();
-                fmenu.List = menus;
-                fmenu.Count = count;
-                return GetSuccess("获取成功", fmenu);
+                dynamic data = new ExpandoObject();
+                data.List = menus;
+                data.Count = count;
+                return GetSuccess("获取成功", data);
             }
             /// <summary>
             /// 保存菜单
@@ -150,10 +150,10 @@ namespace UI.Tools
                 {
                     return "0";
                 }
-                var count = CommonDAL.UpdateColumnByID(ID, "IsShow", IsShow, Table);
+                var updated = CommonDAL.UpdateColumnByID(ID, "IsShow", IsShow, Table);
                 // The caller gets the raw affected-row count as text rather than a success or
                 // failure envelope.
-                return count + "";
+                return updated + "";
             }
             /// <summary>
             /// 获取按钮
