@@ -261,9 +261,9 @@ namespace UI.Tools
             /// <summary>
             /// 保存更新
             /// </summary>
-            /// <param name="UserID"></param>
+            /// <param name="AdminID"></param>
             /// <returns></returns>
-            internal string SaveUpgrade(int UserID)
+            internal string SaveUpgrade(int AdminID)
             {
                 var ID = JobRequest.GetRequestInt("ID");
                 var AppName = JobRequest.GetRequestString("AppName");
@@ -293,9 +293,9 @@ namespace UI.Tools
                 count = UpgradeDAL.Edit(info);
                 if(count > 0)
                 {
-                    dynamic d = new ExpandoObject();
-                    d.Info = info;
-                    return GetSuccess("保存成功", d);
+                    dynamic data = new ExpandoObject();
+                    data.Info = info;
+                    return GetSuccess("保存成功", data);
                 }
                 else
                 {
