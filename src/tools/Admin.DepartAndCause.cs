@@ -58,11 +58,11 @@ namespace UI.Tools
                 int count = 0;
                 List<Model.CauseTypeInfo> list = DAL.CauseTypeDAL.FindPage(pager, out count);
 
-                dynamic getAdmin = new ExpandoObject();
-                getAdmin.List = list;
-                getAdmin.Count = count;
+                dynamic result = new ExpandoObject();
+                result.List = list;
+                result.Count = count;
 
-                return GetSuccess("获取成功", getAdmin);
+                return GetSuccess("获取成功", result);
             }
             #endregion
 
@@ -125,10 +125,10 @@ namespace UI.Tools
             {
                 List<Model.CauseActionInfo> list = DAL.CauseActionDAL.FindAll();
 
-                dynamic getReult = new ExpandoObject();
-                getReult.List = list;
+                dynamic result = new ExpandoObject();
+                result.List = list;
 
-                return GetSuccess("获取成功", getReult);
+                return GetSuccess("获取成功", result);
             }
             #endregion
 
