@@ -47,14 +47,14 @@ namespace UI.Tools
                 decimal totalAmount = 0;
                 // Zeros and empty strings are passed for the filters this list does not use;
                 // totalAmount is filled by FindPage but never returned.
-                List<Model.CaseInfo> dateSource = DAL.CaseDAL.FindPage(AdminID, 0, DepartID, CauseActionID, 0, 0, 0, 0, "", "", "", "", IDs, 0, State, AFBeginDate, AFEndDate, LABeginDate, LAEndDate, "", "", pager, ref recordCount, ref totalAmount);
+                List<Model.CaseInfo> dataSource = DAL.CaseDAL.FindPage(AdminID, 0, DepartID, CauseActionID, 0, 0, 0, 0, "", "", "", "", IDs, 0, State, AFBeginDate, AFEndDate, LABeginDate, LAEndDate, "", "", pager, ref recordCount, ref totalAmount);
                 //查询该审批人已读的处理方案信息
-                List<Model.HasReadInfo> hasReads = HasReadDAL.FindListByCaseIDs(AdminID, string.Join(",", dateSource.Select(x => x.ID)));
+                List<Model.HasReadInfo> hasReads = HasReadDAL.FindListByCaseIDs(AdminID, string.Join(",", dataSource.Select(x => x.ID)));
                 //查询当前页数据所属部门
-                List<Model.DepartInfo> departs = DepartDAL.FindListByIDs(string.Join(",", dateSource.Select(x => x.DepartID)));
+                List<Model.DepartInfo> departs = DepartDAL.FindListByIDs(string.Join(",", dataSource.Select(x => x.DepartID)));
                 //查询用户已读处理方案案件ID
                 List<int> PlanReads = hasReads.Select(x => x.CaseID).ToList();
-                foreach (Model.CaseInfo item in dateSource)
+                foreach (Model.CaseInfo item in dataSource)
                 {
                     // Dot is 1 for a case this admin has already read and 0 otherwise, so the
                     // client can mark unread cases.
@@ -71,7 +71,7 @@ namespace UI.Tools
                 // The JSON body carries the current page under List and the full match count under
                 // Count, for the client's pager.
                 dynamic result = new ExpandoObject();
-                result.List = dateSource;
+                result.List = dataSource;
                 result.Count = recordCount;
                 return Admin.GetSuccess("获取成功", result);
 
@@ -180,16 +180,16 @@ namespace UI.Tools
                 decimal totalAmount = 0;
                 // Year and PersonType narrow the search here, while the other lists pass 0 for
                 // both.
-                List<Model.CaseInfo> dateSource = DAL.CaseDAL.FindPage(AdminID, Year, DepartID, CauseActionID, 0, 0, 0, 0, ZBRRealName, XBRRealName, Num, "", "", PersonType, State, AFBeginDate, AFEndDate, LABeginDate, LAEndDate, JABeginDate, JAEndDate, pager, ref recordCount, ref totalAmount);
+                List<Model.CaseInfo> dataSource = DAL.CaseDAL.FindPage(AdminID, Year, DepartID, CauseActionID, 0, 0, 0, 0, ZBRRealName, XBRRealName, Num, "", "", PersonType, State, AFBeginDate, AFEndDate, LABeginDate, LAEndDate, JABeginDate, JAEndDate, pager, ref recordCount, ref totalAmount);
                 //查询当前页数据所属部门
-                List<Model.DepartInfo> departs = DepartDAL.FindListByIDs(string.Join(",", dateSource.Select(x => x.DepartID)));
-                foreach (Model.CaseInfo item in dateSource)
+                List<Model.DepartInfo> departs = DepartDAL.FindListByIDs(string.Join(",", dataSource.Select(x => x.DepartID)));
+                foreach (Model.CaseInfo item in dataSource)
                 {
                     item.DepartName = BusinessHelper.Instance(departs.FirstOrDefault(x => x.ID == item.DepartID)).Name;//设置所属部门
                 }
 
                 dynamic result = new ExpandoObject();
-                result.List = dateSource;
+                result.List = dataSource;
                 result.Count = recordCount;
                 return Admin.GetSuccess("获取成功", result);
 
