@@ -100,43 +100,43 @@ namespace UI.Tools
                 decimal totalAmount = 0;
 
                 //添加审批案件信息
-                List<Model.CaseInfo> Lauditlist = CaseDAL.FindAuditPage(AdminID, 0, ZBRRealName, XBRRealName, 12, pager, out recordCount);
+                List<Model.CaseInfo> auditList = CaseDAL.FindAuditPage(AdminID, 0, ZBRRealName, XBRRealName, 12, pager, out recordCount);
                 //添加待缴费信息
-                List<Model.CaseInfo> Lpaylist = DAL.CaseDAL.FindPage(AdminID, 0, DepartID, CauseActionID, 0, 0, 0, 0, ZBRRealName, XBRRealName, "", "", "", 0, State, AFBeginDate, AFEndDate, LABeginDate, LAEndDate, "", "", pager, ref payCount, ref totalAmount);
+                List<Model.CaseInfo> payList = DAL.CaseDAL.FindPage(AdminID, 0, DepartID, CauseActionID, 0, 0, 0, 0, ZBRRealName, XBRRealName, "", "", "", 0, State, AFBeginDate, AFEndDate, LABeginDate, LAEndDate, "", "", pager, ref payCount, ref totalAmount);
 
                 // Audit cases are added first and kept whole; any pay-list case whose ID is
                 // already among them is skipped, so each case appears once, and the audit copy
                 // with Dot set to 1 is the one returned.
-                List<int> luad = Lauditlist.Select(x => x.ID).ToList();
-                List<Model.CaseInfo> l = new List<Model.CaseInfo>();
+                List<int> auditIDs = auditList.Select(x => x.ID).ToList();
+                List<Model.CaseInfo> list = new List<Model.CaseInfo>();
                 //设置已读标识
-                Lauditlist.ForEach(x => x.Dot = 1);
-                l.AddRange(Lauditlist);
+                auditList.ForEach(x => x.Dot = 1);
+                list.AddRange(auditList);
 
 
                 // Pay cases keep the order FindPage gave them and come after all audit cases, so
                 // one page can hold up to twice the page size.
-                foreach (var item in Lpaylist)
+                foreach (var item in payList)
                 {
-                    if (!luad.Contains(item.ID))
+                    if (!auditIDs.Contains(item.ID))
                     {
-                        l.Add(item);
+                        list.Add(item);
                     }
                 }
 
                 //查询当前页数据所属部门
-                List<Model.DepartInfo> departs = DepartDAL.FindListByIDs(string.Join(",", l.Select(x => x.DepartID)));
-                foreach (Model.CaseInfo item in l)
+                List<Model.DepartInfo> departs = DepartDAL.FindListByIDs(string.Join(",", list.Select(x => x.DepartID)));
+                foreach (Model.CaseInfo item in list)
                 {
                     item.DepartName = BusinessHelper.Instance(departs.FirstOrDefault(x => x.ID == item.DepartID)).Name;//设置所属部门
                 }
 
                 // Count is the audit total plus the pay total, a case this page finds on both lists
                 // counted once.
-                dynamic lists = new ExpandoObject();
-                lists.List = l;
-                lists.Count = recordCount + payCount - Lpaylist.Count(x => luad.Contains(x.ID));
-                return Admin.GetSuccess("获取成功", lists);
+                dynamic result = new ExpandoObject();
+                result.List = list;
+                result.Count = recordCount + payCount - payList.Count(x => auditIDs.Contains(x.ID));
+                return Admin.GetSuccess("获取成功", result);
             }
 
             /// <summary>
