@@ -253,14 +253,14 @@ namespace UI.Tools
             /// </summary>
             internal string PayParkFine(int AdminID)
             {
-                // A single record ID is read from "ID" despite the plural variable name. The
+                // A single record ID is read from "ID". The
                 // signer name and mobile are taken from the RealName and Mobile fields.
-                int IDs = JobRequest.GetRequestInt("ID");
+                int ID = JobRequest.GetRequestInt("ID");
                 string SignName = JobRequest.GetRequestString("RealName");
                 string SignMobile = JobRequest.GetRequestString("Mobile");
                 decimal Money = JobRequest.GetRequestDecimal("PayMoney");
 
-                bool result = DAL.ParkDAL.Pay(IDs, AdminID, SignName, SignMobile, Money);
+                bool result = DAL.ParkDAL.Pay(ID, AdminID, SignName, SignMobile, Money);
                 if (result)
                 {
                     return Admin.GetSuccess("缴费成功", "");
@@ -276,7 +276,7 @@ namespace UI.Tools
             /// </summary>
             internal string PunishPark(int AdminID)
             {
-                int IDs = JobRequest.GetRequestInt("ID");
+                int ID = JobRequest.GetRequestInt("ID");
                 string SignName = JobRequest.GetRequestString("RealName");
                 string SignMobile = JobRequest.GetRequestString("Mobile");
                 var IDCard = JobRequest.GetRequestString("IDCard");
@@ -289,11 +289,11 @@ namespace UI.Tools
                 }
                 // The punishment is recorded first. Owner details are then copied onto the plate's
                 // records, and the result of that second edit does not affect the reply.
-                var result = DAL.ParkDAL.ChuFa(IDs, SignName, SignMobile);
+                var result = DAL.ParkDAL.ChuFa(ID, SignName, SignMobile);
                 if (result)
                 {
 
-                    var park = DAL.ParkDAL.FindOneByID(IDs);
+                    var park = DAL.ParkDAL.FindOneByID(ID);
                     result = DAL.ParkDAL.Edit(park.CarNum, SignName, SignMobile, IDCard, HomeAddress);
                     return Admin.GetSuccess("处罚成功", "");
                 }
@@ -310,9 +310,9 @@ namespace UI.Tools
             {
                 // Cancel reads its single record ID from the "IDs" parameter, unlike PayParkFine
                 // and PunishPark, which use "ID".
-                int IDs = JobRequest.GetRequestInt("IDs");
-                ParkInfo model = DAL.ParkDAL.FindOneByID(IDs);
-                var result = DAL.ParkDAL.Cancel(IDs, AdminID);
+                int ID = JobRequest.GetRequestInt("IDs");
+                ParkInfo model = DAL.ParkDAL.FindOneByID(ID);
+                var result = DAL.ParkDAL.Cancel(ID, AdminID);
                 if (result)
                 {
                     dynamic data = new ExpandoObject();
