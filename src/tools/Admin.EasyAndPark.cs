@@ -204,8 +204,8 @@ namespace UI.Tools
                 var park = DAL.ParkDAL.FindOneByID(ID);
                 // The update is keyed by the record's plate number rather than its ID, so the
                 // owner details apply to every row that DAL matches by CarNum.
-                var state = DAL.ParkDAL.Edit(park.CarNum, RealName, Mobile, IDCard, HomeAddress);
-                if (state)
+                var edited = DAL.ParkDAL.Edit(park.CarNum, RealName, Mobile, IDCard, HomeAddress);
+                if (edited)
                 {
                     // The comparison is against the number stored before the edit, so a text goes
                     // out only when the contact number actually changes, and it goes to the new
