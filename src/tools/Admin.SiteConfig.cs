@@ -92,9 +92,9 @@ namespace UI.Tools
                 };
 
                 // Edit returns a count, and anything above zero counts as saved.
-                int bRes = DAL.ConfigDAL.Edit(model);
+                int count = DAL.ConfigDAL.Edit(model);
 
-                if (bRes > 0)
+                if (count > 0)
                 {
                     return Admin.GetSuccess("保存成功", "");
                 }
