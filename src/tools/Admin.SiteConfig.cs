@@ -267,18 +267,18 @@ namespace UI.Tools
 
                         // A first line that is not such a comment gives whatever DataConvert.ToInt
                         // yields for it, and that value is then bumped.
-                        int count = DataConvert.ToInt(firstLine.Replace("<!--", "").Replace("-->", ""));
+                        int version = DataConvert.ToInt(firstLine.Replace("<!--", "").Replace("-->", ""));
 
                         // Every "v=7" in the body becomes "v=8", so asset URLs change and browsers
                         // fetch fresh copies. The match is a plain substring, so "v=7" inside
                         // "v=70" is rewritten too, to "v=80".
-                        masterNext = Regex.Replace(masterNext, "v=" + count, "v=" + (count + 1));
+                        masterNext = Regex.Replace(masterNext, "v=" + version, "v=" + (version + 1));
 
                         masterFile.Close();
 
                         // The version comment is written back as the first line so the next run
                         // reads the new number.
-                        File.WriteAllText(masterPath, "<!--" + (count + 1) + "-->\n" + masterNext, Encoding.UTF8);
+                        File.WriteAllText(masterPath, "<!--" + (version + 1) + "-->\n" + masterNext, Encoding.UTF8);
                     }
 
                     return Admin.GetSuccess("清除缓存成功！", "");
