@@ -263,7 +263,7 @@ namespace UI.Tools
                         // The first line of the master page holds the current version as an HTML
                         // comment, such as "<!--7-->", and the rest is the page body.
                         string firstLine = masterFile.ReadLine();
-                        string masterNext = masterFile.ReadToEnd();
+                        string masterBody = masterFile.ReadToEnd();
 
                         // A first line that is not such a comment gives whatever DataConvert.ToInt
                         // yields for it, and that value is then bumped.
@@ -272,13 +272,13 @@ namespace UI.Tools
                         // Every "v=7" in the body becomes "v=8", so asset URLs change and browsers
                         // fetch fresh copies. The match is a plain substring, so "v=7" inside
                         // "v=70" is rewritten too, to "v=80".
-                        masterNext = Regex.Replace(masterNext, "v=" + version, "v=" + (version + 1));
+                        masterBody = Regex.Replace(masterBody, "v=" + version, "v=" + (version + 1));
 
                         masterFile.Close();
 
                         // The version comment is written back as the first line so the next run
                         // reads the new number.
-                        File.WriteAllText(masterPath, "<!--" + (version + 1) + "-->\n" + masterNext, Encoding.UTF8);
+                        File.WriteAllText(masterPath, "<!--" + (version + 1) + "-->\n" + masterBody, Encoding.UTF8);
                     }
 
                     return Admin.GetSuccess("清除缓存成功！", "");
