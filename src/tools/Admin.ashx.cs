@@ -62,7 +62,7 @@ namespace UI.Tools
             { "Find_Menu", AdminActions.Instance.GetMenuTree },
             { "Save_Menu", AdminActions.Instance.SaveMenu },
             { "Delete_Menu", AdminActions.Instance.DeleteMenu },
-            { "Update_IsShow", AdminActions.Instance.UpdateMenuShow },
+            { "Update_IsShow", AdminActions.Instance.UpdateIsShow },
             { "Find_Btns", AdminActions.Instance.GetBtnsList },
             { "Save_Btns", AdminActions.Instance.SaveBtns },
             { "Delete_Btns", AdminActions.Instance.DeleteBtns },
@@ -194,7 +194,7 @@ namespace UI.Tools
             { "Save_CaseZfzfyj", AdminActions.Instance.SaveCaseZfzfyj },
             { "Delete_CaseZfzfyj", AdminActions.Instance.DeleteCaseZfzfyjs },
             { "Find_Annex", AdminActions.Instance.ListAnnexes },
-            { "Save_Annex", AdminActions.Instance.SaveAnnex2 },
+            { "Save_Annex", AdminActions.Instance.SaveAnnexInfo },
             { "Delete_Annex", AdminActions.Instance.DeleteAnnex },
             { "Find_ChartData", AdminActions.Instance.BuildStatistics },
             { "Update_Config", AdminActions.Instance.SaveSiteConfig },
@@ -279,9 +279,9 @@ namespace UI.Tools
         /// </summary>
         public static string ReplaceContent(string content)
         {
-            byte[] ss1 = new byte[2] { 194, 160 };
-            string tranString = Encoding.GetEncoding("UTF-8").GetString(ss1);
-            string newStr = content.Replace(tranString, " ");
+            byte[] nbspBytes = new byte[2] { 194, 160 };
+            string nbsp = Encoding.GetEncoding("UTF-8").GetString(nbspBytes);
+            string newStr = content.Replace(nbsp, " ");
             // Plain text replacement runs on every match anywhere in the content, so
             // "../../upload" becomes "../upload" in the same way.
             newStr = newStr.Replace("../upload", "/upload");

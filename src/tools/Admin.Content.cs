@@ -26,30 +26,30 @@ namespace UI.Tools
                 int count = 0;
 
 
-                List<CategoryInfo> menuList = CategoryDAL.FindAll();
+                List<CategoryInfo> categoryList = CategoryDAL.FindAll();
 
                 // Only top-level categories (ParentID 0) start the list. Each one is followed
                 // directly by its own children, so a category whose parent is not top-level never
                 // appears.
-                List<CategoryInfo> enuList = menuList.Where(x => x.ParentID == 0).ToList();
-                List<CategoryInfo> nenuList = new List<CategoryInfo>();
+                List<CategoryInfo> topList = categoryList.Where(x => x.ParentID == 0).ToList();
+                List<CategoryInfo> orderedList = new List<CategoryInfo>();
                 // This loop fixes the output order as parent, then its children, then the next
                 // parent. The order follows the order of FindAll.
-                foreach (var menu in enuList)
+                foreach (var category in topList)
                 {
-                    nenuList.Add(menu);
-                    nenuList.AddRange(menuList.Where(x => x.ParentID == menu.ID));
+                    orderedList.Add(category);
+                    orderedList.AddRange(categoryList.Where(x => x.ParentID == category.ID));
                 }
 
                 // The reply is built as an object with List and Count. The other list actions
                 // answer in the same shape.
-                dynamic RequestInfo = new ExpandoObject();
-                RequestInfo.List = nenuList;
+                dynamic result = new ExpandoObject();
+                result.List = orderedList;
                 // Count is never assigned after it is initialised, so this reply always carries 0
                 // here.
-                RequestInfo.Count = count;
+                result.Count = count;
 
-                return GetSuccess("获取成功", RequestInfo);
+                return GetSuccess("获取成功", result);
             }
 
             /// <summary>
@@ -125,11 +125,11 @@ namespace UI.Tools
                 // data layer reports for the page query.
                 List<NewsInfo> list = NewsDAL.FindPage(Pager, -1, NewsTypeID, out count);
 
-                dynamic RequestInfo = new ExpandoObject();
-                RequestInfo.List = list;
-                RequestInfo.Count = count;
+                dynamic result = new ExpandoObject();
+                result.List = list;
+                result.Count = count;
 
-                return GetSuccess("获取成功", RequestInfo);
+                return GetSuccess("获取成功", result);
             }
 
             /// <summary>
@@ -155,7 +155,7 @@ namespace UI.Tools
                 // relative to the site. For example, Common.Domain + "/upload/a.jpg" is stored as
                 // "/upload/a.jpg".
                 Img = Img.Replace(Common.Domain, "");
-                int Resutl = 0;
+                int result = 0;
                 NewsInfo info = new NewsInfo
                 {
                     ID = ID,
@@ -170,16 +170,16 @@ namespace UI.Tools
                 // An ID of 0 inserts a new article. Any other ID updates the article with that ID.
                 if (ID == 0)
                 {
-                    Resutl = NewsDAL.Save(info);
+                    result = NewsDAL.Save(info);
                 }
                 else
                 {
-                    Resutl = NewsDAL.Update(info);
+                    result = NewsDAL.Update(info);
                 }
                 // Zero or a negative result from Save or Update is reported as a failure.
-                if (Resutl > 0)
+                if (result > 0)
                 {
-                    return GetSuccess("保存成功", Resutl);
+                    return GetSuccess("保存成功", result);
                 }
                 return GetFaild("保存失败");
 
@@ -215,11 +215,11 @@ namespace UI.Tools
 
                 List<ProductInfo> list = ProductDAL.FindPage(Pager, out count);
 
-                dynamic RequestInfo = new ExpandoObject();
-                RequestInfo.List = list;
-                RequestInfo.Count = count;
+                dynamic result = new ExpandoObject();
+                result.List = list;
+                result.Count = count;
 
-                return GetSuccess("获取成功", RequestInfo);
+                return GetSuccess("获取成功", result);
             }
 
             /// <summary>
@@ -255,7 +255,7 @@ namespace UI.Tools
                 // loses the domain.
                 Imgs = Imgs.Replace(Common.Domain, "");
                 Imgtext = Imgtext.Replace(Common.Domain, "");
-                int Resutl = 0;
+                int result = 0;
                 ProductInfo info = new ProductInfo
                 {
                     ID = ID,
@@ -278,15 +278,15 @@ namespace UI.Tools
                 // An ID of 0 inserts a new product. Any other ID edits the existing product.
                 if (ID == 0)
                 {
-                    Resutl = ProductDAL.Save(info);
+                    result = ProductDAL.Save(info);
                 }
                 else
                 {
-                    Resutl = ProductDAL.Edit(info);
+                    result = ProductDAL.Edit(info);
                 }
-                if (Resutl > 0)
+                if (result > 0)
                 {
-                    return GetSuccess("保存成功", Resutl);
+                    return GetSuccess("保存成功", result);
                 }
                 return GetFaild("保存失败");
             }
@@ -321,11 +321,11 @@ namespace UI.Tools
 
                 List<NewsTypeInfo> list = NewsTypeDAL.FindPage(Pager, out count);
 
-                dynamic RequestInfo = new ExpandoObject();
-                RequestInfo.List = list;
-                RequestInfo.Count = count;
+                dynamic result = new ExpandoObject();
+                result.List = list;
+                result.Count = count;
 
-                return GetSuccess("获取成功", RequestInfo);
+                return GetSuccess("获取成功", result);
             }
 
             /// <summary>
