@@ -144,15 +144,14 @@ namespace UI.Tools
                 var IsShow = JobRequest.GetRequestInt("IsShow");
                 var Source = JobRequest.GetRequestInt("Source");
                 // The table name is limited to one word, optionally wrapped in square brackets,
-                // such as "m_menu" or "[m_menu]". Anything else returns "0", which is the same
-                // reply as an update that changed no rows.
+                // such as "m_menu" or "[m_menu]". Anything else returns "0".
                 if (!Regex.IsMatch(Table ?? "", @"^\[?\w+\]?$"))
                 {
                     return "0";
                 }
                 var updated = CommonDAL.UpdateColumnByID(ID, "IsShow", IsShow, Table);
-                // The caller gets the raw affected-row count as text rather than a success or
-                // failure envelope.
+                // The caller gets whether the row was updated, "True" or "False", as text rather
+                // than a success or failure envelope.
                 return updated + "";
             }
             /// <summary>
