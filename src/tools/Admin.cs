@@ -14,7 +14,6 @@ namespace UI.Tools
 {
     public partial class Admin : IHttpHandler, IRequiresSessionState
     {
-        [Serializable]
         private sealed partial class AdminActions
         {
             /// <summary>
