@@ -8,7 +8,7 @@ namespace DAL
     /// </summary>
     public class AuditDAL<T> : CaseDocDAL<T> where T : new()
     {
-        /// <summary>审批已结束，没有哪一级待审（不等于任何角色的 AuditNum；API.2.cs 的结案审批表按它提醒结案）</summary>
+        /// <summary>审批已结束，没有哪一级待审（不等于任何角色的 AuditNum；API.SheetMenu.cs 的结案审批表按它提醒结案）</summary>
         public const int Closed = 100;
 
         private static readonly int[] AllLevels = { AuditNum.One, AuditNum.Two, AuditNum.Three, AuditNum.Four, AuditNum.Five, AuditNum.Six };

@@ -75,7 +75,7 @@ namespace UI.Tools
                             // Besides a matching role audit level above 0, a Case_Ajjaspb step at
                             // audit level 100 also reminds roles at level Five or higher, but only
                             // while the case State is 2.
-                            if (AuditNumOne || (item.Method == "Case_Ajjaspb" && backEntity.AuditNum == 100 && role.AuditNum >= AuditNum.Five && caseinfo.State == 2))
+                            if (AuditNumOne || (item.Method == "Case_Ajjaspb" && backEntity.AuditNum == CaseAjjaspbDAL.Closed && role.AuditNum >= AuditNum.Five && caseinfo.State == 2))
                             {
                                 item.IsRemind = 1;
                                 reminds++;
