@@ -110,10 +110,10 @@ namespace UI.Tools
             internal string GetAuditCases(int AdminID)
             {
                 PagerInfo pager = JobRequest.GetRequestPager();
-                int totalCount1 = 0;
-                int totalCount2 = 0;
-                List<CaseInfo> list = CaseDAL.FindAuditPage(AdminID, 0, "", "", 12, pager, out totalCount1);
-                List<CaseInfo> orderList = CaseDAL.FindSearchPage(AdminID, 1, pager, out totalCount2);
+                int auditCount = 0;
+                int searchCount = 0;
+                List<CaseInfo> list = CaseDAL.FindAuditPage(AdminID, 0, "", "", 12, pager, out auditCount);
+                List<CaseInfo> orderList = CaseDAL.FindSearchPage(AdminID, 1, pager, out searchCount);
                 List<CaseInfo> caseInfos = new List<CaseInfo>();
                 List<int> ids = list.Select(x => x.ID).ToList();
                 // Dot = 1 flags the audit cases, which are added first so they lead the list.
@@ -141,21 +141,21 @@ namespace UI.Tools
                 waitOrder.List = caseInfos;
                 // Count is the audit total plus the state-1 total, a case this page finds on both
                 // lists counted once.
-                waitOrder.Count = totalCount1 + totalCount2 - orderList.Count(x => ids.Contains(x.ID));
+                waitOrder.Count = auditCount + searchCount - orderList.Count(x => ids.Contains(x.ID));
                 return Common.GetSuccess("获取成功", waitOrder);
             }
 
             internal string GetCasesByState(int AdminID)
             {
                 int state = JobRequest.GetRequestInt("State");
-                PagerInfo pager1 = JobRequest.GetRequestPager();
+                PagerInfo pager = JobRequest.GetRequestPager();
                 int totalCount = 0;
-                List<CaseInfo> caseList = CaseDAL.FindSearchPage(AdminID, state, pager1, out totalCount);
+                List<CaseInfo> caseList = CaseDAL.FindSearchPage(AdminID, state, pager, out totalCount);
                 var depart = string.Join(",", caseList.Select(x => x.DepartID));
-                List<DepartInfo> DepartList1 = DepartDAL.FindListByIDs(depart);
+                List<DepartInfo> DepartList = DepartDAL.FindListByIDs(depart);
                 foreach (var info in caseList)
                 {
-                    info.DepartName = BusinessHelper.Instance<DepartInfo>(DepartList1.Where(x => x.ID == info.DepartID).FirstOrDefault()).Name;
+                    info.DepartName = BusinessHelper.Instance<DepartInfo>(DepartList.Where(x => x.ID == info.DepartID).FirstOrDefault()).Name;
                 }
                 dynamic Order = new ExpandoObject();
                 Order.List = caseList;
